@@ -1,0 +1,39 @@
+using Telnotro.Cumulous.Persistence;
+using Telnotro.Cumulous.Persistence.SosWebservice;
+using Telnotro.Cumulous.Persistence.Interfaces;
+
+    
+namespace Telnotro.Cumulous.Persistence.SosWebservice
+{
+    /// <summary>
+    /// Creates the SOS service facades; each call returns a new instance.
+    /// </summary>
+    public class SosWebserviceFactory : PersistenceFactory
+    {
+
+        public override Telnotro.Cumulous.Persistence.Interfaces.GetObservationFacade GetObservation()
+        {
+            // This facade returns null for every request.
+            return new SosGetObservationFacade();
+
+        }
+
+        public override Telnotro.Cumulous.Persistence.Interfaces.GetCapabilitiesFacade GetCapabilities()
+        {
+
+            // This facade returns null.
+            return new SosGetCapabilitiesFacade();
+        }
+
+        public override Telnotro.Cumulous.Persistence.Interfaces.DescribeSensorFacade DescribeSensor()
+        {
+            return new SosDescribeSensorFacade();
+        }
+
+        public override Telnotro.Cumulous.Persistence.Interfaces.InsertObservationFacade InsertObservation()
+        {
+            // This facade does nothing with the request.
+            return new SosInsertObservationFacade();
+        }
+    }
+}
