@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Telnotro.Cumulous.Persistence;
 using Telnotro.Cumulous.Persistence.Sql.Domain;
-using Telnotro.Cumulous.Persistence.Sql.Mappings;
 using NHibernate;
 using NHibernate.Cfg;
 using Telnotro.Cumulous.Persistence.Interfaces;

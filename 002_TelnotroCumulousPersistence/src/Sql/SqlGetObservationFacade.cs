@@ -198,8 +198,8 @@ namespace Telnotro.Cumulous.Persistence.Sql
 									{
 										if (req.TimePeriod.Time != null)
 										{
-											String start = req.TimePeriod.Time.Start; 
-											String end = req.TimePeriod.Time.End;
+											DateTime start = req.TimePeriod.Time.Start; 
+											DateTime end = req.TimePeriod.Time.End;
 											// The bounds are inclusive for "during" and exclusive
 											// for "after" and "before".
 											obsQuery += "and o.Timestamp >= " +
@@ -216,7 +216,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
 									{
 										if (req.TimePeriod.Time != null)
 										{
-											String start = req.TimePeriod.Time.Start;
+											DateTime start = req.TimePeriod.Time.Start;
 											obsQuery += "and o.Timestamp > " +
 														DateTimeHelper.getUnixTime(req.TimePeriod.Time.Start) + " ";
 										}
@@ -229,7 +229,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
 									{
 										if (req.TimePeriod.Time != null)
 										{
-											String end = req.TimePeriod.Time.End;
+											DateTime end = req.TimePeriod.Time.End;
 											obsQuery += "and o.Timestamp < " +
 														DateTimeHelper.getUnixTime(req.TimePeriod.Time.End) + " ";
 										}

@@ -43,7 +43,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Util
                 {
                     // Exports the schema to the database without writing the script to the
                     // console. It runs before the indexes because they need the tables.
-                    schemaExport.Execute(false, true, false, true, dbConnection, null);
+                    schemaExport.Execute(false, true, false, (System.Data.Common.DbConnection)dbConnection, null);
                 }
                 catch (Exception e)
                 {
