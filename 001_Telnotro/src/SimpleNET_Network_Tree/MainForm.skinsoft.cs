@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Resources;
 using System.Reflection;
-using SkinSoft.OSSkin;
 
 namespace SimpleNET_Network_Tree
 {

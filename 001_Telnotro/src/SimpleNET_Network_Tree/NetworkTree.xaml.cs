@@ -398,7 +398,7 @@ namespace SimpleNET_Network_Tree {
                 temp = deviceList[i] as SimpleNET_Device;
 
                 // Find the receiver
-                if ( temp.eDevType == DeviceType.Receiver ) {
+                if ( temp.eDevType == DeviceType.Collector ) {
                     _Device.Children.Add(addNode(deviceList, i));
                     break;
                 }

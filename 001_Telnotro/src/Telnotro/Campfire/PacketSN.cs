@@ -9,9 +9,6 @@ using System.IO;
 using System.Configuration;
 using Telnotro.Core;
 using Telnotro.Campfire.Properties;
-using Telnotro.Cumulous.Persistence.Facades;
-using Telnotro.Cumulous.Persistence.QueryComponents;
-using Telnotro.Cumulous.Persistence.QueryResults;
 using Telnotro.Cumulous.Persistence.Pocos;
 
 namespace Telnotro.Campfire

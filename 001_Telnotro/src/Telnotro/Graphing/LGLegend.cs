@@ -1,5 +1,4 @@
 using Telnotro.Campfire;
-using Telnotro.Utility;
 using System;
 using System.Drawing;
 

@@ -6,6 +6,11 @@ namespace Telnotro.Graphing
 {
     class ULGHelp
     {
+        /// <summary>
+        /// Grey entries of LGPane's colour table (ColorTableToRGB).
+        /// </summary>
+        public enum ColorIdx { Lt_Gray = 3, Gray = 7, Dk_Gray = 10, DkGray = 12 }
+
         // Base time: 1970-01-01, converted to local time
         private static DateTime rememberTheSeventies
             = (new DateTime(1970, 1, 1, 0, 0, 0)).ToLocalTime();
