@@ -79,8 +79,9 @@ namespace Setup_Wizard
 // ===== SECTION issue7: UsbLibrary devices, Comm_Ser, PacketSS =====
 namespace UsbLibrary
 {
-    public class HIDDevice { public int OutputReportLength; }
-    public class UsbHidPort { public int VendorId, ProductId; }
+    public class HIDDevice { public int OutputReportLength; public void SendData(byte[] d) { } }
+    public class SpecifiedDevice : HIDDevice { }
+    public class UsbHidPort { public int VendorId, ProductId; public SpecifiedDevice SpecifiedDevice; public event EventHandler OnSpecifiedDeviceArrived, OnSpecifiedDeviceRemoved; public event DataRecievedEventHandler OnDataRecieved; public void CheckDevicePresent() { } }
 }
 namespace Telnotro.Campfire
 {
@@ -98,30 +99,3 @@ namespace Telnotro.Campfire
 
 
 
-// ===== SECTION issue8: CampfireForm =====
-namespace Telnotro.Campfire
-{
-    public class CampfireForm : Form
-    {
-        public ListView serialNumbersLV = new ListView(), slotsLV = new ListView(), pointsLV = new ListView(), rawSNLV = new ListView();
-        public TableLayoutPanel unitTLP = new TableLayoutPanel(), nodeTLP = new TableLayoutPanel();
-        public ToolStripMenuItem useSIUnitsMenuItem = new ToolStripMenuItem();
-        public int rowNum;
-        public static SimpleNET_Network_Tree.NetworkTree device_tree;
-        public static TimeSpan LocalTZOffset, TZOffset;
-        public static bool GetUnits() { throw new NotImplementedException(); }
-        public static void setLabel(string label, string serial) { throw new NotImplementedException(); }
-        public static void setAlarm(string type, double low, double high, bool siUnits, int samples, string note, string serial, string label, bool email, bool audible) { throw new NotImplementedException(); }
-        public string SensorLabel(string serial) { throw new NotImplementedException(); }
-        public void DoCommand(string cmd) { throw new NotImplementedException(); }
-        public void UpdateSerialNumbers(string[] arr) { throw new NotImplementedException(); }
-        public void ChangeListViewText(ListView lv, int row, int col, string[] arr) { throw new NotImplementedException(); }
-        public void AppendToRealListView(ListView lv, bool a, bool b, string[] arr) { throw new NotImplementedException(); }
-        public void RawAppendToListView(ListView lv, bool a, bool b, string[] arr) { throw new NotImplementedException(); }
-        public string GetHeader(ListView lv) { throw new NotImplementedException(); }
-        public void AppendToLogFile(string s) { throw new NotImplementedException(); }
-        public void AppendToPacketLogFile(string s) { throw new NotImplementedException(); }
-        public void USBWrite(string s) { throw new NotImplementedException(); }
-    }
-}
-// ===== END issue8 =====
