@@ -3,37 +3,6 @@
 using System;
 using System.Windows.Forms;
 
-// ===== SECTION issue3: WSModel, MD =====
-namespace Telnotro.Core
-{
-    class WSModel
-    {
-        public string part = "?";
-        public string model = "";
-        public string[] props = new string[0];
-        public string[] units = new string[0];
-        protected int[] prSz, prOf, cSz, cOf;
-        protected uint[] pr;
-        protected Gui_Wizard.MD[] md;
-        public WSModel(byte[] pramBytes) { }
-        protected uint[] Prams(byte[] data0) { throw new NotImplementedException(); }
-        public static WSModel GetModel(uint model, byte[] data0, DisplayMode dispMode) { throw new NotImplementedException(); }
-        public double[] RealValues(byte[] data1) { throw new NotImplementedException(); }
-        public double[] RawValues(byte[] data1) { throw new NotImplementedException(); }
-        public string[] Props() { throw new NotImplementedException(); }
-        public string[] Units() { throw new NotImplementedException(); }
-        public string[] Sources() { throw new NotImplementedException(); }
-    }
-}
-namespace Gui_Wizard
-{
-    class MD
-    {
-        public MD(Telnotro.Core.Measurement m, Telnotro.Core.DisplayMode d, int chan) { }
-        public MD(Telnotro.Core.Measurement m, Telnotro.Core.DisplayMode d, int chan, int chan2) { }
-    }
-}
-// ===== END issue3 =====
 
 
 
