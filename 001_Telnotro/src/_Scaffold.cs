@@ -58,21 +58,6 @@ namespace Telnotro.Dev
 
 
 
-// ===== SECTION issue6: CampfireUserInformation, Wizard_Form =====
-namespace Telnotro.Campfire.Main.Encryption
-{
-    public class CampfireUserInformation
-    {
-        public static CampfireUserInformation Instance { get { throw new NotImplementedException(); } }
-        public bool InfoAvailble;
-        public string EmailAddress, SMTP_Address, Port, Use_SSL, EmailUserName, Password;
-    }
-}
-namespace Setup_Wizard
-{
-    public class Wizard_Form : Form { }
-}
-// ===== END issue6 =====
 
 
 
