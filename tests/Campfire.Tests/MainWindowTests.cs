@@ -1,23 +1,141 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Telnotro.Campfire;
+using Telnotro.Campfire.Properties;
 using Xunit;
 
 namespace Campfire.Tests
 {
-    public class MainWindowTests
+    /// <summary>
+    /// The main window as the program opens it, fed with PacketSN's own fake packets.
+    /// </summary>
+    [Collection("Program files")]
+    public class MainWindowTests : IDisposable
     {
-        [Fact]
-        public void Opens()
+        readonly CampfireForm f;
+
+        public MainWindowTests()
         {
-            Console.WriteLine("StartupPath=" + Application.StartupPath);
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Application.StartupPath, "Support"));
-            using (var f = new CampfireForm())
+            Settings.Default.Reset();
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Support"));
+            f = new CampfireForm();
+            f.Show();
+        }
+
+        public void Dispose()
+        {
+            f.Dispose();
+            Settings.Default.Reset();
+        }
+
+        static DateTime Now { get { return DateTime.UtcNow + CampfireForm.LocalTZOffset; } }
+
+        static string Menu(CampfireForm form, string text)
+        {
+            MenuItem item = form.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>()).First(m => m.Text == text);
+            item.PerformClick();
+            return item.Checked.ToString();
+        }
+
+        [Fact]
+        public void SensorPacketShowsInListsAndPlotsWithItsLabel()
+        {
+            CampfireForm.setLabel("Greenhouse", "3004");
+            Menu(f, "&Points table");
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+
+            ListViewItem sn = f.serialNumbersLV.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "3004");
+            Assert.Equal("Greenhouse", sn.Text);
+            Assert.Equal("W-TMB", sn.SubItems[2].Text);
+            Assert.Contains("°F", sn.SubItems[4].Text);
+            Assert.Equal("Active", f.slotsLV.Items[7].SubItems[1].Text);
+            Assert.Equal("3004", f.slotsLV.Items[7].SubItems[2].Text);
+            Assert.Equal("3004", f.pointsLV.Items[0].SubItems[1].Text);
+            Assert.Equal("°F", f.pointsLV.Items[0].SubItems[7].Text);
+            Assert.Equal(1, f.rawSNLV.Items.Count);
+            Assert.IsType<PlotControl>(f.unitTLP.Controls[0]);
+            Assert.Equal("Greenhouse", ((PlotControl)f.nodeTLP.Controls[0]).Label);
+
+            // A second packet of the same sensor updates its row instead of adding one.
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            Assert.Equal(1, f.serialNumbersLV.Items.Cast<ListViewItem>().Count(i => i.SubItems[1].Text == "3004"));
+            Assert.Equal(2, f.pointsLV.Items.Count);
+            Assert.Equal(1, f.unitTLP.Controls.Count);
+        }
+
+        [Fact]
+        public void SwitchingUnitsChangesTheNextReadings()
+        {
+            Menu(f, "&Points table");
+            Assert.Equal("True", Menu(f, "Use &SI units"));
+            Assert.True(CampfireForm.GetUnits());
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            Assert.Equal("°C", f.pointsLV.Items[0].SubItems[7].Text);
+            Menu(f, "Use &SI units");
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            Assert.Equal("°F", f.pointsLV.Items[1].SubItems[7].Text);
+        }
+
+        [Fact]
+        public void LogsAreWrittenOnlyWhenLoggingIsOn()
+        {
+            string readings = Path.Combine(Application.StartupPath, "ReadingsLog.csv");
+            string packets = Path.Combine(Application.StartupPath, "PacketLog.txt");
+            File.Delete(readings);
+            File.Delete(packets);
+            PacketSN.Build(PacketSN.FAKE_W_SMC, f, Now);
+            Assert.False(File.Exists(readings) || File.Exists(packets));
+
+            f.rowNum = 0;
+            Menu(f, "&Log to file");
+            PacketSN.Build(PacketSN.FAKE_W_SMC, f, Now);
+            string[] lines = File.ReadAllLines(readings);
+            Assert.Equal(f.GetHeader(f.pointsLV), lines[0]);
+            Assert.StartsWith("Receive Time,Sensor ID,", lines[0]);
+            Assert.Contains(",3029,", lines[1]);
+            Assert.Single(File.ReadAllLines(packets));
+            File.Delete(readings);
+            File.Delete(packets);
+        }
+
+        [Fact]
+        public void TablesKeepAtMostMaxPlotTableRows()
+        {
+            Settings.Default.MaxPlotTableRows = 3;
+            for (int i = 0; i < 5; i++)
             {
-                f.Show();
-                f.UpdateSerialNumbers(new string[18] { "a", "1", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" });
-                Assert.Equal(1, f.serialNumbersLV.Items.Count);
+                f.AppendToRealListView(f.pointsLV, false, i == 0, new string[] { i.ToString() });
             }
+            Assert.Equal(new[] { "2", "3", "4" }, f.pointsLV.Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        [Fact]
+        public void LabelIsNoneUntilSetAndSetAlarmKeepsIt()
+        {
+            Assert.Equal("<none>", f.SensorLabel("777001"));
+            CampfireForm.setLabel("Barn", "777001");
+            CampfireForm.setAlarm("High", 30, 0, true, 2, "warm", "777001", "Barn", false, false);
+            Assert.Equal("Barn", f.SensorLabel("777001"));
+            using (CampfireForm again = new CampfireForm())
+            {
+                Assert.Equal("Barn", again.SensorLabel("777001"));
+            }
+        }
+
+        [Fact]
+        public void UsbLogKeepsTheNewestCharacters()
+        {
+            Settings.Default.ConsoleCharBufferSize = 50;
+            Settings.Default.ConsoleCharBufferSlack = 20;
+            for (int i = 0; i < 20; i++)
+            {
+                f.USBWrite("line " + i);
+            }
+            TextBox log = f.Controls.Find("usbLogTB", true).Cast<TextBox>().Single();
+            Assert.InRange(log.TextLength, 50, 70);
+            Assert.EndsWith("line 19" + Environment.NewLine, log.Text);
         }
     }
 }

@@ -118,6 +118,7 @@ namespace Telnotro.Campfire
             // 
             // usbLogTB
             // 
+            usbLogTB.Name = "usbLogTB";
             usbLogTB.Multiline = true;
             usbLogTB.ReadOnly = true;
             usbLogTB.ScrollBars = ScrollBars.Both;
