@@ -151,9 +151,8 @@ namespace Telnotro.Cumulous.Persistence.Sql
 								simp_grpTag.Name = grpTag.Name;
 								simp_sens.GroupTags.Add(simp_grpTag);
 							}
-							// GroupTags was set to a new list above, so it is never null here and
-							// every sensor that passed the earlier filters is added.
-							if ((req.GroupTags != null) && (simp_sens.GroupTags == null))
+							// With tags in the request, a sensor none of whose tags matched is left out.
+							if ((req.GroupTags != null) && (simp_sens.GroupTags.Count == 0))
 							{
 								//Have tags in the request, but they don't match this sensor
 							}

@@ -24,15 +24,11 @@ namespace Telnotro.Cumulous.Persistence.Sql.Util
             String queryStubstitutes = "";
             String releaseMode = "";
 
-            // CodeBase is a file URI. GetDirectoryName leaves the "file:\" prefix on the path, and
-            // the next step strips those 6 characters.
-            String directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-
-            //Take out file:/ from path
-            directory = directory.Remove(0, 6);
+            // CodeBase is a file URI; its LocalPath is the assembly's file path on Windows and under Mono.
+            String directory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             // The database file sits beside the executing assembly.
-            String connectionString = "Data Source=" + directory + "\\campfire.db3;Version=3;New=True;";
+            String connectionString = "Data Source=" + Path.Combine(directory, "campfire.db3") + ";Version=3;New=True;";
 
             connectionDriver = "NHibernate.Driver.SQLite20Driver";
             connectionDialect = "NHibernate.Dialect.SQLiteDialect";
