@@ -100,10 +100,41 @@ namespace Campfire.Tests
             File.Delete(packets);
         }
 
+        static int StoredReadings(string serial, string unit)
+        {
+            DataBaseQuery db = new DataBaseQuery();
+            db.PerformDatabaseQuery(serial);
+            int n = 0;
+            foreach (Telnotro.Cumulous.Persistence.Pocos.SimpleDeployment dep in db._List_Deployments)
+                foreach (Telnotro.Cumulous.Persistence.Pocos.SimpleDevice dev in dep.Devices)
+                {
+                    Assert.Equal(serial, dev.SerialNumber);
+                    foreach (Telnotro.Cumulous.Persistence.Pocos.SimpleSensor sen in dev.Sensors)
+                        foreach (Telnotro.Cumulous.Persistence.Pocos.SimpleObservation obs in sen.Observations)
+                        {
+                            Assert.Contains(unit, obs.UnitOfMeasurement);
+                            n++;
+                        }
+                }
+            return n;
+        }
+
+        [Fact]
+        public void EachReadingIsStoredForItsOwnSensor()
+        {
+            int tmb = StoredReadings("3004", "Temp"), smc = StoredReadings("3029", "VWC");
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            PacketSN.Build(PacketSN.FAKE_W_SMC, f, Now);
+            for (int i = 0; i < 100 && (StoredReadings("3004", "Temp") == tmb || StoredReadings("3029", "VWC") == smc); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(tmb + 1, StoredReadings("3004", "Temp"));
+            Assert.Equal(smc + 1, StoredReadings("3029", "VWC"));
+        }
+
         [Fact]
         public void TablesKeepAtMostMaxPlotTableRows()
         {
-            Settings.Default.MaxPlotTableRows = 3;
+            Settings.Default["MaxPlotTableRows"] = 3;
             for (int i = 0; i < 5; i++)
             {
                 f.AppendToRealListView(f.pointsLV, false, i == 0, new string[] { i.ToString() });
@@ -127,8 +158,8 @@ namespace Campfire.Tests
         [Fact]
         public void UsbLogKeepsTheNewestCharacters()
         {
-            Settings.Default.ConsoleCharBufferSize = 50;
-            Settings.Default.ConsoleCharBufferSlack = 20;
+            Settings.Default["ConsoleCharBufferSize"] = 50;
+            Settings.Default["ConsoleCharBufferSlack"] = 20;
             for (int i = 0; i < 20; i++)
             {
                 f.USBWrite("line " + i);
