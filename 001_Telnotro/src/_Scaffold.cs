@@ -76,25 +76,6 @@ namespace Setup_Wizard
 
 
 
-// ===== SECTION issue7: UsbLibrary devices, Comm_Ser, PacketSS =====
-namespace UsbLibrary
-{
-    public class HIDDevice { public int OutputReportLength; }
-    public class UsbHidPort { public int VendorId, ProductId; }
-}
-namespace Telnotro.Campfire
-{
-    class Comm_Ser
-    {
-        public enum Commands : byte { COMMAND_NONE = 0, COMMAND_NW_STATUS = 1 }
-        public enum Echos : byte { ECHO_NORMAL = 0, ECHO_DEBUG = 1 }
-    }
-    class PacketSS : Packet
-    {
-        public static void Build(byte[] pkt, CampfireForm f, DateTime rcvTime) { throw new NotImplementedException(); }
-    }
-}
-// ===== END issue7 =====
 
 
 

@@ -1,0 +1,122 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Telnotro.Campfire;
+using UsbLibrary;
+using Xunit;
+
+namespace Campfire.Tests
+{
+    // The tests through RoutePacket wait for the real CampfireForm: Mono can't load the
+    // scaffold's, whose static device_tree field is a WPF type. Some need more, as marked.
+    public class ReceiverTests
+    {
+        static bool Route(int product, ArrayList al, CampfireForm f, params byte[] report)
+        {
+            var port = new UsbHidPort { VendorId = 0x0F1B, ProductId = product };
+            return Packet.RoutePacket(f, port, al, report, DateTime.Now);
+        }
+
+        static byte[] Join(byte[] header, System.Collections.Generic.IEnumerable<byte> data)
+        {
+            return header.Concat(data).ToArray();
+        }
+
+        [Fact]
+        public void SnBlocksAreJoinedAndReachPacketSNBuild()
+        {
+            PacketSN.NetworkId = 0xFFFF;
+            var al = new ArrayList();
+            byte[] p = PacketSN.FAKE_W_RCVR_USB;   // destId E0 0C at [3..4]
+            // Block 1's data starts at [6] and ends inside destId; block 2's starts at [5].
+            Assert.True(Route(0x0333, al, null, Join(new byte[] { 0, 0, 0, 1, 2, 0 }, p.Take(4))));
+            Assert.Equal(0xFFFFu, PacketSN.NetworkId);
+            Assert.True(Route(0x0333, al, null, Join(new byte[] { 0, 0, 0, 2, 2 }, p.Skip(4))));
+            Assert.Equal(0xE00Cu, PacketSN.NetworkId);
+        }
+
+        [Theory]
+        [InlineData(0x0333, 0, 1, 0)]   // block 0
+        [InlineData(0x0333, 1, 0, 0)]   // no blocks
+        [InlineData(0x0333, 3, 2, 0)]   // block past the count
+        [InlineData(0x0333, 1, 1, 6)]   // first block without the normal echo size
+        [InlineData(0x1234, 1, 1, 0)]   // not a receiver
+        public void BadReportsAreDropped(int product, byte block, byte count, byte size)
+        {
+            PacketSN.NetworkId = 0xFFFF;
+            var al = new ArrayList { (byte)1, (byte)2 };
+            Assert.True(Route(product, al, null, Join(new byte[] { 0, 0, 0, block, count, size }, PacketSN.FAKE_W_RCVR_USB)));
+            Assert.Equal(2, al.Count);
+            Assert.Equal(0xFFFFu, PacketSN.NetworkId);
+        }
+
+        // Also needs USBWrite.
+        [Fact]
+        public void DebugEchoGoesToUsbLog()
+        {
+            var f = new CampfireForm();
+            Assert.False(Route(0x0333, new ArrayList(), f, 0, 0, 1, 1, 1, 0, (byte)'h', (byte)'i', 0));
+        }
+
+        // Also needs NetworkStatusForm's resources ($this.Icon).
+        [Fact]
+        public void NetworkStatusReplyOpensStatusWindow()
+        {
+            // Channel 15 (nibble 4), id 0x123, air use 42 %.
+            Assert.True(Route(0x0333, new ArrayList(), null, 0, 6, 0, 1, 1, 6, 0, 0, 0, 0x41, 0x23, 0, 0, 0, 0, 42));
+            var nw = Application.OpenForms.OfType<NetworkStatusForm>().Last();
+            Assert.Equal("Channel: 15 Unique Id: 291", nw.StatusLV.Items[(int)NetworkStatusForm.Values.CHANNEL_NETID].SubItems[1].Text);
+            Assert.Equal("42%", nw.StatusLV.Items[(int)NetworkStatusForm.Values.AIR_UTIL].SubItems[1].Text);
+            nw.Close();
+        }
+
+        // Also needs the form's serial numbers and slots, and WSModel.
+        [Fact]
+        public void SsPayloadShowsAsSerialNumber()
+        {
+            var f = new CampfireForm();
+            // Outer size 12, then one payload: size 10, serial 3004, ZW_001 (WSID 4), no
+            // parameters, channels 512 and 512 at bits 6 and 22.
+            Route(0x2000, new ArrayList(), f, 0, 0, 0, 1, 1, 0, 12, 10, 0, 0, 0x0B, 0xBC, 4, 0, 0x02, 0x00, 0x02, 0x00);
+            Assert.Contains(f.serialNumbersLV.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "3004" && i.SubItems[2].Text == "ZW_001");
+        }
+
+        [Fact]
+        public void StandInReceiverReadsLinesWritesReportsAndIsRemovedAtEnd()
+        {
+            var output = new StringWriter();
+            Receiver.Plugged = new Receiver(new StringReader("00 00 00 01 01 00 22 c1\n"), output);
+            var ss = new UsbHidPort { VendorId = 0x0F1B, ProductId = 0x2000 };
+            ss.CheckDevicePresent();
+            Assert.Null(ss.SpecifiedDevice);
+
+            var port = new UsbHidPort { VendorId = 0x0F1B, ProductId = 0x0333 };
+            byte[] got = null;
+            int thread = 0;
+            bool arrived = false;
+            var removed = new ManualResetEventSlim();
+            port.OnSpecifiedDeviceArrived += (s, e) => arrived = true;
+            port.OnDataRecieved += (s, e) =>
+            {
+                got = e.data;
+                thread = Thread.CurrentThread.ManagedThreadId;
+                var data = new byte[port.SpecifiedDevice.OutputReportLength];
+                data[1] = 0x49; data[2] = 0x4F;
+                port.SpecifiedDevice.SendData(data);
+            };
+            port.OnSpecifiedDeviceRemoved += (s, e) => removed.Set();
+            port.CheckDevicePresent();
+
+            Assert.True(removed.Wait(5000));
+            Assert.True(arrived);
+            Assert.Equal(new byte[] { 0, 0, 0, 1, 1, 0, 0x22, 0xC1 }, got);
+            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, thread);
+            Assert.Equal("00 49 4F" + string.Concat(Enumerable.Repeat(" 00", 62)) + Environment.NewLine, output.ToString());
+            Assert.Null(port.SpecifiedDevice);
+            Assert.Null(Receiver.Plugged);
+        }
+    }
+}
