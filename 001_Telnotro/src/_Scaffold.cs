@@ -30,26 +30,6 @@ namespace Telnotro.Dev
 
 
 
-// ===== SECTION issue7: UsbLibrary devices, Comm_Ser, PacketSS =====
-namespace UsbLibrary
-{
-    public class HIDDevice { public int OutputReportLength; public void SendData(byte[] d) { } }
-    public class SpecifiedDevice : HIDDevice { }
-    public class UsbHidPort { public int VendorId, ProductId; public SpecifiedDevice SpecifiedDevice; public event EventHandler OnSpecifiedDeviceArrived, OnSpecifiedDeviceRemoved; public event DataRecievedEventHandler OnDataRecieved; public void CheckDevicePresent() { } }
-}
-namespace Telnotro.Campfire
-{
-    class Comm_Ser
-    {
-        public enum Commands : byte { COMMAND_NONE = 0, COMMAND_NW_STATUS = 1 }
-        public enum Echos : byte { ECHO_NORMAL = 0, ECHO_DEBUG = 1 }
-    }
-    class PacketSS : Packet
-    {
-        public static void Build(byte[] pkt, CampfireForm f, DateTime rcvTime) { throw new NotImplementedException(); }
-    }
-}
-// ===== END issue7 =====
 
 
 
