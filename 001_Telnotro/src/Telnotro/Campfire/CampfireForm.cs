@@ -230,13 +230,20 @@ namespace Telnotro.Campfire
         #region receiver
 
         /// <summary>
-        /// Sends a command such as "IO 05 00 41 23": the bytes of the command word's macro in
-        /// Support\Commands.xml, then the hex arguments, after the report id.
+        /// Sends a command such as "IO 05 00 41 23": after the report id, the bytes of the macro in
+        /// Support\Commands.xml whose command word begins the text, then the hex arguments. The first
+        /// argument is the slot of the device addressed, whose command is then in progress.
         /// </summary>
         public void DoCommand(string command)
         {
-            string[] words = command.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            Macro macro = (macros == null || words.Length == 0) ? null : (Macro)macros[words[0]];
+            Macro macro = null;
+            if (macros != null)
+            {
+                foreach (Macro m in macros.Values)
+                {
+                    if (command == m.COMMAND || command.StartsWith(m.COMMAND + " ")) macro = m;
+                }
+            }
             if (macro == null)
             {
                 USBWrite("Unknown command: " + command);
@@ -247,14 +254,19 @@ namespace Telnotro.Campfire
                 USBWrite("No receiver for command: " + command);
                 return;
             }
+            string[] args = command.Substring(macro.COMMAND.Length).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             byte[] data = new byte[usb.SpecifiedDevice.OutputReportLength];
             int n = 1;
-            foreach (string hex in (macro.HEX_BYTES + " " + string.Join(" ", words, 1, words.Length - 1)).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string hex in (macro.HEX_BYTES + " " + string.Join(" ", args)).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 data[n++] = Convert.ToByte(hex, 16);
             }
             LogReport(new Report(DateTime.UtcNow + LocalTZOffset, Report.ReportType.Output, data));
             usb.SpecifiedDevice.SendData(data);
+            if (deviceTree != null && args.Length > 0)
+            {
+                UpdateCommandStatus(Convert.ToByte(args[0], 16), 0);
+            }
         }
 
         private void usb_OnSpecifiedDeviceArrived(object sender, EventArgs e)
@@ -296,6 +308,13 @@ namespace Telnotro.Campfire
             {
                 Report r = (Report)reportsQueue.Dequeue();
                 LogReport(r);
+                // A reply to a command sent by DoCommand repeats its header: [1] command, [2] its
+                // number, [3] the slot of the device, whose command has then finished.
+                if (deviceTree != null && r.pkt.Length > 3 && r.pkt[1] != (byte)Comm_Ser.Commands.COMMAND_NONE &&
+                    r.pkt[1] != (byte)Comm_Ser.Commands.COMMAND_NW_STATUS)
+                {
+                    UpdateCommandStatus(r.pkt[3], 1);
+                }
                 Packet.RoutePacket(this, usb, pktAL, r.pkt, r.pktTime);
             }
         }
@@ -310,6 +329,11 @@ namespace Telnotro.Campfire
             host.Dock = DockStyle.Fill;
             treeTab.Controls.Add(host);
             device_tree = new NetworkTree(ref host);
+        }
+
+        private void UpdateCommandStatus(int slot, int finished)
+        {
+            device_tree.Update_Command_Status(slot, finished);
         }
 
         /// <summary>
