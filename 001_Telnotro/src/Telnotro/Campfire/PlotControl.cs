@@ -93,6 +93,7 @@ namespace Telnotro.Campfire
 
 			plotViewState = new Telnotro.Graphing.PlotViewState(this);
 			plotViewState.Initialize();
+			plotViewState.SetCurrentTool(PlotTool.PT_Arrow);
 		}
 
 		/// <summary>
@@ -649,9 +650,9 @@ namespace Telnotro.Campfire
 			{
 				plotViewState.SetGraphics(g);
 				plotViewState.ClearPlotFrame(r.X, r.Y, r.X + r.Width, r.Y + r.Height);
-				// LGPixRect takes left, top, bottom, right in that order, unlike the
+				// LGPixRect takes top, left, bottom, right in that order, unlike the
 				// ClearPlotFrame call above, which takes left, top, right, bottom.
-				plotViewState.Draw(new LGPixRect(r.X, r.Y, r.Y + r.Height, r.X + r.Width));
+				plotViewState.Draw(new LGPixRect(r.Y, r.X, r.Y + r.Height, r.X + r.Width));
 			}
 			else //Bad times. Just draw a wireframe object with an X in it!
 			{
@@ -806,7 +807,7 @@ namespace Telnotro.Campfire
 
 			g1.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 			plotViewState.view.GlobalSelect(null, false);
-			DrawPlot(g1, this.Bounds);
+			DrawPlot(g1, this.ClientRectangle);
 			g1.Dispose();
 
 			return b;
@@ -968,6 +969,10 @@ namespace Telnotro.Campfire
 
 		private void SaveAsImageMenuItem_Click(object sender, System.EventArgs e)
 		{
+			SaveFileDialog dlg = new SaveFileDialog();
+			dlg.Filter = "PNG Image (*.png)|*.png|Bitmap Image (*.bmp)|*.bmp";
+			if (dlg.ShowDialog() == DialogResult.OK)
+				GetBitmap().Save(dlg.FileName, dlg.FilterIndex == 2 ? ImageFormat.Bmp : ImageFormat.Png);
 		}
 
 		#region PopupMenu Handlers
@@ -978,6 +983,14 @@ namespace Telnotro.Campfire
 			{
 				LGPane pane = plotViewState.view.GetSelectedPaneAtIndex(0);
 				PlotPropertiesDialog(pane, plotViewState.view);
+			}
+			else if (s == this.RestorePlotMenuItem || s == this.SmartScaleMenuItem)
+			{
+				if (s == this.RestorePlotMenuItem)
+					Restore();
+				else
+					SmartScale();
+				REFRESH();
 			}
 				// We know it is a MenuItem
 			else if (s is MenuItem && ((MenuItem) s).Parent == PlotItemPropertiesMenuItem)

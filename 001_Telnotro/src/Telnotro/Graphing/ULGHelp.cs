@@ -7,9 +7,10 @@ namespace Telnotro.Graphing
     class ULGHelp
     {
         /// <summary>
-        /// Grey entries of LGPane's colour table (ColorTableToRGB).
+        /// Grey entries of LGPane's colour table (ColorTableToRGB). On screen the minor, major and
+        /// super grid lines use Gray, Lt_Gray and Dk_Gray, so they darken in that order.
         /// </summary>
-        public enum ColorIdx { Lt_Gray = 3, Gray = 7, Dk_Gray = 10, DkGray = 12 }
+        public enum ColorIdx { Gray = 1, Lt_Gray = 3, Dk_Gray = 7, DkGray = 10 }
 
         // Base time: 1970-01-01, converted to local time
         private static DateTime rememberTheSeventies
