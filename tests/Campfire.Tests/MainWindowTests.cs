@@ -11,7 +11,7 @@ namespace Campfire.Tests
     /// <summary>
     /// The main window as the program opens it, fed with PacketSN's own fake packets.
     /// </summary>
-    [Collection("Program files")]
+    [Collection("Support folder")]
     public class MainWindowTests : IDisposable
     {
         readonly CampfireForm f;
@@ -19,7 +19,6 @@ namespace Campfire.Tests
         public MainWindowTests()
         {
             Settings.Default.Reset();
-            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Support"));
             f = new CampfireForm();
             f.Show();
         }

@@ -12,6 +12,7 @@ namespace Campfire.Tests
 {
     // The tests through RoutePacket wait for the real CampfireForm: Mono can't load the
     // scaffold's, whose static device_tree field is a WPF type. Some need more, as marked.
+    [Collection("Support folder")]
     public class ReceiverTests
     {
         static bool Route(int product, ArrayList al, CampfireForm f, params byte[] report)
