@@ -131,6 +131,23 @@ namespace Campfire.Tests
         }
 
         [Fact]
+        public void PlotPointsDialogSetsMaxPlotPoints()
+        {
+            EventHandler pick = null;
+            pick = (s, e) =>
+            {
+                PlotPoints p = Application.OpenForms.OfType<PlotPoints>().FirstOrDefault(x => x.Visible);
+                if (p == null) return;
+                Application.Idle -= pick;
+                p.Controls.Find("NumPointsComboBox", true)[0].Text = "2880 (2 Days)";
+                ((Button)p.Controls.Find("OKButton", true)[0]).PerformClick();
+            };
+            Application.Idle += pick;
+            Menu(f, "Plot points...");
+            Assert.Equal(2880, Settings.Default.MaxPlotPoints);
+        }
+
+        [Fact]
         public void TablesKeepAtMostMaxPlotTableRows()
         {
             Settings.Default["MaxPlotTableRows"] = 3;
@@ -152,6 +169,34 @@ namespace Campfire.Tests
             {
                 Assert.Equal("Barn", again.SensorLabel("777001"));
             }
+        }
+
+        // A receiver that stays plugged in until the test unplugs it.
+        class Unplugged : StringReader
+        {
+            readonly System.Threading.ManualResetEvent unplug;
+            public Unplugged(System.Threading.ManualResetEvent unplug) : base("") { this.unplug = unplug; }
+            public override string ReadLine() { unplug.WaitOne(); return null; }
+        }
+
+        [Fact]
+        public void CommandsGoToTheReceiverAsOutputReports()
+        {
+            StringWriter output = new StringWriter();
+            System.Threading.ManualResetEvent unplug = new System.Threading.ManualResetEvent(false);
+            UsbLibrary.Receiver.Plugged = new UsbLibrary.Receiver(new Unplugged(unplug), output);
+            using (CampfireForm g = new CampfireForm())
+            {
+                g.DoCommand("IO 05 00 41 23");
+                g.DoCommand("IO 01 0A");
+                g.DoCommand("XX 01");
+                unplug.Set();
+                TextBox log = g.Controls.Find("usbLogTB", true).Cast<TextBox>().Single();
+                Assert.Contains("Unknown command: XX 01", log.Text);
+                Assert.Contains("Output: 0x00 02 05 00 41 23", log.Text);
+            }
+            string zeros = string.Concat(Enumerable.Repeat(" 00", 59));
+            Assert.Equal("00 02 05 00 41 23" + zeros + Environment.NewLine + "00 02 01 0A" + zeros + " 00 00" + Environment.NewLine, output.ToString());
         }
 
         [Fact]
