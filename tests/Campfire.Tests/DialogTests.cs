@@ -9,6 +9,9 @@ using Telnotro.Core.GUI;
 using Telnotro.Dev;
 using Xunit;
 
+// Mono's Windows Forms is not safe to drive from several threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Campfire.Tests
 {
     /// <summary>
