@@ -10,8 +10,6 @@ using Xunit;
 
 namespace Campfire.Tests
 {
-    // The tests through RoutePacket wait for the real CampfireForm: Mono can't load the
-    // scaffold's, whose static device_tree field is a WPF type. Some need more, as marked.
     [Collection("Support folder")]
     public class ReceiverTests
     {
@@ -54,15 +52,14 @@ namespace Campfire.Tests
             Assert.Equal(0xFFFFu, PacketSN.NetworkId);
         }
 
-        // Also needs USBWrite.
         [Fact]
         public void DebugEchoGoesToUsbLog()
         {
             var f = new CampfireForm();
             Assert.False(Route(0x0333, new ArrayList(), f, 0, 0, 1, 1, 1, 0, (byte)'h', (byte)'i', 0));
+            Assert.Contains("DEBUG: \"hi \"", f.Controls.Find("usbLogTB", true)[0].Text);
         }
 
-        // Also needs NetworkStatusForm's resources ($this.Icon).
         [Fact]
         public void NetworkStatusReplyOpensStatusWindow()
         {
@@ -74,7 +71,6 @@ namespace Campfire.Tests
             nw.Close();
         }
 
-        // Also needs the form's serial numbers and slots, and WSModel.
         [Fact]
         public void SsPayloadShowsAsSerialNumber()
         {
