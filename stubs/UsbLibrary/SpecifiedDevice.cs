@@ -5,7 +5,6 @@ namespace UsbLibrary
     public class SpecifiedDevice : HIDDevice
     {
         public event DataRecievedEventHandler DataRecieved;
-        public event DataSendEventHandler DataSend;
 
         SpecifiedDevice(Receiver receiver) : base(receiver)
         {
@@ -42,8 +41,6 @@ namespace UsbLibrary
             SpecifiedOutputReport oRep = new SpecifiedOutputReport(this);
             oRep.SendData(data);
             Write(oRep);
-            if (DataSend != null)
-                DataSend(this, new DataSendEventArgs(data));
         }
     }
 }

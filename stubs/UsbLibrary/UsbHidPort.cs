@@ -13,7 +13,6 @@ namespace UsbLibrary
         public event EventHandler OnSpecifiedDeviceArrived;
         public event EventHandler OnSpecifiedDeviceRemoved;
         public event DataRecievedEventHandler OnDataRecieved;
-        public event DataSendEventHandler OnDataSend;
 
         public int VendorId { get; set; }
 
@@ -32,7 +31,6 @@ namespace UsbLibrary
             if (specified_device == null)
                 return;
             specified_device.DataRecieved += (sender, args) => { if (OnDataRecieved != null) OnDataRecieved(sender, args); };
-            specified_device.DataSend += (sender, args) => { if (OnDataSend != null) OnDataSend(sender, args); };
             specified_device.OnDeviceRemoved += (sender, args) =>
             {
                 specified_device = null;
