@@ -1,6 +1,7 @@
-// Stand-in for the USB receiver itself, which can't be had here: an SN receiver (vendor 0x0F1B,
-// product 0x0333) whose input reports are the lines read from its input (one report a line, bytes
-// in hex, "00 00 00 01 02 00 22 C1 ...", byte [0] the report id) and whose output reports are
+// Stand-in for the USB receiver itself, which can't be had here: a receiver of vendor 0x0F1B and
+// product 0x0333 (the SN receiver), or the hex product id in RECEIVER_PRODUCT_ID (2000 for the SS
+// receiver), whose input reports are the lines read from its input (one report a line, bytes in
+// hex, "00 00 00 01 02 00 22 C1 ...", byte [0] the report id) and whose output reports are
 // written to its output as such lines. End of input means it was removed. It answers nothing.
 using System;
 using System.IO;
@@ -9,7 +10,8 @@ namespace UsbLibrary
 {
     public class Receiver
     {
-        public const int VendorId = 0x0F1B, ProductId = 0x0333;
+        public const int VendorId = 0x0F1B;
+        public static readonly int ProductId = Convert.ToInt32(Environment.GetEnvironmentVariable("RECEIVER_PRODUCT_ID") ?? "0333", 16);
         // 64 bytes after the report id, as a full-speed HID report.
         public const int ReportLength = 65;
 

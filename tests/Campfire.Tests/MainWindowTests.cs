@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Telnotro.Campfire;
 using Telnotro.Campfire.Properties;
+using Telnotro.Core.GUI;
 using Xunit;
 
 namespace Campfire.Tests
@@ -197,6 +198,59 @@ namespace Campfire.Tests
             }
             string zeros = string.Concat(Enumerable.Repeat(" 00", 59));
             Assert.Equal("00 02 05 00 41 23" + zeros + Environment.NewLine + "00 02 01 0A" + zeros + " 00 00" + Environment.NewLine, output.ToString());
+        }
+
+        [Fact]
+        public void ReportsReadBeforeTheWindowOpensShowOnceItDoes()
+        {
+            UsbLibrary.Receiver.Plugged = new UsbLibrary.Receiver(new StringReader(
+                "00 00 00 01 02 00 22 C1 33 40 0E 01 00 00 27 00 00 00 0B BC 10 30 05 98 39 00\n" +
+                "00 00 00 02 02 00 05 08 28 01 FC 98 00 6C 80 04 3C 00 02 07\n"), new StringWriter());
+            using (CampfireForm g = new CampfireForm())
+            {
+                for (int i = 0; i < 100 && UsbLibrary.Receiver.Plugged != null; i++)
+                    System.Threading.Thread.Sleep(50);
+                g.Show();
+                Application.DoEvents();
+                Assert.Contains(g.serialNumbersLV.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "3004");
+            }
+        }
+
+        [Fact]
+        public void SetNetworkIdMenuSendsTheLastPacketsIdAfterConfirmation()
+        {
+            StringWriter output = new StringWriter();
+            System.Threading.ManualResetEvent unplug = new System.Threading.ManualResetEvent(false);
+            UsbLibrary.Receiver.Plugged = new UsbLibrary.Receiver(new Unplugged(unplug), output);
+            byte[] packet = (byte[])PacketSN.FAKE_W_TMP.Clone();
+            packet[3] = 0x6A;   // destId
+            packet[4] = 0xBC;
+            decimal channel = 0, id = 0;
+            EventHandler answer = (s, e) =>
+            {
+                SetPanIDForm p = Application.OpenForms.OfType<SetPanIDForm>().FirstOrDefault(x => x.Visible);
+                NotifyForm n = Application.OpenForms.OfType<NotifyForm>().FirstOrDefault(x => x.Visible);
+                if (n != null)
+                    n.Controls.OfType<Button>().Single(b => b.Visible && b.Text == "Set ID").PerformClick();
+                else if (p != null && channel == 0)
+                {
+                    channel = ((NumericUpDown)p.Controls.Find("RFChanUD", true)[0]).Value;
+                    id = ((NumericUpDown)p.Controls.Find("SubnetUD", true)[0]).Value;
+                    ((Button)p.Controls.Find("OKbutton", true)[0]).PerformClick();
+                }
+            };
+            Application.Idle += answer;
+            using (CampfireForm g = new CampfireForm())
+            {
+                g.Show();
+                PacketSN.Build(packet, g, Now);
+                Menu(g, "Set Network ID...");
+                unplug.Set();
+            }
+            Application.Idle -= answer;
+            Assert.Equal(17, channel);
+            Assert.Equal(2748, id);
+            Assert.Equal("00 02 05 00 6A BC" + string.Concat(Enumerable.Repeat(" 00", 59)) + Environment.NewLine, output.ToString());
         }
 
         [Fact]

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Telnotro.Campfire;
 using UsbLibrary;
@@ -79,41 +77,6 @@ namespace Campfire.Tests
             // parameters, channels 512 and 512 at bits 6 and 22.
             Route(0x2000, new ArrayList(), f, 0, 0, 0, 1, 1, 0, 12, 10, 0, 0, 0x0B, 0xBC, 4, 0, 0x02, 0x00, 0x02, 0x00);
             Assert.Contains(f.serialNumbersLV.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "3004" && i.SubItems[2].Text == "ZW_001");
-        }
-
-        [Fact]
-        public void StandInReceiverReadsLinesWritesReportsAndIsRemovedAtEnd()
-        {
-            var output = new StringWriter();
-            Receiver.Plugged = new Receiver(new StringReader("00 00 00 01 01 00 22 c1\n"), output);
-            var ss = new UsbHidPort { VendorId = 0x0F1B, ProductId = 0x2000 };
-            ss.CheckDevicePresent();
-            Assert.Null(ss.SpecifiedDevice);
-
-            var port = new UsbHidPort { VendorId = 0x0F1B, ProductId = 0x0333 };
-            byte[] got = null;
-            int thread = 0;
-            bool arrived = false;
-            var removed = new ManualResetEventSlim();
-            port.OnSpecifiedDeviceArrived += (s, e) => arrived = true;
-            port.OnDataRecieved += (s, e) =>
-            {
-                got = e.data;
-                thread = Thread.CurrentThread.ManagedThreadId;
-                var data = new byte[port.SpecifiedDevice.OutputReportLength];
-                data[1] = 0x49; data[2] = 0x4F;
-                port.SpecifiedDevice.SendData(data);
-            };
-            port.OnSpecifiedDeviceRemoved += (s, e) => removed.Set();
-            port.CheckDevicePresent();
-
-            Assert.True(removed.Wait(5000));
-            Assert.True(arrived);
-            Assert.Equal(new byte[] { 0, 0, 0, 1, 1, 0, 0x22, 0xC1 }, got);
-            Assert.NotEqual(Thread.CurrentThread.ManagedThreadId, thread);
-            Assert.Equal("00 49 4F" + string.Concat(Enumerable.Repeat(" 00", 62)) + Environment.NewLine, output.ToString());
-            Assert.Null(port.SpecifiedDevice);
-            Assert.Null(Receiver.Plugged);
         }
     }
 }

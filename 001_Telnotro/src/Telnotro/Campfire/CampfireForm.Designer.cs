@@ -20,6 +20,7 @@ namespace Telnotro.Campfire
         private MenuItem plotPointsEnabledMenuItem;
         private MenuItem plotPointsMenuItem;
         private MenuItem emailMenuItem;
+        private MenuItem setNetworkIdMenuItem;
         private TabControl mainTabs;
         private TabPage serialNumbersTab;
         private TabPage slotsTab;
@@ -63,6 +64,7 @@ namespace Telnotro.Campfire
             plotPointsEnabledMenuItem = new MenuItem("Show plot p&oints", settingMenuItem_Click);
             plotPointsMenuItem = new MenuItem("Plot points...", plotPointsMenuItem_Click);
             emailMenuItem = new MenuItem("E-mail settings...", emailMenuItem_Click);
+            setNetworkIdMenuItem = new MenuItem("Set Network ID...", setNetworkIdMenuItem_Click);
             mainTabs = new TabControl();
             serialNumbersTab = new TabPage("Serial Numbers");
             slotsTab = new TabPage("Slots");
@@ -88,7 +90,7 @@ namespace Telnotro.Campfire
             fileMenuItem.MenuItems.Add(exitMenuItem);
             viewMenuItem.MenuItems.AddRange(new MenuItem[] {
                 useSIUnitsMenuItem, new MenuItem("-"), unitTabMenuItem, nodeTabMenuItem, realTabMenuItem, snRawTabMenuItem,
-                new MenuItem("-"), logToFileMenuItem, plotPointsEnabledMenuItem, plotPointsMenuItem, new MenuItem("-"), emailMenuItem });
+                new MenuItem("-"), logToFileMenuItem, plotPointsEnabledMenuItem, plotPointsMenuItem, new MenuItem("-"), emailMenuItem, setNetworkIdMenuItem });
             // 
             // list views
             // 

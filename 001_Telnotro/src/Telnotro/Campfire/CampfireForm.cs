@@ -302,6 +302,13 @@ namespace Telnotro.Campfire
             }
         }
 
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            // Reports read before the window existed are still queued.
+            ProcessReports();
+        }
+
         private void ProcessReports()
         {
             while (reportsQueue.Count > 0)
@@ -421,6 +428,13 @@ namespace Telnotro.Campfire
         private void emailMenuItem_Click(object sender, EventArgs e)
         {
             new Setup_Wizard.Wizard_Form().ShowDialog(this);
+        }
+
+        private void setNetworkIdMenuItem_Click(object sender, EventArgs e)
+        {
+            SetPanIDForm f = new SetPanIDForm();
+            f.InstanceRef = this;
+            f.ShowDialog(this);
         }
 
         private void exitMenuItem_Click(object sender, EventArgs e)
