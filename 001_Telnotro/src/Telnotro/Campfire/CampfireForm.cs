@@ -338,6 +338,10 @@ namespace Telnotro.Campfire
             device_tree = new NetworkTree(ref host);
         }
 
+        /// <summary>
+        /// Kept out of DoCommand and ProcessReports, which Mono could not compile with a reference
+        /// to the WPF tree in them.
+        /// </summary>
         private void UpdateCommandStatus(int slot, int finished)
         {
             device_tree.Update_Command_Status(slot, finished);
