@@ -59,17 +59,17 @@ namespace SimpleNET_Network_Tree
       alarm = ALARM;
       mark_for_removal = false;
 
-      // Only status strings longer than three characters are decoded; a shorter one leaves status
+      // Only status strings of at least seven characters are decoded; a shorter one leaves status
       // unset.
-      if (Status.Length > 3)
+      if (Status.Length > 6)
       {
-        // Takes the two characters starting at index 5 and parses them as a decimal number.
+        // Takes the two characters starting at index 5 and parses them as a hex number.
         Status = Status.Substring(5, 2);
 
         // Bit 0x02 of that number marks a node that is searching. For example, "03" gives 3 & 2 =
-        // 2, which means Searching. "01" gives 0, which means Normal. "12" gives 12 & 2 = 0, which
-        // also means Normal, because the digits are read as decimal.
-        int iTestBit = short.Parse(Status) & 0x02;
+        // 2, which means Searching. "01" gives 0, which means Normal. "12" gives 0x12 & 2 = 2,
+        // which also means Searching, because the digits are read as hex.
+        int iTestBit = short.Parse(Status, System.Globalization.NumberStyles.HexNumber) & 0x02;
 
         if (iTestBit > 0)
         {
@@ -890,6 +890,7 @@ namespace SimpleNET_Network_Tree
             // to be visited.
             if (campfire_ref.serialNumbersLV.Items[i].SubItems[12].Text.Equals(device.SerialNumber) || campfire_ref.serialNumbersLV.Items[i].SubItems[12].Text.Equals(device.Label))
             {
+                lock (Telnotro.Campfire.CampfireForm.device_tree.current_devices.SyncRoot)
                 foreach (SimpleNET_Device dev in Telnotro.Campfire.CampfireForm.device_tree.current_devices)
                 {
                     if (dev.SerialNumber.Equals(campfire_ref.serialNumbersLV.Items[i].SubItems[1].Text))
@@ -942,6 +943,7 @@ namespace SimpleNET_Network_Tree
       int slot_idx = Convert.ToInt32(slot_number);
       bool search_underway = false;
 
+      lock (Telnotro.Campfire.CampfireForm.device_tree.current_devices.SyncRoot)
       foreach(SimpleNET_Device device in Telnotro.Campfire.CampfireForm.device_tree.current_devices)
       {
         if(device.status == "Searching")
@@ -989,6 +991,7 @@ namespace SimpleNET_Network_Tree
       int slot_idx = Convert.ToInt32(slot_number);
       bool search_underway = false;
 
+      lock (Telnotro.Campfire.CampfireForm.device_tree.current_devices.SyncRoot)
       foreach (SimpleNET_Device device in Telnotro.Campfire.CampfireForm.device_tree.current_devices)
       {
         if (device.status == "Searching")
@@ -1044,7 +1047,7 @@ namespace SimpleNET_Network_Tree
 
       campfire_ref.serialNumbersLV.SuspendLayout();
       Telnotro.Campfire.SetLabelDialog f = new Telnotro.Campfire.SetLabelDialog();
-      if (!this.Label.Equals("<none>"))
+      if (!this.label.Equals("<none>"))
       {
         f.labelTB.Text = Label;
 
@@ -1091,10 +1094,11 @@ namespace SimpleNET_Network_Tree
       f.currentReadingLabel.Text = "Current reading = " + this.CurrentReadings;
 
       // Alarm limits are stored in the units they were saved with: alarm.Units is true for SI.
-      // They are converted for display into the units currently selected.
+      // Temperature limits are converted for display into the units currently selected; moisture
+      // is the same ratio in both.
       if (campfire_ref.useSIUnitsMenuItem.Checked)
       {
-          if ((!alarm.Units) && (alarm.Type != null))
+          if ((!alarm.Units) && (alarm.Type != null) && (this.ModelNumber != sSOIL_MOISTURE_ENDPOINT))
           {
               // A limit stored in Fahrenheit is shown in Celsius. For example, 77 becomes (77 -
               // 32) / 1.8 = 25.
@@ -1113,7 +1117,7 @@ namespace SimpleNET_Network_Tree
       }
       else
       {
-          if (alarm.Units)
+          if (alarm.Units && (this.ModelNumber != sSOIL_MOISTURE_ENDPOINT))
           {
               // A limit stored in Celsius is shown in Fahrenheit. For example, 25 becomes 1.8 * 25
               // + 32 = 77.

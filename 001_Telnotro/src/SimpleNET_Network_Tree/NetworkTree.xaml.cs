@@ -80,6 +80,7 @@ namespace SimpleNET_Network_Tree {
             // SlotNumber is held as a string, so the slot is compared in its decimal text form,
             // e.g. 7 becomes "7".
             string  slot = Convert.ToString( slotNumber );
+            lock( current_devices.SyncRoot )
             foreach (SimpleNET_Device entry in current_devices)
             {
                 if (entry.SlotNumber.Equals(slot))
@@ -107,6 +108,7 @@ namespace SimpleNET_Network_Tree {
 
         public void Update_Device_Info( string serialNumber, string status )
         {
+            lock( current_devices.SyncRoot )
             foreach( SimpleNET_Device entry in current_devices )
             {
                 if( entry.SerialNumber.Equals( serialNumber ) )
@@ -145,6 +147,7 @@ namespace SimpleNET_Network_Tree {
         /// </summary>
         public void Update_Device_Info( params string[] column_struct )
         {
+            lock( current_devices.SyncRoot )
             foreach( SimpleNET_Device entry in current_devices ) {
                 // Check correct device
                 if( entry.SerialNumber.Equals( column_struct[1] ) ) {
@@ -172,14 +175,14 @@ namespace SimpleNET_Network_Tree {
                     // Bound Status
                     string status = entry.Status = column_struct[14];
 
-                    // A status longer than three characters must still hold at least seven, since
-                    // two characters are taken from index 5; e.g. "0x000102" gives "02".
-                    if( status.Length > 3 ) {
+                    // Only a status of at least seven characters is decoded, since two characters
+                    // are taken from index 5; e.g. "0x000102" gives "02".
+                    if( status.Length > 6 ) {
                         status = status.Substring( 5, 2 );
 
-                        // The two characters are parsed as decimal, not hex, so "02" becomes 2 and
-                        // sets the search bit.
-                        int stat = Int16.Parse( status );
+                        // The two characters are parsed as hex, so "02" becomes 2 and sets the
+                        // search bit.
+                        int stat = Int16.Parse( status, System.Globalization.NumberStyles.HexNumber );
                         int bit;
 
                         // Test Search Bit
@@ -207,7 +210,7 @@ namespace SimpleNET_Network_Tree {
                     // when in alarm. A steady state sends nothing again.
                     if( !entry.Alarm.InAlarm ) // If we're not in alarm then...
                     {
-                        if( entry.Alarm.CheckAlarm( entry.CurrentReadings, Telnotro.Campfire.CampfireForm.GetUnits( ) ) ) // ...check for alarm and...
+                        if( entry.Alarm.CheckAlarm( entry.CurrentReadings, entry.ModelNumber == "W-SMC" ? entry.Alarm.Units : Telnotro.Campfire.CampfireForm.GetUnits( ) ) ) // ...check for alarm and...
                         {
                             // Passing this forces the rebuild even when auto refresh is off, so a
                             // trip or clear always reaches the tree.
@@ -231,7 +234,7 @@ namespace SimpleNET_Network_Tree {
                     } 
                     else // if in alarm presently then...
                     {
-                        if( !entry.Alarm.CheckAlarm( entry.CurrentReadings, Telnotro.Campfire.CampfireForm.GetUnits( ) ) ) // and if we've cleared..
+                        if( !entry.Alarm.CheckAlarm( entry.CurrentReadings, entry.ModelNumber == "W-SMC" ? entry.Alarm.Units : Telnotro.Campfire.CampfireForm.GetUnits( ) ) ) // and if we've cleared..
                         {
                             UpdateTree( this );
                             if( entry.Alarm.Send_Email ) // ...send e-mail or..
@@ -257,7 +260,9 @@ namespace SimpleNET_Network_Tree {
         [STAThread]
         private void b_worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // clean up any devices that were removed
+            // clean up any devices that were removed; the UI thread walks current_devices under the
+            // same lock
+            lock (current_devices.SyncRoot)
             for (int i = current_devices.Count - 1; i >= 0; --i)
             {
                 // Walks backwards so removing an entry does not shift the ones still to be
@@ -320,7 +325,8 @@ namespace SimpleNET_Network_Tree {
         public void UpdateTree( object caller ) {
             // The control itself always refreshes; other callers only when auto refresh is on.
             // Compares the full type name, so renaming the class or namespace breaks this test.
-            if( caller.GetType().ToString().Equals( "SimpleNET_Network_Tree.NetworkTree" ) || auto_refresh ) {
+            // A rebuild still running is not started again; the next update rebuilds the tree.
+            if( ( caller.GetType().ToString().Equals( "SimpleNET_Network_Tree.NetworkTree" ) || auto_refresh ) && !b_worker.IsBusy ) {
                 // clear the list to force a .NET control refresh (hence the tree-populating thread).
                 DeviceTree.ItemsSource = null;
                 refrestTreeButton.IsEnabled = false;

@@ -353,6 +353,7 @@ namespace Telnotro.Campfire
         private void UpdateTree(string[] arr)
         {
             bool found = false;
+            lock (device_tree.current_devices.SyncRoot)
             foreach (SimpleNET_Device device in device_tree.current_devices)
             {
                 if (device.SerialNumber == arr[1]) found = true;
@@ -367,6 +368,7 @@ namespace Telnotro.Campfire
                     alarm.Send_Email = info.SENDEMAIL;
                     alarm.Audible_Alarm = info.AUDIBLEALARM;
                 }
+                lock (device_tree.current_devices.SyncRoot)
                 device_tree.current_devices.Add(new SimpleNET_Device(arr[0], arr[1], arr[16], arr[13], arr[14], "",
                     arr[2], arr[5], arr[4], arr[6], "Idle", this, alarm));
             }
