@@ -186,7 +186,7 @@ namespace Telnotro.Core
             {
                 // stream[ byte to shift over from ] >> [ amount to keep ]
                 //   >> [ bits to keep from byte ( bit location is way after 8 ) ]
-                retVal |= (ulong)(Get1Bit(inStream[((inBitLoc + inBits - 1 - i) / 8)],
+                retVal |= ((ulong)Get1Bit(inStream[((inBitLoc + inBits - 1 - i) / 8)],
                     (byte)(7 - ((inBitLoc + inBits - 1 - i) % 8))) << (int)i);
             }
 

@@ -450,6 +450,8 @@ namespace Telnotro.Graphing
 
 				CalcBaseBounds();
 			}
+			else
+				InitSeriesChannelData();
 		}
 
 		~LGSeries()		//destructor
@@ -539,10 +541,14 @@ namespace Telnotro.Graphing
 			if(current >= mNumPoints - 1)
 			{
 				current = mNumPoints - 1;
+				if(current > 0 && Math.Abs(x[current] - time) > Math.Abs(x[current-1] - time))
+					current--;
 			}
 			else if(current <= 0)
 			{
 				current = 0;
+				if(Math.Abs(x[current] - time) > Math.Abs(x[current+1] - time))
+					current++;
 			}
 			else if(Math.Abs(x[current]- time) > 
 				Math.Abs(x[current+1] - time))

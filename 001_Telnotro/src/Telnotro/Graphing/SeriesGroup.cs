@@ -144,7 +144,7 @@ namespace Telnotro.Graphing
 			if (LowestTimeInMap(ioMap, out lowest)) {
 				// Only the series whose current point carries the lowest time has a value at this
 				// position.
-				if (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries])) {
+				if (((int) ioMap.locA[inSeries] < GetSeriesAtIndex(inSeries).GetNumPoints()) && (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries]))) {
 					return GetSeriesAtIndex(inSeries).GetValueAtIndex((int)ioMap.locA[inSeries], inChan);
 				} else {
 					return -1d;
@@ -182,7 +182,7 @@ namespace Telnotro.Graphing
 					return false;
 				}
 			} else {
-				return true;
+				return false;
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace Telnotro.Graphing
 						}
 					}
 				}
-				++ioMap.groupLoc;
+				--ioMap.groupLoc;
 			} else {
 				return false;
 			}
@@ -291,7 +291,8 @@ namespace Telnotro.Graphing
 				}
 			}
 			while ((int) ioMap.groupLoc < inIndex) {
-				IncrementMap(ioMap);
+				if (!IncrementMap(ioMap))
+					break;
 			}
 		}
 

@@ -568,7 +568,7 @@ namespace Telnotro.Graphing
                 else
                     newSeries.ShowPoints = true;
             }
-            if (searchStr == "LI")
+            if (inUnit == "LI")
             {
                 newSeries.mStepFlag = true;
             }

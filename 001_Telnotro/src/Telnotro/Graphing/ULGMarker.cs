@@ -612,7 +612,7 @@ namespace Telnotro.Graphing
             else if ((interval >= TINT[(ushort)TI.TI_01_MON]) && (interval <= TINT[(ushort)TI.TI_01_YER]))
                 time = new DateTime(
                     time.Year,
-                    (1 + (((time.Month - 1) / (int)(interval / TINT[(ushort)TI.TI_01_MON])) * (int)(interval / TINT[(ushort)TI.TI_01_MON]))),
+                    (1 + (((time.Month - 1) / (int)Math.Round(interval / TINT[(ushort)TI.TI_01_MON])) * (int)Math.Round(interval / TINT[(ushort)TI.TI_01_MON]))),
                     time.Day,
                     time.Hour,
                     time.Minute,
@@ -694,6 +694,9 @@ namespace Telnotro.Graphing
             double insec; // in seconds
             DateTime time;
 
+            // Rounding before the split lets a fraction that rounds up to a whole second carry
+            // into the minute.
+            RoundTime(ref inTime);
             DateTimePartSec(inTime, out dw1, out dw2);
             time = ULGHelp.DoubleToDateTime(dw1);
 
@@ -711,7 +714,7 @@ namespace Telnotro.Graphing
                 double msecs = (double)(double)((double)dw2);
                 insec = secs + msecs;
 
-                // A fraction that rounds up to 1 at second 59 reaches 60 and throws here.
+                // The time was rounded before the split, so the fraction stays below 1.
                 if (insec >= 60.0) throw new Exception("Internal Error: Too many seconds");
 
                 string servStr;
@@ -744,6 +747,7 @@ namespace Telnotro.Graphing
             double insec;      // in seconds
             DateTime time;
 
+            RoundTime(ref inTime);
             DateTimePartSec(inTime, out dw1, out dw2);
             time = ULGHelp.DoubleToDateTime(dw1);
 
@@ -751,7 +755,7 @@ namespace Telnotro.Graphing
             if (retStr.EndsWith("ss"))
             {
                 RoundTime(ref dw2);
-                insec = dw1 % 60;
+                insec = dw1 % 60 + dw2;
 
                 if (insec >= 60.0) throw new Exception("Internal Error: Too many seconds");
 
