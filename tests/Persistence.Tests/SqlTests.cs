@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Telnotro.Cumulous.Persistence;
 using Telnotro.Cumulous.Persistence.Pocos;
+using Telnotro.Cumulous.Persistence.Sql.Domain;
 using Telnotro.Cumulous.Persistence.Sql.Util;
 using Xunit;
 
@@ -139,6 +140,76 @@ namespace Persistence.Tests
             }
             File.Delete(file);
         }
+
+        [Fact]
+        public void SensorWithAnEmptyTagListIsStoredWithoutTags()
+        {
+            string r = Db.U(), desc = "NoTag " + r;
+            var s = Db.Sensor("N" + r, "1", "Temperature", "G", 5);
+            s.GroupTags = new ArrayList();
+            Db.Insert(desc, 1, Db.Device("N" + r, s));
+            Assert.Equal("N[1()=5]", Db.Summary((SimpleDeployment)Db.Get(desc).Deployments[0], r));
+        }
+
+        [Fact]
+        public void FailedTableCheckIsRepeatedOnTheNextInsert()
+        {
+            string r = Db.U(), desc = "Check " + r, db = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "campfire.db3"), kept = db + "." + r;
+            Db.Insert(desc, 1);
+            File.Move(db, kept);
+            try
+            {
+                File.WriteAllText(db, new string('x', 4096));
+                var req = new InsertObservationRequest { ResetFactory = true, Deployment = new SimpleDeployment { Description = desc, ActivateAt = 1, Devices = new ArrayList() } };
+                Assert.ThrowsAny<Exception>(() => Db.F.InsertObservation().InsertObservation(req));
+                // An empty file now: the check runs again and makes the tables.
+                File.Delete(db);
+                Db.Insert(desc, 1);
+                Assert.Single(Db.Capabilities(desc));
+            }
+            finally
+            {
+                File.Delete(db);
+                File.Move(kept, db);
+            }
+        }
+
+        [Fact]
+        public void UnixTimeOfUtcAndLocalTimesAgreeWithTheClockUnderAnOffset()
+        {
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var utc = new DateTime(2020, 7, 1, 0, 0, 0, DateTimeKind.Utc);
+                Assert.Equal(1593561600L, DateTimeHelper.getUnixTime(utc));
+                Assert.Equal(1593561600L, DateTimeHelper.getUnixTime(utc.ToLocalTime()));
+                Assert.InRange(DateTimeHelper.getUnixTime(DateTime.UtcNow) - DateTimeHelper.getUnixTime(), -1, 0);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        public static IEnumerable<object[]> DomainTypes()
+        {
+            return typeof(Deployments).Assembly.GetTypes().Where(t => t.Namespace == typeof(Deployments).Namespace).Select(t => new object[] { t });
+        }
+
+        // Rows are equal by their stored id; unsaved ones (id 0) only to themselves.
+        [Theory, MemberData(nameof(DomainTypes))]
+        public void DomainRowsAreEqualByStoredId(Type type)
+        {
+            Func<long, object> row = id => { object o = Activator.CreateInstance(type); type.GetProperty("Id").SetValue(o, id); return o; };
+            object a = row(1), b = row(2);
+            Assert.NotEqual(a, b);
+            Assert.Equal(a, row(1));
+            Assert.Equal(2, new HashSet<object> { a, b, row(1) }.Count);
+            Assert.NotEqual(row(0), row(0));
+        }
     }
 
     public class GetObservationFilterTests : IClassFixture<GetObservationFilterTests.Data>
@@ -183,7 +254,7 @@ namespace Persistence.Tests
             yield return c("A[1(G1)=30;2(G2)=] B[1(G1)=]", (r, q) => q.TimePeriod = Time("after", 2000, 0));
             yield return c("A[1(G1)=10;2(G2)=40] B[1(G1)=0]", (r, q) => q.TimePeriod = Time("BEFORE", 0, 2000));
             yield return c(all, (r, q) => q.TimePeriod = Time("Around", 0, 0));
-            // Comparison filters touch only the sensor they name ("serial-subserial", any case); 0 means no bound.
+            // Comparison filters touch only the sensor they name ("serial-subserial", any case).
             yield return c("A[1(G1)=20;2(G2)=40] B[1(G1)=0,50]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "EqualTo", 20, false) });
             yield return c("A[1(G1)=10,30;2(G2)=40] B[1(G1)=0,50]", (r, q) => q.Filters = new[] { Cmp("a" + r.ToUpperInvariant() + "-1", "NotEqualTo", 20) });
             yield return c("A[1(G1)=10;2(G2)=40] B[1(G1)=0,50]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "LessThan", 20) });
@@ -191,7 +262,9 @@ namespace Persistence.Tests
             yield return c("A[1(G1)=10,20;2(G2)=40] B[1(G1)=0,50]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "LessThanOrEqualTo", 20) });
             yield return c("A[1(G1)=20,30;2(G2)=40] B[1(G1)=0,50]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "GreaterThanOrEqualTo", 20, false) });
             yield return c("A[1(G1)=10,20;2(G2)=40] B[1(G1)=]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "Between", 10, true, 20), Cmp("B" + r + "-1", "Null", 0) });
-            yield return c(all, (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "GreaterThan", 0), Cmp("B" + r + "-1", "EqualTo", 0), Cmp("A" + r + "-1", "Between", 10) });
+            // 0 is a bound like any other.
+            yield return c("A[1(G1)=10,20,30;2(G2)=40] B[1(G1)=0]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "GreaterThan", 0), Cmp("B" + r + "-1", "EqualTo", 0) });
+            yield return c("A[1(G1)=;2(G2)=40] B[1(G1)=0]", (r, q) => q.Filters = new[] { Cmp("A" + r + "-1", "LessThan", 0), Cmp("B" + r + "-1", "Between", 0, true, 10) });
         }
 
         [Theory, MemberData(nameof(Cases))]

@@ -42,7 +42,9 @@ namespace Telnotro.Cumulous.Persistence.Sql
                 }
                 catch (Exception e)
                 {
-                    // Rethrowing with throw e resets the stack trace to this line.
+                    // The next call builds the factory again and repeats the check. Rethrowing
+                    // with throw e resets the stack trace to this line.
+                    factory = null;
                     throw e;
                 }
                 finally

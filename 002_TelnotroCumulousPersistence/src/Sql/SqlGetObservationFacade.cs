@@ -46,6 +46,8 @@ namespace Telnotro.Cumulous.Persistence.Sql
 				}
 				catch (Exception ex)
 				{
+					// The next call builds the factory again and repeats the check.
+					factory = null;
 					throw ex;
 				}
 				finally
@@ -253,88 +255,68 @@ namespace Telnotro.Cumulous.Persistence.Sql
 										{
 											if (comp.Operator.Equals(ComparisonFilter.EQUAL_TO, StringComparison.OrdinalIgnoreCase))
 											{
-												// A value of 0 skips the comparison, so a filter
-												// against exactly zero adds no condition.
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue = " + comp.Value + " ";
-													}
-													else
-													{
-														obsQuery += "and o.Value = " + comp.Value + " ";
-													}
+													obsQuery += "and o.RawValue = " + comp.Value + " ";
+												}
+												else
+												{
+													obsQuery += "and o.Value = " + comp.Value + " ";
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.NOT_EQUAL_TO, StringComparison.OrdinalIgnoreCase))
 											{
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue != " + comp.Value + " ";	
-													}
-													else
-													{
-														obsQuery += "and o.Value != " + comp.Value + " ";	
-													}
+													obsQuery += "and o.RawValue != " + comp.Value + " ";	
+												}
+												else
+												{
+													obsQuery += "and o.Value != " + comp.Value + " ";	
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.LESS_THAN, StringComparison.OrdinalIgnoreCase))
 											{
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue < " + comp.Value + " ";	
-													}
-													else
-													{
-														obsQuery += "and o.Value < " + comp.Value + " ";	
-													}
+													obsQuery += "and o.RawValue < " + comp.Value + " ";	
+												}
+												else
+												{
+													obsQuery += "and o.Value < " + comp.Value + " ";	
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.GREATER_THAN, StringComparison.OrdinalIgnoreCase))
 											{
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue > " + comp.Value + " ";	
-													}
-													else
-													{
-														obsQuery += "and o.Value > " + comp.Value + " ";	
-													}
+													obsQuery += "and o.RawValue > " + comp.Value + " ";	
+												}
+												else
+												{
+													obsQuery += "and o.Value > " + comp.Value + " ";	
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.LESS_THAN_OR_EQUAL_TO, StringComparison.OrdinalIgnoreCase))
 											{
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue <= " + comp.Value + " ";	
-													}
-													else
-													{
-														obsQuery += "and o.Value <= " + comp.Value + " ";	
-													}
+													obsQuery += "and o.RawValue <= " + comp.Value + " ";	
+												}
+												else
+												{
+													obsQuery += "and o.Value <= " + comp.Value + " ";	
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.GREATER_THAN_OR_EQUAL_TO, StringComparison.OrdinalIgnoreCase))
 											{
-												if (comp.Value != 0)
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue >= " + comp.Value + " ";	
-													}
-													else
-													{
-														obsQuery += "and o.Value >= " + comp.Value + " ";	
-													}
+													obsQuery += "and o.RawValue >= " + comp.Value + " ";	
+												}
+												else
+												{
+													obsQuery += "and o.Value >= " + comp.Value + " ";	
 												}
 											}
 											else if (comp.Operator.Equals(ComparisonFilter.NULL, StringComparison.OrdinalIgnoreCase))
@@ -350,18 +332,14 @@ namespace Telnotro.Cumulous.Persistence.Sql
 											}										
 											else if (comp.Operator.Equals(ComparisonFilter.BETWEEN, StringComparison.OrdinalIgnoreCase))
 											{
-												// "Between" needs both bounds to be non-zero, and
-												// the SQL between includes both ends.
-												if ((comp.Value != 0) && (comp.ValueUpper != 0))
+												// The SQL between includes both ends.
+												if (comp.UseRaw == true)
 												{
-													if (comp.UseRaw == true)
-													{
-														obsQuery += "and o.RawValue between " + comp.Value + " and " + comp.ValueUpper + " ";
-													}
-													else
-													{
-														obsQuery += "and o.Value between " + comp.Value + " and " + comp.ValueUpper + " ";
-													}
+													obsQuery += "and o.RawValue between " + comp.Value + " and " + comp.ValueUpper + " ";
+												}
+												else
+												{
+													obsQuery += "and o.Value between " + comp.Value + " and " + comp.ValueUpper + " ";
 												}
 											}
 										}

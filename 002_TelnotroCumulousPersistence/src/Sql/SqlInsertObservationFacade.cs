@@ -22,7 +22,8 @@ namespace Telnotro.Cumulous.Persistence.Sql
     {
         /// <summary>
         /// The session factory and configuration are static, so they are shared by every instance
-        /// and built only once per process unless a request asks for a reset.
+        /// and built only once per process unless a request asks for a reset or the table check
+        /// fails.
         /// </summary>
         protected static ISessionFactory factory = null;
         protected static Configuration config = null;
@@ -54,13 +55,16 @@ namespace Telnotro.Cumulous.Persistence.Sql
                 }
                 catch (Exception e)
                 {
+                    // The next call builds the factory again and repeats the check.
+                    factory = null;
                     throw e;
                 }
                 finally
                 {
-                    // If OpenSession threw, session is still null at this point and Close would
-                    // raise a NullReferenceException that replaces the original error.
-                    session.Close();
+                    if (session != null && session.IsOpen)
+                    {
+                        session.Close();
+                    }
                 }
             }
             
@@ -515,8 +519,8 @@ namespace Telnotro.Cumulous.Persistence.Sql
                             }
 
                             // Only the first group tag in the list is stored; any further tags are
-                            // not read. A non-null but empty list makes the index throw.
-                            if (sensor.GroupTags != null)
+                            // not read. A null or empty list stores no tag.
+                            if (sensor.GroupTags != null && sensor.GroupTags.Count > 0)
                             {
                                 SimpleGroupTag newGroup = (SimpleGroupTag)sensor.GroupTags[0];
 
@@ -587,7 +591,10 @@ namespace Telnotro.Cumulous.Persistence.Sql
             }
             finally
             {
-                session.Close();
+                if (session != null && session.IsOpen)
+                {
+                    session.Close();
+                }
             }
         }
     }

@@ -183,15 +183,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				return false;
 
 			DeploymentDeviceSensors castObj = (DeploymentDeviceSensors) obj;
-			// Equality compares hash codes, and the hash depends only on the type, so any two
-			// instances of this type are equal.
-			return castObj.GetHashCode() == this.GetHashCode();
+			// Equal when both carry the same stored id; an unsaved instance (id 0) equals only itself.
+			return this.Id != 0 && castObj.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
-		    // Every instance gives the same hash code, so all of them land in one hash bucket.
-		    return this.GetType().FullName.GetHashCode();	
+		    // Follows the id, so instances equal by id share a hash.
+		    return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();	
 		}
 
 		#endregion

@@ -178,15 +178,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				return false;
 
 			DeploymentDevices castObj = (DeploymentDevices) obj;
-			// Any two instances of this type compare equal, because the hash comes from the type
-			// name alone.
-			return castObj.GetHashCode() == this.GetHashCode();
+			// Equal when both carry the same stored id; an unsaved instance (id 0) equals only itself.
+			return this.Id != 0 && castObj.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
-		    // The hash is the same for all instances of the type.
-		    return this.GetType().FullName.GetHashCode();	
+		    // Follows the id, so instances equal by id share a hash.
+		    return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();	
 		}
 
 		#endregion

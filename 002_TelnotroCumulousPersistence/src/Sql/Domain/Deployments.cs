@@ -121,21 +121,22 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain {
 		public virtual void MarkAsDeleted() { _isDeleted = true; _isChanged = true; }
 
 		/// <summary>
-		/// Any two Deployments instances are equal, because the hash comes only from the type name.
+		/// Two Deployments are equal when they carry the same stored id; an unsaved one (id 0) equals
+		/// only itself.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
 			if(ReferenceEquals(this, obj)) return true;
 			 if(obj == null || obj.GetType() != this.GetType()) return false;
 			var t = (Deployments)obj;
-			return t.GetHashCode() == this.GetHashCode();
+			return this.Id != 0 && t.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
 #pragma warning disable RECS0025 // Non-readonly field referenced in 'GetHashCode()'
-			// Every Deployments gets the same hash, so hashed sets hold at most one of them.
-			return this.GetType().FullName.GetHashCode();
+			// Follows the id, so Deployments equal by id share a hash.
+			return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();
 #pragma warning restore RECS0025 // Non-readonly field referenced in 'GetHashCode()'
 		}
 	}

@@ -223,14 +223,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				return false;
 
 			Devices that = (Devices)obj;
-			if (this.GetHashCode() == that.GetHashCode())
+			if (this.Id != 0 && this.Id == that.Id)
 				return true;
 			return false;
 		}
 
 		public override int GetHashCode()
 		{
-			return this.GetType().FullName.GetHashCode();
+			return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();
 		}
 		
 		#endregion

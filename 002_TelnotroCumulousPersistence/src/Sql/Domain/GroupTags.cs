@@ -92,21 +92,22 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain {
 		public virtual void MarkAsDeleted() { _isDeleted = true; _isChanged = true; }
 
 		/// <summary>
-		/// All GroupTags compare equal, since the hash depends only on the type name.
+		/// Two GroupTags are equal when they carry the same stored id; an unsaved one (id 0) equals
+		/// only itself.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
 			if(ReferenceEquals(this, obj)) return true;
 			 if(obj == null || obj.GetType() != this.GetType()) return false;
 			var t = (GroupTags)obj;
-			return t.GetHashCode() == this.GetHashCode();
+			return this.Id != 0 && t.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
 #pragma warning disable RECS0025 // Non-readonly field referenced in 'GetHashCode()'
-			// Identical for every instance, so hashed collections keep at most one GroupTags.
-			return this.GetType().FullName.GetHashCode();
+			// Follows the id, so GroupTags equal by id share a hash.
+			return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();
 #pragma warning restore RECS0025 // Non-readonly field referenced in 'GetHashCode()'
 		}
 	}

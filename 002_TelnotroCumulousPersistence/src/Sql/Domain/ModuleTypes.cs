@@ -155,14 +155,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				return false;
 
 			ModuleTypes castObj = (ModuleTypes) obj;
-			// Equal whenever the types match, because GetHashCode depends only on the type.
-			return castObj.GetHashCode() == this.GetHashCode();
+			// Equal when both carry the same stored id; an unsaved instance (id 0) equals only itself.
+			return this.Id != 0 && castObj.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
-		    // The same constant is used for all instances.
-		    return this.GetType().FullName.GetHashCode();	
+		    // Follows the id, so instances equal by id share a hash.
+		    return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();	
 		}
 
 		#endregion

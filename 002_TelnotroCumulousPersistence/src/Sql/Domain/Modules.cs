@@ -211,14 +211,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				return false;
 
 			Modules that = (Modules)obj;
-			if (this.GetHashCode() == that.GetHashCode())
+			if (this.Id != 0 && this.Id == that.Id)
 				return true;
 			return false;
 		}
 
 		public override int GetHashCode()
 		{
-			return this.GetType().FullName.GetHashCode();
+			return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();
 		}
 		
 		#endregion

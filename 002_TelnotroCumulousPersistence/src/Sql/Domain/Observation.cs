@@ -229,8 +229,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
         #region Equals & GetHashCode Methods
 
         /// <summary>
-        /// Equality depends only on type, since the hash below comes from the type name; any two
-        /// Observations compare equal regardless of Id or values.
+        /// Two Observations are equal when they carry the same stored Id; an unsaved one (Id 0)
+        /// equals only itself.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -244,15 +244,14 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
             }
             Observation castObj = (Observation)obj;
 
-            return (castObj.GetHashCode() == this.GetHashCode());
+            return (this.Id != 0) && (castObj.Id == this.Id);
         }
         /// <summary>
-        /// Every instance of the same type has the same hash, so hash-based collections place all
-        /// observations in one bucket.
+        /// The hash follows the Id, so observations equal by Id share a hash.
         /// </summary>
         public override int GetHashCode()
         {
-            return (this.GetType().FullName).GetHashCode();
+            return (this.GetType().FullName).GetHashCode() ^ this.Id.GetHashCode();
         }
         #endregion
 

@@ -150,23 +150,22 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain {
 		public virtual void MarkAsDeleted() { _isDeleted = true; _isChanged = true; }
 
 		/// <summary>
-		/// Equality goes through GetHashCode, which depends only on the type name, so any two
-		/// Positions compare equal whatever their Id.
+		/// Two Positions are equal when they carry the same stored id; an unsaved one (id 0) equals
+		/// only itself.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
 			if(ReferenceEquals(this, obj)) return true;
 			 if(obj == null || obj.GetType() != this.GetType()) return false;
 			var t = (Positions)obj;
-			return t.GetHashCode() == this.GetHashCode();
+			return this.Id != 0 && t.Id == this.Id;
 		}
 
 		public override int GetHashCode()
 		{
 #pragma warning disable RECS0025 // Non-readonly field referenced in 'GetHashCode()'
-			// The same value for every instance of a type, so hashed collections put all of them
-			// in one bucket.
-			return this.GetType().FullName.GetHashCode();
+			// Follows the id, so Positions equal by id share a hash.
+			return this.GetType().FullName.GetHashCode() ^ this.Id.GetHashCode();
 #pragma warning restore RECS0025 // Non-readonly field referenced in 'GetHashCode()'
 		}
 	}

@@ -18,9 +18,9 @@ namespace Telnotro.Cumulous.Persistence.Sql.Util
 
 		public static long getUnixTime(DateTime time)
 		{
-			// The epoch here is converted to local time, so the result depends on the kind of the
-			// argument and the machine's offset.
-			TimeSpan span = (time - new DateTime(1970, 1, 1).ToLocalTime());
+			// A local or unspecified time is taken as local and converted to UTC first, so the
+			// result matches the parameterless overload.
+			TimeSpan span = (time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc));
             return (long)span.TotalSeconds;
 		}
 
