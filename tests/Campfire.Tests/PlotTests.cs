@@ -121,6 +121,21 @@ namespace Campfire.Tests
         }
 
         [Fact]
+        public void TitleKeepsTheFontItIsGiven()
+        {
+            using (PlotControl c = NewPlot())
+            {
+                LGTitle title = null;
+                for (int i = 0; i < c.plotViewState.view.GetNumPanes(); i++)
+                    title = c.plotViewState.view.GetPaneAtIndex(i) as LGTitle ?? title;
+                Font font = new Font("Arial", 20, FontStyle.Italic);
+                title.SetFont(font);
+                Draw(c);
+                Assert.Same(font, title.GetFont());
+            }
+        }
+
+        [Fact]
         public void ContextMenuActions()
         {
             using (PlotControl c = NewPlot())

@@ -107,6 +107,11 @@ namespace Telnotro.Campfire
 				{
 					components.Dispose();
 				}
+				// Release the back buffer OnPaint draws into.
+				if (osg != null)
+					osg.Dispose();
+				if (osi != null)
+					osi.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -825,7 +830,7 @@ namespace Telnotro.Campfire
 
 			g1 = Graphics.FromImage(mf);
 			plotViewState.view.GlobalSelect(null, false);
-			DrawPlot(g1, this.Bounds);
+			DrawPlot(g1, this.ClientRectangle);
 			g1.Dispose();
 
 			return mf;
@@ -844,7 +849,7 @@ namespace Telnotro.Campfire
 
 			g1 = Graphics.FromImage(mf);
 			plotViewState.view.GlobalSelect(null, false);
-			DrawPlot(g1, this.Bounds);      
+			DrawPlot(g1, this.ClientRectangle);      
 			g1.Dispose();
 
 			// The handle is opened through user32 directly because it is an enhanced metafile
@@ -852,7 +857,10 @@ namespace Telnotro.Campfire
 			IntPtr hwnd = this.Handle;
 			// Open the clipboard for the main window
 			if (!Win32.OpenClipboard(hwnd))
+			{
+				mf.Dispose();
 				return;
+			}
 
 			// Empty the clipboard
 			Win32.EmptyClipboard();
@@ -865,6 +873,8 @@ namespace Telnotro.Campfire
 
 			// Close the clipboard
 			Win32.CloseClipboard();
+			// The clipboard now owns the metafile handle; only the Metafile object is released.
+			mf.Dispose();
 		}
 
 		// Use GDI+ to render the metafile to a bitmap. Returns the bitmap.
@@ -959,7 +969,9 @@ namespace Telnotro.Campfire
 
 		private void CopyPlotMenuItem_Click(object sender, System.EventArgs e)
 		{
-			System.Windows.Forms.Clipboard.SetDataObject(GetBitmap(), true);
+			// Copying puts the image data itself on the clipboard, so the bitmap can go at once.
+			using (Bitmap b = GetBitmap())
+				System.Windows.Forms.Clipboard.SetDataObject(b, true);
 		}
 
 		private void CopyPlotAsMetaFileMenuItem_Click(object sender, System.EventArgs e)
@@ -972,7 +984,8 @@ namespace Telnotro.Campfire
 			SaveFileDialog dlg = new SaveFileDialog();
 			dlg.Filter = "PNG Image (*.png)|*.png|Bitmap Image (*.bmp)|*.bmp";
 			if (dlg.ShowDialog() == DialogResult.OK)
-				GetBitmap().Save(dlg.FileName, dlg.FilterIndex == 2 ? ImageFormat.Bmp : ImageFormat.Png);
+				using (Bitmap b = GetBitmap())
+					b.Save(dlg.FileName, dlg.FilterIndex == 2 ? ImageFormat.Bmp : ImageFormat.Png);
 		}
 
 		#region PopupMenu Handlers

@@ -177,11 +177,10 @@ namespace Telnotro.Graphing
                         if (ser.mLinesFlag && ser.ShowPoints == false && ser.GetNumPoints() != 1)
                         {
                             LGApplyLineStyle(ser.mLineStyle);
-                            // The x coordinate here is labelsPR.left times WidthSign, unlike the
-                            // LineTo end, which adds an offset.
-                            LGMoveTo(labelsPR.left * WidthSign(), labelsPR.top + (12 + i * height) * HeightSign());
+                            // The sample runs from labelsPR.left to 10 pixels inward.
+                            LGMoveTo(labelsPR.left, labelsPR.top + (12 + i * height) * HeightSign());
                             LGLineTo(labelsPR.left + 10 * WidthSign(), labelsPR.top + (12 + i * height) * HeightSign());
-                            LGMoveTo(labelsPR.left * WidthSign(), labelsPR.top + (12 + i * height + 1) * HeightSign());
+                            LGMoveTo(labelsPR.left, labelsPR.top + (12 + i * height + 1) * HeightSign());
                             LGLineTo(labelsPR.left + 10 * WidthSign(), labelsPR.top + (12 + i * height + 1) * HeightSign());
                             LGRestoreLineStyle();
                         }

@@ -391,10 +391,11 @@ namespace Telnotro.Graphing
       // DirectionVertical. String height and width swap roles in the offsets because the text runs
       // down the axis.
       g.RotateTransform(180f);
-      g.DrawString(inString, mFont, mBrush,
-        - LGStringHeight(inString) / 2 * WidthSign(),
-        - LGStringWidth(inString) / 2 * HeightSign(),
-        new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
+      using (System.Drawing.StringFormat format = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical))
+        g.DrawString(inString, mFont, mBrush,
+          - LGStringHeight(inString) / 2 * WidthSign(),
+          - LGStringWidth(inString) / 2 * HeightSign(),
+          format);
       g.Restore(gState);
     }
     public virtual void LGVertStringBackwards(string inString, LGPixRect inRect)
@@ -405,8 +406,8 @@ namespace Telnotro.Graphing
       int textVCenter = LGStringWidth(inString) / 2 * HeightSign();
       int textX = rectHCenter - textHCenter;
       int textY = rectVCenter - textVCenter;
-      g.DrawString(inString, mFont, mBrush, textX, textY,
-        new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical));
+      using (System.Drawing.StringFormat format = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.DirectionVertical))
+        g.DrawString(inString, mFont, mBrush, textX, textY, format);
     }
 
     public virtual void LGHorizString(string inString, LGPixRect inRect)
@@ -673,12 +674,13 @@ namespace Telnotro.Graphing
     }
     protected void LGApplyBrushColor(Color color)
     {
-      // A new brush is created on every call, so any earlier reference to mBrush keeps the old
-      // colour.
+      // A new brush is created on every call and the one it replaces is released.
+      mBrush.Dispose();
       mBrush = new SolidBrush(color);
     }
     protected void LGRestoreBrushColor()
     {
+      mBrush.Dispose();
       mBrush = new SolidBrush(mPaneColor);
     }
     protected Point mOrigin;

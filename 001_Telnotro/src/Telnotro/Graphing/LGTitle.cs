@@ -29,8 +29,8 @@ namespace Telnotro.Graphing
         public LGTitle(Location inLoc, string inName)
         {
             SetLocation(inLoc);
-            SetName(inName);
             mCustomFont   = false;
+            SetName(inName);
         }
 
         // note: this method logic was quite different in other ports, and does not match the C++ version, so modified to match

@@ -118,7 +118,7 @@ namespace Telnotro.Graphing
                     break;
                 case LGBorderPane.Location.TOP:
                     labelRect.top = LGPixTop();
-                    labelRect.bottom = LGPixBottom() + labelH * HeightSign();
+                    labelRect.bottom = LGPixTop() + labelH * HeightSign();
                     labelRect.left = LGPixLeft();
                     labelRect.right = LGPixRight();
                     LGHorizString(mName, labelRect);

@@ -364,9 +364,9 @@ namespace Telnotro.Graphing
                 view.LGRestoreColor();
 
                 view.LGApplyColor(Color.Red);
-                // The red pass reuses tempRect, which is still offset by -1,-1, so it does not
-                // land on the rect itself as it does in the panel-too-small case.
-                view.LGHorizString(errString, new LGPixRect(tempRect));
+                // The red pass lands on the rect itself, between the two white copies, as it does
+                // in the panel-too-small case.
+                view.LGHorizString(errString, rect);
                 view.LGRestoreColor();
             }
         }
@@ -696,7 +696,7 @@ namespace Telnotro.Graphing
                     {
                         selSeriesP.mPointIndicator = false;
                         if (selSeriesP.NearestIntersect(out iPt,
-                            nearestSeriesP.PixX(inTime), nearestSeriesP.PixX(
+                            nearestSeriesP.PixX(inTime), nearestSeriesP.PixY(
                                 nearestSeriesP.GetValueAtIndex(nearestIndex,
                                 LGSeries.ChanTypes.CHAN_VALUE))))
                         {
@@ -986,6 +986,8 @@ namespace Telnotro.Graphing
             {
                 case ToolModifer.FORCE_HAND:
                     return(mSpace);
+                case ToolModifer.MULTI_SELECT:
+                    return(mShift);
                 case ToolModifer.RESTRICT_VERT:
                     return(mXKey);
                 // Z and Y both lock the horizontal range, so only the vertical range can change. X
