@@ -33,8 +33,8 @@ namespace UsbLibrary
         }
 
         /// <summary>
-        /// Sends data (at least OutputReportLength bytes, [0] left for the report id) as one
-        /// output report.
+        /// Sends data (OutputReportLength bytes, [0] left for the report id; a shorter one is
+        /// padded with zeros) as one output report.
         /// </summary>
         public void SendData(byte[] data)
         {

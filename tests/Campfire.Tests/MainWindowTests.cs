@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Telnotro.Campfire;
 using Telnotro.Campfire.Properties;
 using Telnotro.Core.GUI;
+using Pocos = Telnotro.Cumulous.Persistence.Pocos;
 using Xunit;
 
 namespace Campfire.Tests
@@ -132,6 +133,48 @@ namespace Campfire.Tests
         }
 
         [Fact]
+        public void RelabelledNodePlotGetsEachPointOnce()
+        {
+            CampfireForm.setLabel("Shed", "3004");
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            PacketSN.Build(PacketSN.FAKE_W_SMC, f, Now);
+            CampfireForm.setLabel("Loft", "3004");
+            PacketSN.Build(PacketSN.FAKE_W_TMP, f, Now);
+            Assert.Equal(2, f.nodeTLP.Controls.Count);
+            PlotControl plot = f.nodeTLP.Controls.Cast<PlotControl>().Single(p => p.Label == "Loft");
+            Assert.Equal(2, plot.plotViewState.view.GetSeriesGroup().GetSeriesAtIndex(0).GetNumPoints());
+        }
+
+        [Fact]
+        public void ExportKeepsGoingPastAnEmptyValue()
+        {
+            // The query's result as PerformDatabaseQuery leaves it: one sensor, the first value empty.
+            var sensor = new Pocos.SimpleSensor { Observations = new System.Collections.ArrayList() };
+            foreach (string value in new[] { "", "76.9°F " })
+                sensor.Observations.Add(new Pocos.SimpleObservation { Value = value, UnitOfMeasurement = "Temp (°F)", Timestamp = Now.Ticks });
+            var device = new Pocos.SimpleDevice { Sensors = new System.Collections.ArrayList { sensor } };
+            var db = new DataBaseQuery();
+            System.Reflection.BindingFlags own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(DataBaseQuery).GetField("observationDeployments", own)
+                .SetValue(db, new System.Collections.ArrayList { new Pocos.SimpleDeployment { Devices = new System.Collections.ArrayList { device } } });
+            // Save under the name the dialog offers.
+            EventHandler save = null;
+            save = (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.Text == "Save As");
+                if (d == null) return;
+                Application.Idle -= save;
+                d.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            };
+            Application.Idle += save;
+            db.ExportDataToCSV("3004", "Greenhouse");
+            string file = (string)typeof(DataBaseQuery).GetField("file_name", own).GetValue(db);
+            string[] lines = File.ReadAllLines(file);
+            File.Delete(file);
+            Assert.Equal(new[] { "Date Time\tTemp (*F)", "\t", "\t76.9" }, new[] { lines[0], lines[1].Substring(lines[1].IndexOf('\t')), lines[2].Substring(lines[2].IndexOf('\t')) });
+        }
+
+        [Fact]
         public void PlotPointsDialogSetsMaxPlotPoints()
         {
             EventHandler pick = null;
@@ -225,6 +268,9 @@ namespace Campfire.Tests
             byte[] packet = (byte[])PacketSN.FAKE_W_TMP.Clone();
             packet[3] = 0x6A;   // destId
             packet[4] = 0xBC;
+            ushort crc = Telnotro.Core.F.ComputeChecksum(packet.Skip(1).Take(27).ToArray());
+            packet[28] = (byte)crc;   // the CRC that goes with it, low byte first
+            packet[29] = (byte)(crc >> 8);
             decimal channel = 0, id = 0;
             EventHandler answer = (s, e) =>
             {

@@ -76,6 +76,13 @@ namespace Campfire.Tests
         }
 
         [Fact]
+        public void MetricAltitudeAgreesWithFeet()
+        {
+            // Raw 2048 of 4096 is some 865 hPa, about 1300 m (4300 ft) up.
+            Assert.Equal(new Alititude(true).Xfer(2048) * 0.3048, new Alititude(false).Xfer(2048), 0);
+        }
+
+        [Fact]
         public void UnknownCodeGivesQuestionMark()
         {
             WSModel m = WSModel.GetModel(0x1234, new byte[0], DisplayMode.All);

@@ -51,6 +51,28 @@ namespace Campfire.Tests
         }
 
         [Fact]
+        public void CorruptedSnPacketIsDropped()
+        {
+            var f = new CampfireForm();
+            byte[] p = (byte[])PacketSN.FAKE_W_TMP.Clone();
+            p[13] = 0xBD;   // serial 3005, the CRC still that of 3004
+            Route(0x0333, new ArrayList(), f, Join(new byte[] { 0, 0, 0, 1, 1, 0 }, p));
+            Route(0x0333, new ArrayList(), f, Join(new byte[] { 0, 0, 0, 1, 1, 0 }, PacketSN.FAKE_W_TMP));
+            Assert.Equal(new[] { "3004" }, f.serialNumbersLV.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+        }
+
+        [Fact]
+        public void ShortOutputReportIsPaddedWithZeros()
+        {
+            Receiver plugged = Receiver.Plugged;
+            var output = new System.IO.StringWriter();
+            Receiver.Plugged = new Receiver(new System.IO.StringReader(""), output);
+            SpecifiedDevice.FindSpecifiedDevice(Receiver.VendorId, Receiver.ProductId).SendData(new byte[] { 0, 2, 1, 0x0A });
+            Receiver.Plugged = plugged;
+            Assert.Equal("00 02 01 0A" + string.Concat(Enumerable.Repeat(" 00", 61)) + Environment.NewLine, output.ToString());
+        }
+
+        [Fact]
         public void DebugEchoGoesToUsbLog()
         {
             var f = new CampfireForm();

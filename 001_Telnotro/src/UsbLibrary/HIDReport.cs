@@ -32,9 +32,9 @@ namespace UsbLibrary
         public bool SendData(byte[] data)
         {
             byte[] buffer = Buffer;
-            // Index 0 is skipped, leaving that byte for the report ID; data must be at least as
-            // long as the buffer, or an IndexOutOfRangeException occurs.
-            for (int i = 1; i < buffer.Length; i++)
+            // Index 0 is skipped, leaving that byte for the report ID; data shorter than the
+            // buffer leaves the rest of it zero.
+            for (int i = 1; i < buffer.Length && i < data.Length; i++)
                 buffer[i] = data[i];
         
             // Returns false when data is longer than the buffer; its trailing bytes are not

@@ -66,8 +66,9 @@ namespace Telnotro.Campfire
                             // the table twice.
                             table.SuspendLayout();
                             table.Controls.Add(newplotCtrl);
-                            // Removing while indexing forward shifts the next control into slot i,
-                            // so that control is skipped on this pass.
+                            // The new control takes the old one's slot i, so the loop goes on with
+                            // the next control and does not meet the new one again.
+                            table.Controls.SetChildIndex(newplotCtrl, i);
                             table.Controls.Remove(plotCtrl);
                             table.ResumeLayout();
                         }

@@ -53,7 +53,7 @@ namespace Telnotro.Campfire
             0x00, // options
             0x03,0x01,0xEB,0x9F, // unknown header
             0x00, // rssi (?)
-            0xE5,0x08, // firmware/model code (?)
+            0x79,0x0F, // CRC
             0x04, // battery
             0x00,0x00,0x00,0x00 // last 3 bytes is timestamp; seconds, minutes, hours
             }; 
@@ -79,7 +79,7 @@ namespace Telnotro.Campfire
             0x45,0x00,0x00,0x05,0x03,0xE8,0x02, // unknown header
             0x01,0x98, // firmware/model code
             0x00, // status (unused)
-            0x45,0x9A,	// Conductivity
+            0x59,0x4A,	// CRC
             0x04, // battery percentage
             0x43,0x00,0x02,0x06 // last 3 bytes is timestamp; seconds, minutes, hours
             }; 		
@@ -159,6 +159,11 @@ namespace Telnotro.Campfire
 			    byte[] tmp = new byte[(bitIndex/8)-1-2];
 			    Array.Copy( pkt, 1, tmp, 0, tmp.Length );		// Get byte array to calculate CRC.
 			    x = F.CalcCRC16Bytes( tmp, (ushort)tmp.Length );
+			    // A packet whose CRC field matches neither byte order of x is corrupt, and nothing of
+			    // it is shown, logged or stored (FAKE_W_TMP carries its CRC low byte first,
+			    // FAKE_W_RCVR_USB high byte first).
+			    if( snCRC != F.SWAP( (ushort)x ) && snCRC != x )
+				    return;
 
 			    uint tail0 = LGHelp.IncXBits( 8, ref bitIndex, pkt );
 			    uint tail1 = LGHelp.IncXBits( 8, ref bitIndex, pkt );

@@ -22,7 +22,10 @@ namespace Telnotro.Campfire
             sn.AddRange(new ArraySegment<byte>(pkt, 7, nPram));
             sn.Add((byte)(pkt.Length - 7 - nPram));
             sn.AddRange(new ArraySegment<byte>(pkt, 7 + nPram, pkt.Length - 7 - nPram));
-            sn.AddRange(new byte[8]);   // no data2, CRC (unchecked), tail bytes and tail slot 0
+            sn.Add(0);                  // no data2
+            ushort crc = Telnotro.Core.F.ComputeChecksum(sn.GetRange(1, sn.Count - 1).ToArray());
+            sn.AddRange(new byte[] { (byte)crc, (byte)(crc >> 8) });   // CRC, low byte first
+            sn.AddRange(new byte[5]);   // tail bytes and tail slot 0
             PacketSN.Build(sn.ToArray(), f, rcvTime);
         }
     }

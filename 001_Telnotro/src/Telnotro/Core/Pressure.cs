@@ -74,7 +74,7 @@ namespace Telnotro.Core
         public override double Xfer(params uint[] raw)
         {
             if (metric)
-                return Math.Round(44330 * (1 - Math.Pow(Measurement.Linear(raw[0], fullRaw, 600, 1100) / 1013.25, 0.1904)), 2);
+                return Math.Round(44330 * (1 - Math.Pow(Measurement.Linear(raw[0], fullRaw, 660, 1069.5) / 1013.25, 0.1904)), 2);
 
             return Math.Round(145439.63254535 * (1 - Math.Pow(Measurement.Linear(raw[0], fullRaw, 660, 1069.5) / 1013.25, 0.1904)), 2);
         }
