@@ -105,6 +105,21 @@ namespace Campfire.Tests
                 new object[] { s.LOCATION, s.ALARMTYPE, s.LOWLIMIT, s.HIGHLIMIT, s.UNITS, s.COUNT, s.NOTE, s.SENDEMAIL, s.AUDIBLEALARM });
         }
 
+        [Theory]
+        [InlineData("Sensors.xml")]
+        [InlineData("Commands.xml")]
+        public void UnreadableSupportFileGivesAClearError(string name)
+        {
+            string path = Path.Combine(support.Dir, name);
+            string kept = File.ReadAllText(path);
+            File.WriteAllText(path, "<sensors><sensor>");
+            Exception e = null;
+            Console_(() => e = Record.Exception(() => { ConsoleUtilities.LoadSensorLocations(); ConsoleUtilities.LoadCommandMacros(); }));
+            File.WriteAllText(path, kept);
+            Assert.IsType<InvalidDataException>(e);
+            Assert.Contains(name, e.Message);
+        }
+
         [Fact]
         public void EachDialogOpensWithItsResources()
         {

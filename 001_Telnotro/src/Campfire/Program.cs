@@ -82,8 +82,8 @@ namespace Campfire
 
         public static Process RunningInstance()
         {
-            // Matching is by process name only, so a different executable with the same file name
-            // is also found.
+            // Matching is by process name, then by the other process's executable path, so a
+            // different executable with the same file name is not counted.
             Process current = Process.GetCurrentProcess();
             Process[] processes = Process.GetProcessesByName(current.ProcessName);
 
@@ -94,7 +94,7 @@ namespace Campfire
                 if (process.Id != current.Id)
                 {
                     // Make sure that the process is running from the exe file. 
-                    if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == current.MainModule.FileName)
+                    if (Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
                     {
                         // Return the other process instance.  
                         return process;

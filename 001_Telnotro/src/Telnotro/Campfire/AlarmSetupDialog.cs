@@ -73,6 +73,8 @@ namespace Telnotro.Campfire
                     {
                         Setup_Wizard.Wizard_Form wizard = new Setup_Wizard.Wizard_Form();
                         wizard.ShowDialog();
+                        // A modal dialog is not disposed on closing; its result stays readable.
+                        wizard.Dispose();
                         if (wizard.DialogResult == System.Windows.Forms.DialogResult.OK)
                         {
                             // Checked again after the wizard, since it can return OK without both

@@ -155,8 +155,14 @@ namespace Telnotro.Dev
                 {
                     // File.Create overwrites an existing file of that name.
                     BinaryWriter bw = new BinaryWriter(File.Create(sfd.FileName));
-                    bw.Write(data);
-                    bw.Close();
+                    try
+                    {
+                        bw.Write(data);
+                    }
+                    finally
+                    {
+                        bw.Close();
+                    }
                 }
             }
         }
@@ -171,6 +177,8 @@ namespace Telnotro.Dev
                 File.Exists(Application.StartupPath + @"\Support\Commands.xsd"))
             {
                 usbCommands usbCommands = (usbCommands)ValidatedXMLLoad(@"\Support\Commands.xml", @"\Support\Commands.xsd", typeof(usbCommands));
+                if (usbCommands == null)
+                    throw new InvalidDataException(@"Support\Commands.xml could not be read; the console shows why.");
                 macros = new Hashtable(usbCommands.macro.Length);
 
                 for (int i = 0; i < usbCommands.macro.Length; i++)
@@ -255,6 +263,8 @@ namespace Telnotro.Dev
             }
 
             sensors sensors = (sensors)ValidatedXMLLoad(@"\Support\Sensors.xml", @"\Support\Sensors.xsd", typeof(sensors));
+            if (sensors == null)
+                throw new InvalidDataException(@"Support\Sensors.xml could not be read; the console shows why.");
 
             locations = new Hashtable(sensors.sensor.Length);
 

@@ -22,6 +22,11 @@ namespace Telnotro.Campfire.Main
             {
                 components.Dispose();
             }
+            // Closing the window by any means, not only the button, silences the alarm.
+            if (disposing && (Player != null))
+            {
+                Player.Stop();
+            }
             base.Dispose(disposing);
         }
 
@@ -75,8 +80,7 @@ namespace Telnotro.Campfire.Main
         /// </summary>
         public AudibleAlarmForm()
         {
-            // The acknowledge button is enabled only once the sound has loaded. So its Stop always
-            // comes after PlayLooping has been called.
+            // The acknowledge button is enabled only once the sound has loaded or failed to load.
             InitializeComponent();
             
             //  initially disable the playback controls while the sound file is loaded.
@@ -107,9 +111,10 @@ namespace Telnotro.Campfire.Main
         private void player_LoadCompleted(object sender,AsyncCompletedEventArgs e)
         {
             EnablePlaybackControls(true);
-            // The sound loops until Stop is called, and acknowledging the alarm is the only place
-            // that calls it.
-            Player.PlayLooping(); // Play the sound asynchronously.
+            // The sound loops until Stop is called when the window closes. A sound that failed to
+            // load, or a window already closed, plays nothing.
+            if (e.Error == null && !IsDisposed)
+                Player.PlayLooping(); // Play the sound asynchronously.
         }
 
         private void AudibleAlarmAckClick(object sender, EventArgs e) // Stops the sound and closes the window

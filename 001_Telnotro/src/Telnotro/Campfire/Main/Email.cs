@@ -23,14 +23,15 @@ namespace Telnotro.Campfire.Main
             var containerInstance = Encryption.CampfireUserInformation.Instance;
             string sendAddresses = containerInstance.EmailAddress;
             // EmailAddress holds several recipients separated by semicolons, and each entry is
-            // trimmed. An empty entry, such as one after a trailing semicolon, makes To.Add throw.
+            // trimmed. An empty entry, such as one after a trailing semicolon, is skipped.
             string[] runSendAddressCheck = sendAddresses.Split(';');
 
             this.message = new MailMessage();
 
             foreach (string address in runSendAddressCheck)
             {
-                this.message.To.Add(address.Trim());
+                if (address.Trim() != "")
+                    this.message.To.Add(address.Trim());
             }
 
             this.message.From = new MailAddress("sensor_alerts@alerts.example");
@@ -57,8 +58,8 @@ namespace Telnotro.Campfire.Main
 
                 NetworkCredential cred = new NetworkCredential();
 
-                // An empty user name is left unset on the credential.
-                if (!containerInstance.EmailUserName.Equals(""))
+                // A null or empty user name is left unset on the credential.
+                if (!string.IsNullOrEmpty(containerInstance.EmailUserName))
                 {
                     cred.UserName = containerInstance.EmailUserName;
                 }
