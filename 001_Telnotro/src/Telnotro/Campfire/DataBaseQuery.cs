@@ -178,79 +178,73 @@ namespace Telnotro.Campfire
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
             System.Windows.Forms.Application.DoEvents();
 
-            try
+            foreach (Persistence.Pocos.SimpleDeployment dep in observationDeployments)
             {
-                foreach (Persistence.Pocos.SimpleDeployment dep in observationDeployments)
+                foreach (Persistence.Pocos.SimpleDevice dev in dep.Devices)
                 {
-                    foreach (Persistence.Pocos.SimpleDevice dev in dep.Devices)
+                    foreach (Persistence.Pocos.SimpleSensor sen in dev.Sensors)
                     {
-                        foreach (Persistence.Pocos.SimpleSensor sen in dev.Sensors)
+                        foreach (Persistence.Pocos.SimpleObservation obs in sen.Observations)
                         {
-                            foreach (Persistence.Pocos.SimpleObservation obs in sen.Observations)
+                            if (first)
                             {
-                                if (first)
-                                {
-                                    columns[1] = obs.UnitOfMeasurement;
-                                    // Degree and cubed signs are replaced because the file is written
-                                    // in the system default code page, which may not hold them.
-                                    columns[1] = columns[1].Replace("°", "*");
-                                    columns[1] = columns[1].Replace("³", "^3");
-                                    // If the user cancels the dialog, the method returns at once and
-                                    // the wait cursor is left set.
-                                    if (OpenHWFile(serialNumber, label) == false)
-                                        return;
-                                    WRI = new System.IO.StreamWriter(System.IO.File.Create(file_name), System.Text.Encoding.Default);
-                                    WRI.WriteLine(LGHelp.StringArrayToTSV(columns));
-                                    first = false;
+                                columns[1] = obs.UnitOfMeasurement;
+                                // Degree and cubed signs are replaced because the file is written
+                                // in the system default code page, which may not hold them.
+                                columns[1] = columns[1].Replace("°", "*");
+                                columns[1] = columns[1].Replace("³", "^3");
+                                // If the user cancels the dialog, the method returns at once and
+                                // the wait cursor is left set.
+                                if (OpenHWFile(serialNumber, label) == false)
+                                    return;
+                                WRI = new System.IO.StreamWriter(System.IO.File.Create(file_name), System.Text.Encoding.Default);
+                                WRI.WriteLine(LGHelp.StringArrayToTSV(columns));
+                                first = false;
 
-                                }
-                                // calc things
-                                DateTime newtime = DateTime.FromBinary(obs.Timestamp);
-                            
-                                // The date uses the current culture's short date pattern while the
-                                // time is always 24-hour.
-                                string localtime = newtime.ToString("d") + " " + newtime.ToString("HH:mm:ss");
-                                columns[0] = localtime;
-                                columns[1] = obs.Value;
-                                // A value with a caret keeps only the text before its last caret, e.g.
-                                // "1.2^3" becomes "1.2".
-                                if (columns[1].Contains('^'))
-                                {
-                                    ndx2 = columns[1].LastIndexOf('^');
-                                    columns[1] = columns[1].Remove(ndx2);
-                                }
-                                else
-                                {
-                                    // Otherwise the value is cut after its last digit, e.g. "23.5 *C"
-                                    // becomes "23.5". With no digit at all ndx stays 0 and only the
-                                    // first character, if any, is kept.
-                                    for (int j = 0; j < 10; j++)
-                                    {
-                                        ndx2 = columns[1].LastIndexOf(uom[j]);
-                                        if (ndx2 > ndx)
-                                        {
-                                            ndx = ndx2;
-                                        }
-                                    }
-                                    columns[1] = columns[1].Substring(0, Math.Min(ndx + 1, columns[1].Length));
-                                    // ndx is reset per observation because the search above only moves
-                                    // it forward.
-                                    ndx = 0;
-                                }
-                           
-                                if (WRI != null) 
-                                    WRI.WriteLine(LGHelp.StringArrayToTSV(columns));
                             }
+                            // calc things
+                            DateTime newtime = DateTime.FromBinary(obs.Timestamp);
+                            
+                            // The date uses the current culture's short date pattern while the
+                            // time is always 24-hour.
+                            string localtime = newtime.ToString("d") + " " + newtime.ToString("HH:mm:ss");
+                            columns[0] = localtime;
+                            columns[1] = obs.Value;
+                            // A value with a caret keeps only the text before its last caret, e.g.
+                            // "1.2^3" becomes "1.2".
+                            if (columns[1].Contains('^'))
+                            {
+                                ndx2 = columns[1].LastIndexOf('^');
+                                columns[1] = columns[1].Remove(ndx2);
+                            }
+                            else
+                            {
+                                // Otherwise the value is cut after its last digit, e.g. "23.5 *C"
+                                // becomes "23.5". With no digit at all ndx stays 0 and only the
+                                // first character, if any, is kept.
+                                for (int j = 0; j < 10; j++)
+                                {
+                                    ndx2 = columns[1].LastIndexOf(uom[j]);
+                                    if (ndx2 > ndx)
+                                    {
+                                        ndx = ndx2;
+                                    }
+                                }
+                                columns[1] = columns[1].Substring(0, Math.Min(ndx + 1, columns[1].Length));
+                                // ndx is reset per observation because the search above only moves
+                                // it forward.
+                                ndx = 0;
+                            }
+                           
+                            if (WRI != null) 
+                                WRI.WriteLine(LGHelp.StringArrayToTSV(columns));
                         }
-
                     }
+
                 }
             }
-            finally
-            {
-                if (WRI != null)
-                    WRI.Close();
-            }
+            if (WRI != null)
+                WRI.Close();
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
             System.Windows.Forms.Application.DoEvents();
         }
