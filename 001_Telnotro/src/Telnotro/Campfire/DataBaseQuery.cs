@@ -221,7 +221,7 @@ namespace Telnotro.Campfire
                             {
                                 // Otherwise the value is cut after its last digit, e.g. "23.5 *C"
                                 // becomes "23.5". With no digit at all ndx stays 0 and only the
-                                // first character is kept.
+                                // first character, if any, is kept.
                                 for (int j = 0; j < 10; j++)
                                 {
                                     ndx2 = columns[1].LastIndexOf(uom[j]);
@@ -230,7 +230,7 @@ namespace Telnotro.Campfire
                                         ndx = ndx2;
                                     }
                                 }
-                                columns[1] = columns[1].Remove(ndx + 1);
+                                columns[1] = columns[1].Substring(0, Math.Min(ndx + 1, columns[1].Length));
                                 // ndx is reset per observation because the search above only moves
                                 // it forward.
                                 ndx = 0;
