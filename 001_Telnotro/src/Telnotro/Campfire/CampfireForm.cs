@@ -55,13 +55,17 @@ namespace Telnotro.Campfire
             usb.OnSpecifiedDeviceRemoved += usb_OnSpecifiedDeviceRemoved;
             usb.OnDataRecieved += usb_OnDataRecieved;
             usb.VendorId = (int)RCV_VID.TELNOTRO_VID;
+            // Arrival, not SpecifiedDevice, tells that the lookup found the receiver: its reports
+            // may already have run out and removed it again.
+            bool arrived = false;
+            usb.OnSpecifiedDeviceArrived += delegate { arrived = true; };
             foreach (int pid in new int[] { (int)RCV_PID.SN_RECEIVER, (int)RCV_PID.SS_RECEIVER })
             {
                 usb.ProductId = pid;
                 usb.CheckDevicePresent();
-                if (usb.SpecifiedDevice != null) break;
+                if (arrived) break;
             }
-            if (usb.SpecifiedDevice == null)
+            if (!arrived)
             {
                 statusBar.Text = "Receiver not found";
             }
