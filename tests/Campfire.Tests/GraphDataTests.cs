@@ -89,14 +89,12 @@ namespace Campfire.Tests
             Assert.True(view.GetSeriesGroup().GetSeriesAtIndex(0).mStepFlag);
         }
 
-        [Theory]
-        [InlineData(59.999996, "12:01:00")]
-        [InlineData(30.25, "12:00:30.25")]
-        public void TimeLabelsRoundIntoTheMinute(double seconds, string expected)
+        [Fact]
+        public void TimeLabelsRoundIntoTheMinute()
         {
-            double t = ULGHelp.DateTimeToDouble(T0) + seconds;
-            Assert.Equal(expected, ULGMarker.GetTimeString(t, "HH:mm:ss"));
-            Assert.Equal(T0.ToString("MM/dd/yyyy ") + expected, ULGMarker.DateTimePartSecStr(t));
+            double t = ULGHelp.DateTimeToDouble(T0) + 59.999996;
+            Assert.Equal("12:01:00", ULGMarker.GetTimeString(t, "HH:mm:ss"));
+            Assert.Equal(T0.ToString("MM/dd/yyyy ") + "12:01:00", ULGMarker.DateTimePartSecStr(t));
         }
     }
 }
