@@ -24,8 +24,8 @@ namespace Telnotro.Cumulous.Persistence
 
         // provide access to concrete factories
 
-        public static readonly int SQL = 1;
-        public static readonly int SOSWEBSERVICE = 2;
+        public const int SQL = 1;
+        public const int SOSWEBSERVICE = 2;
 
 
         /// <summary>
@@ -36,10 +36,9 @@ namespace Telnotro.Cumulous.Persistence
         {
             switch (whichFactory)
             {
-                // Literal values must stay equal to the SQL and SOSWEBSERVICE fields above.
-                case 1:
+                case SQL:
                     return new Telnotro.Cumulous.Persistence.Sql.SqlFactory();
-                case 2:
+                case SOSWEBSERVICE:
                     return new Telnotro.Cumulous.Persistence.SosWebservice.SosWebserviceFactory();
                 default:
                     return new Telnotro.Cumulous.Persistence.Sql.SqlFactory();
