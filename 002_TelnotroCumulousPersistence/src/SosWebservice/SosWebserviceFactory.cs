@@ -1,5 +1,3 @@
-using Telnotro.Cumulous.Persistence;
-using Telnotro.Cumulous.Persistence.SosWebservice;
 using Telnotro.Cumulous.Persistence.Interfaces;
 
     
@@ -11,26 +9,26 @@ namespace Telnotro.Cumulous.Persistence.SosWebservice
     public class SosWebserviceFactory : PersistenceFactory
     {
 
-        public override Telnotro.Cumulous.Persistence.Interfaces.GetObservationFacade GetObservation()
+        public override GetObservationFacade GetObservation()
         {
             // This facade returns null for every request.
             return new SosGetObservationFacade();
 
         }
 
-        public override Telnotro.Cumulous.Persistence.Interfaces.GetCapabilitiesFacade GetCapabilities()
+        public override GetCapabilitiesFacade GetCapabilities()
         {
 
             // This facade returns null.
             return new SosGetCapabilitiesFacade();
         }
 
-        public override Telnotro.Cumulous.Persistence.Interfaces.DescribeSensorFacade DescribeSensor()
+        public override DescribeSensorFacade DescribeSensor()
         {
             return new SosDescribeSensorFacade();
         }
 
-        public override Telnotro.Cumulous.Persistence.Interfaces.InsertObservationFacade InsertObservation()
+        public override InsertObservationFacade InsertObservation()
         {
             // This facade does nothing with the request.
             return new SosInsertObservationFacade();
