@@ -115,7 +115,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         item.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        session.Merge((object) item);
+                        session.Merge(item);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -131,7 +131,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                     // Merge returns the persistent instance, which carries the generated id. The
                     // detached object assigned above has no id, so the return value must replace
                     // it before it is used as a query parameter below.
-                    newDeployment = (Deployments) session.Merge((object)newDeployment);
+                    newDeployment = session.Merge(newDeployment);
                     transaction.Commit();
                     session.Flush();
                 }
@@ -173,7 +173,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newProduct.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newProduct = (Products)session.Merge((object)newProduct);
+                        newProduct = session.Merge(newProduct);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -197,7 +197,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newDevice.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newDevice = (Devices)session.Merge((object)newDevice);
+                        newDevice = session.Merge(newDevice);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -213,7 +213,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newDevice.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newDevice = (Devices)session.Merge((object)newDevice);
+                        newDevice = session.Merge(newDevice);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -253,7 +253,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newDeviceModule.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newDeviceModule = (DeviceModules)session.Merge((object)newDeviceModule);
+                        newDeviceModule = session.Merge(newDeviceModule);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -268,7 +268,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newDeviceModule.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newDeviceModule = (DeviceModules)session.Merge((object)newDeviceModule);
+                        newDeviceModule = session.Merge(newDeviceModule);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -301,7 +301,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                         newDeploymentDevice.UpdatedAt = DateTimeHelper.getUnixTime();
 
                         transaction = session.BeginTransaction();
-                        newDeploymentDevice = (DeploymentDevices)session.Merge((object)newDeploymentDevice);
+                        newDeploymentDevice = session.Merge(newDeploymentDevice);
                         transaction.Commit();
                         session.Flush();
                     }
@@ -338,7 +338,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                             newGroupPosition.UpdatedAt = DateTimeHelper.getUnixTime();
 
                             transaction = session.BeginTransaction();
-                            newGroupPosition = (Positions)session.Merge((object)newGroupPosition);
+                            newGroupPosition = session.Merge(newGroupPosition);
                             transaction.Commit();
                             session.Flush();
                         }
@@ -373,7 +373,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                 newProduct.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                 transaction = session.BeginTransaction();
-                                newProduct = (Products)session.Merge((object)newProduct);
+                                newProduct = session.Merge(newProduct);
                                 transaction.Commit();
                                 session.Flush();
                             }
@@ -406,7 +406,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                 newMeasurementType.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                 transaction = session.BeginTransaction();
-                                newMeasurementType = (MeasurementTypes)session.Merge((object)newMeasurementType);
+                                newMeasurementType = session.Merge(newMeasurementType);
                                 transaction.Commit();
                                 session.Flush();
                             }
@@ -442,7 +442,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                 newDevicesSensor.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                 transaction = session.BeginTransaction();
-                                newDevicesSensor = (Sensors)session.Merge((object)newDevicesSensor);
+                                newDevicesSensor = session.Merge(newDevicesSensor);
                                 transaction.Commit();
                                 session.Flush();
                             }
@@ -474,7 +474,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                 newDeploymentDeviceSensor.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                 transaction = session.BeginTransaction();
-                                newDeploymentDeviceSensor = (DeploymentDeviceSensors)session.Merge((object)newDeploymentDeviceSensor);
+                                newDeploymentDeviceSensor = session.Merge(newDeploymentDeviceSensor);
                                 transaction.Commit();
                                 session.Flush();
                             }
@@ -512,7 +512,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                     newDevicePosition.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                     transaction = session.BeginTransaction();
-                                    newDevicePosition = (Positions)session.Merge((object)newDevicePosition);
+                                    newDevicePosition = session.Merge(newDevicePosition);
                                     transaction.Commit();
                                     session.Flush();
                                 }
@@ -550,7 +550,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                     newGroupTag.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                     transaction = session.BeginTransaction();
-                                    newGroupTag = (GroupTags)session.Merge((object)newGroupTag);
+                                    newGroupTag = session.Merge(newGroupTag);
                                     transaction.Commit();
                                     session.Flush();
                                 }
@@ -575,7 +575,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                                 newObservation.UpdatedAt = DateTimeHelper.getUnixTime();
 
                                 transaction = session.BeginTransaction();
-                                newObservation = (Observation)session.Merge((object)newObservation);
+                                newObservation = session.Merge(newObservation);
                                 transaction.Commit();
                                 session.Flush();
                             }
