@@ -73,7 +73,7 @@ namespace Telnotro.Cumulous.Persistence.Sql
                 IList deploymentsArray = new System.Collections.ArrayList();
                 // The copy must finish before the session closes, because the child collections
                 // may be loaded lazily.
-                for (int i = 0; i < (int)capabilities.Count; i++)
+                for (int i = 0; i < capabilities.Count; i++)
                 {
                     Deployments deployment = (Deployments)capabilities[i];
                     SimpleDeployment pocoDeployment = new SimpleDeployment();

@@ -36,7 +36,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = 0;
 			_product_id = new Products();
-			_serial_number = (string)null;
+			_serial_number = null;
 			_battery_percentage = 0;
 			_is_active = 0;
 			_created_at = 0;
@@ -60,7 +60,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = id;
 			_product_id = new Products();
-			_serial_number = (string)null;
+			_serial_number = null;
 			_battery_percentage = 0;
 			_is_active = 0;
 			_created_at = 0;
@@ -110,7 +110,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// before any state changes.
 				if (null != value && value.Length > 50 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for SerialNumber", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for SerialNumber", value, value.ToString());
 				}
 				
 				_isChanged |= (_serial_number != value); _serial_number = value;

@@ -32,8 +32,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		public MeasurementTypes()
 		{
 			_id = 0;
-			_measurement_type = (string)null;
-			_measurement_type_short = (string)null;
+			_measurement_type = null;
+			_measurement_type_short = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -54,8 +54,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		public MeasurementTypes(long id)
 		{
 			_id = id;
-			_measurement_type = (string)null;
-			_measurement_type_short = (string)null;
+			_measurement_type = null;
+			_measurement_type_short = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -91,7 +91,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// flag is touched.
 				if (null != value && value.Length > 255 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for MeasurementType", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for MeasurementType", value, value.ToString());
 				}
 				
 				_isChanged |= (_measurement_type != value); _measurement_type = value;
@@ -108,7 +108,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// The short form has the same 255-character limit as the long form.
 				if (null != value && value.Length > 255 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for MeasurementTypeShort", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for MeasurementTypeShort", value, value.ToString());
 				}
 				
 				_isChanged |= (_measurement_type_short != value); _measurement_type_short = value;

@@ -34,8 +34,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = 0;
 			_module_type_id = new ModuleTypes();
-			_module_code = (string)null;
-			_module_description = (string)null;
+			_module_code = null;
+			_module_description = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -58,8 +58,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = id;
 			_module_type_id = new ModuleTypes();
-			_module_code = (string)null;
-			_module_description = (string)null;
+			_module_code = null;
+			_module_description = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -106,7 +106,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// checks.
 				if (null != value && value.Length > 50 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for ModuleCode", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for ModuleCode", value, value.ToString());
 				}
 				
 				_isChanged |= (_module_code != value); _module_code = value;
@@ -122,7 +122,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 			{
 				if (null != value && value.Length > 255 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for ModuleDescription", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for ModuleDescription", value, value.ToString());
 				}
 				
 				_isChanged |= (_module_description != value); _module_description = value;

@@ -34,9 +34,9 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		public Products()
 		{
 			_id = 0;
-			_product = (string)null;
-			_product_code = (string)null;
-			_manufacturer = (string)null;
+			_product = null;
+			_product_code = null;
+			_manufacturer = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -58,9 +58,9 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		public Products(long id)
 		{
 			_id = id;
-			_product = (string)null;
-			_product_code = (string)null;
-			_manufacturer = (string)null;
+			_product = null;
+			_product_code = null;
+			_manufacturer = null;
 			_is_active = 0;
 			_created_at = 0;
 			_updated_at = 0;
@@ -95,7 +95,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// The limit is 255 characters: 255 passes and 256 throws.
 				if (null != value && value.Length > 255 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for Product", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for Product", value, value.ToString());
 				}
 				
 				_isChanged |= (_product != value); _product = value;
@@ -112,7 +112,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// ProductCode is tighter than the other text fields at 50 characters: 51 throws.
 				if (null != value && value.Length > 50 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for ProductCode", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for ProductCode", value, value.ToString());
 				}
 				
 				_isChanged |= (_product_code != value); _product_code = value;
@@ -128,7 +128,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 			{
 				if (null != value && value.Length > 255 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for Manufacturer", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for Manufacturer", value, value.ToString());
 				}
 				
 				_isChanged |= (_manufacturer != value); _manufacturer = value;

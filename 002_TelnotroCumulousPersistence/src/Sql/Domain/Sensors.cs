@@ -36,8 +36,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = 0;
 			_product_id = new Products();
-			_serial_number = (string)null;
-			_sub_serial_number = (string)null;
+			_serial_number = null;
+			_sub_serial_number = null;
 			_measurement_type_id = new MeasurementTypes();
 			_is_active = 0;
 			_created_at = 0;
@@ -62,8 +62,8 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 		{
 			_id = id;
 			_product_id = new Products();
-			_serial_number = (string)null;
-			_sub_serial_number = (string)null;
+			_serial_number = null;
+			_sub_serial_number = null;
 			_measurement_type_id = new MeasurementTypes();
 			_is_active = 0;
 			_created_at = 0;
@@ -114,7 +114,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 				// Null is accepted. The limit is 50 characters: 50 passes and 51 throws.
 				if (null != value && value.Length > 50 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for SerialNumber", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for SerialNumber", value, value.ToString());
 				}
 				
 				_isChanged |= (_serial_number != value); _serial_number = value;
@@ -130,7 +130,7 @@ namespace Telnotro.Cumulous.Persistence.Sql.Domain
 			{
 				if (null != value && value.Length > 50 )
 				{
-					throw new ArgumentOutOfRangeException("Invalid value for SubSerialNumber", (object)value, value.ToString());
+					throw new ArgumentOutOfRangeException("Invalid value for SubSerialNumber", value, value.ToString());
 				}
 				
 				_isChanged |= (_sub_serial_number != value); _sub_serial_number = value;
