@@ -1,4 +1,3 @@
-using Telnotro.Cumulous.Persistence.Pocos;
 using System.Collections;
 
 namespace Telnotro.Cumulous.Persistence.Pocos {

@@ -1,5 +1,3 @@
-using Telnotro.Cumulous.Persistence.Pocos;
-
 namespace Telnotro.Cumulous.Persistence.Pocos
 {
     public class InsertObservationRequest
