@@ -144,8 +144,8 @@ namespace Telnotro.Graphing
 			if (LowestTimeInMap(ioMap, out lowest)) {
 				// Only the series whose current point carries the lowest time has a value at this
 				// position.
-				if (((int) ioMap.locA[inSeries] < GetSeriesAtIndex(inSeries).GetNumPoints()) && (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries]))) {
-					return GetSeriesAtIndex(inSeries).GetValueAtIndex((int)ioMap.locA[inSeries], inChan);
+				if ((ioMap.locA[inSeries] < GetSeriesAtIndex(inSeries).GetNumPoints()) && (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries]))) {
+					return GetSeriesAtIndex(inSeries).GetValueAtIndex(ioMap.locA[inSeries], inChan);
 				} else {
 					return -1d;
 				}
@@ -176,7 +176,7 @@ namespace Telnotro.Graphing
 			if (LowestTimeInMap(ioMap, out lowest)) {
 				// The bounds check comes first so an exhausted series is never asked for a time
 				// past its end.
-				if (((int) ioMap.locA[inSeries] < GetSeriesAtIndex(inSeries).GetNumPoints()) && (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries]))) {
+				if ((ioMap.locA[inSeries] < GetSeriesAtIndex(inSeries).GetNumPoints()) && (lowest == GetSeriesAtIndex(inSeries).GetTimeAtIndex(ioMap.locA[inSeries]))) {
 					return true;
 				} else {
 					return false;
@@ -196,7 +196,7 @@ namespace Telnotro.Graphing
 			double lowest;
 			if (LowestTimeInMap(ioMap, out lowest)) {
 				for (ushort i = 0; i < ioMap.nSeries; ++i) {
-					if (((int) ioMap.locA[i] < GetSeriesAtIndex(i).GetNumPoints()) && (lowest == GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i]))) {
+					if ((ioMap.locA[i] < GetSeriesAtIndex(i).GetNumPoints()) && (lowest == GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i]))) {
 						++ioMap.locA[i];
 					}
 				}
@@ -218,7 +218,7 @@ namespace Telnotro.Graphing
 			lowest = 0;
 
 			for (ushort i = 0; i < ioMap.nSeries; ++i) {
-				if ((int) ioMap.locA[i] < GetSeriesAtIndex(i).GetNumPoints()) {
+				if (ioMap.locA[i] < GetSeriesAtIndex(i).GetNumPoints()) {
 					if (!found) {
 						lowest = GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i]);
 						found = true;
@@ -240,7 +240,7 @@ namespace Telnotro.Graphing
 			if (HighestTimeInMap(ioMap, out highest)) {
 				for (int i = 0; i < ioMap.nSeries; ++i) {
 					if (ioMap.locA[i] >= 1) {
-						if (highest == GetSeriesAtIndex(i).GetTimeAtIndex((int) ioMap.locA[i] - 1)) {
+						if (highest == GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i] - 1)) {
 							--ioMap.locA[i];
 						}
 					}
@@ -264,11 +264,11 @@ namespace Telnotro.Graphing
 			for (ushort i = 0; i < ioMap.nSeries; ++i) {
 				if (ioMap.locA[i] >= 1) {
 					if (!found) {
-						highest = GetSeriesAtIndex(i).GetTimeAtIndex((int) ioMap.locA[i] - 1);
+						highest = GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i] - 1);
 						found = true;
 					} else {
-						if (GetSeriesAtIndex(i).GetTimeAtIndex((int) ioMap.locA[i] - 1) > highest) {
-							highest = GetSeriesAtIndex(i).GetTimeAtIndex((int) ioMap.locA[i] - 1);
+						if (GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i] - 1) > highest) {
+							highest = GetSeriesAtIndex(i).GetTimeAtIndex(ioMap.locA[i] - 1);
 						}
 					}
 				}
@@ -290,7 +290,7 @@ namespace Telnotro.Graphing
 					ioMap.locA[i] = 0;
 				}
 			}
-			while ((int) ioMap.groupLoc < inIndex) {
+			while (ioMap.groupLoc < inIndex) {
 				if (!IncrementMap(ioMap))
 					break;
 			}
