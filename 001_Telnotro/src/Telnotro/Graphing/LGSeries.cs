@@ -167,7 +167,7 @@ namespace Telnotro.Graphing
 
 			if(srcSeries.GetNumPoints() > 0)
 			{
-				int ptCount = 0;
+				int bucketCount = 0;
 				int srcPtCount = 0;
 
 				dateTimeTimeOrig = srcSeries.GetTimeAtIndex(0);
@@ -203,24 +203,24 @@ namespace Telnotro.Graphing
 
 
 				// Find the number of intervals for memory allocation
-				ptCount = 0;
+				bucketCount = 0;
 				srcPtCount = 0;
-				while(ptCount < srcSeries.GetNumPoints())
+				while(srcPtCount < srcSeries.GetNumPoints())
 				{
-					while(ptCount < srcSeries.GetNumPoints() && 
-						srcSeries.GetTimeAtIndex(ptCount) < dateTimeTime + multiple)
+					while(srcPtCount < srcSeries.GetNumPoints() && 
+						srcSeries.GetTimeAtIndex(srcPtCount) < dateTimeTime + multiple)
 					{
-						ptCount++;
+						srcPtCount++;
 					}
 					dateTimeTime += multiple;
-					srcPtCount++;
+					bucketCount++;
 				}
 				// One extra slot is reserved when the last bucket start differs from the last
 				// sample time. The same test fills that slot after the filters run.
 				if(dateTimeTime - multiple != srcSeries.GetTimeAtIndex(srcSeries.GetNumPoints() - 1))
-					srcPtCount ++;
+					bucketCount ++;
 
-				mNumPoints = srcPtCount;
+				mNumPoints = bucketCount;
 				// InitSeriesChannelData clears SpecialCase, so the flags can only be copied from
 				// the source after this call.
 				InitSeriesChannelData();
