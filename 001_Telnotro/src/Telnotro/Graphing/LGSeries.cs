@@ -280,19 +280,19 @@ namespace Telnotro.Graphing
 						while(srcPtCount < srcSeries.GetNumPoints())
 						{
 							double temp = 0;
-							int    temp2 = 0;
+							int    sampleCount = 0;
 
 							while(srcPtCount < srcSeries.GetNumPoints() && 
 								srcSeries.GetTimeAtIndex(srcPtCount) < dateTimeTime + multiple)
 							{
 								temp += srcSeries.GetValueAtIndex(srcPtCount, ChanTypes.CHAN_VALUE);
-								temp2++;
+								sampleCount++;
 								srcPtCount++;
 							}
 							// A bucket with no samples averages to 0 instead of dividing by zero.
-							if(temp2 != 0)
+							if(sampleCount != 0)
 							{
-								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = temp/temp2;
+								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = temp/sampleCount;
 							}
 							else
 							{
@@ -386,7 +386,7 @@ namespace Telnotro.Graphing
 								if(srcSeries.GetValueAtIndex(srcPtCount - 1, ChanTypes.CHAN_VALUE) == 0)
 									offTime += Math.Min(srcSeries.GetTimeAtIndex(srcPtCount), dateTimeTime + multiple) - Math.Max(srcSeries.GetTimeAtIndex(srcPtCount - 1), dateTimeTime);
 							}
-							double tmpTime = dateTimeTime + multiple; 
+							double bucketEnd = dateTimeTime + multiple; 
 
 							// A bucket is closed either by the last sample or by the first sample
 							// at or past its end.
@@ -434,7 +434,7 @@ namespace Telnotro.Graphing
 							// bucket. A sample past the bucket end is processed again for the next
 							// bucket, so the gap that crosses the boundary is split between both
 							// buckets.
-							if(srcSeries.GetTimeAtIndex(srcPtCount) < tmpTime)
+							if(srcSeries.GetTimeAtIndex(srcPtCount) < bucketEnd)
 								srcPtCount++;
 						}
 						break;
