@@ -159,7 +159,7 @@ namespace Telnotro.Graphing
 			double dateTimeTime;
 			double dateTimeTimeOrig;
 			double fractionSec;
-			DateTime dateTime1, dateTimeOrig;
+			DateTime firstBucket, dateTimeOrig;
 
 			DrawInit();
 
@@ -176,30 +176,30 @@ namespace Telnotro.Graphing
 
 				dateTimeOrig = ULGHelp.DoubleToDateTime(dateTimeTimeOrig);
 
-				dateTime1 = dateTimeOrig;
+				firstBucket = dateTimeOrig;
 
 				// The first bucket start is aligned down to a multiple of inMultiplier within the
 				// larger unit. For days with inMultiplier 7, day 10 gives 1 + (9/7)*7 = 8. For
 				// hours with inMultiplier 6, hour 14 gives 12.
 				if(multiple >= 86400)
 					//Day filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						1+(dateTime1.Day - 1)/inMultiplier*inMultiplier, 0, 0, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						1+(firstBucket.Day - 1)/inMultiplier*inMultiplier, 0, 0, 0);
 				else if(multiple >= 3600)
 					//Hour filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour - dateTime1.Hour%inMultiplier, 0, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour - firstBucket.Hour%inMultiplier, 0, 0);
 				else if(multiple >= 60)
 					//Minute filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour, dateTime1.Minute - dateTime1.Minute%inMultiplier, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour, firstBucket.Minute - firstBucket.Minute%inMultiplier, 0);
 				else
 					//Second filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour,
-						dateTime1.Minute, dateTime1.Second - dateTime1.Second%inMultiplier);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour,
+						firstBucket.Minute, firstBucket.Second - firstBucket.Second%inMultiplier);
 
-				dateTimeTime = ULGHelp.DateTimeToDouble(dateTime1); 
+				dateTimeTime = ULGHelp.DateTimeToDouble(firstBucket); 
 
 
 				// Find the number of intervals for memory allocation
@@ -235,7 +235,7 @@ namespace Telnotro.Graphing
 				int dstPtCount = 0;
 				srcPtCount = 0;
 				// Start again from the aligned first bucket for the filling pass.
-				dateTimeTime = ULGHelp.DateTimeToDouble(dateTime1);
+				dateTimeTime = ULGHelp.DateTimeToDouble(firstBucket);
 				switch(inSamplingType)
 				{
 					case Filters.ST_MAXIMUM:
