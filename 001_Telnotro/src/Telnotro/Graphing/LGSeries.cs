@@ -405,7 +405,7 @@ namespace Telnotro.Graphing
 										{
 											// Worked example: on 45 and off 15 give 75 percent.
 											// With no elapsed time the result is 0.
-											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = ((double)onTime / (double)(onTime + offTime)) * 100;
+											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = (onTime / (onTime + offTime)) * 100;
 										}
 										else
 										{
@@ -415,7 +415,7 @@ namespace Telnotro.Graphing
 									case Filters.ST_PERCENT_OFF:
 										if(onTime + offTime != 0)
 										{
-											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = ((double)offTime / (double)(onTime + offTime)) * 100;
+											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = (offTime / (onTime + offTime)) * 100;
 										}
 										else
 										{
@@ -573,8 +573,8 @@ namespace Telnotro.Graphing
 		public void DrawInit()
 		{
          mSelectedPoint = 0;
-         mAxis[0] = (LGAxis)null;
-         mAxis[1] = (LGAxis)null;
+         mAxis[0] = null;
+         mAxis[1] = null;
          mPointIndicator = false;
          mStepFlag = false;
          mLinesFlag = true;
@@ -1224,7 +1224,7 @@ namespace Telnotro.Graphing
 					DrawSinglePoint(PixX(tx), PixY(ty), LG.PointType.Pt_Marker, 4);
 			}
 			tx = x[mSelectedPoint];
-			double tx0 = (double)x[mSelectedPoint];
+			double tx0 = x[mSelectedPoint];
 			ty = ymin;
 			double ty1 = ymax;
 
@@ -1244,8 +1244,8 @@ namespace Telnotro.Graphing
 			}
 			tx = xmax;
 			tx0 = xmin;
-			ty = (double)y[mSelectedPoint];
-			ty1 = (double)y[mSelectedPoint];
+			ty = y[mSelectedPoint];
+			ty1 = y[mSelectedPoint];
 			if(Clip2D(ref tx, ref ty, ref tx0, ref ty1, out clippedStart, out clippedEnd))
 			{
 				if(xmin < x[mSelectedPoint] && x[mSelectedPoint] < xmax)
