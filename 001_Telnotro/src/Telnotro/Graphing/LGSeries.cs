@@ -1680,13 +1680,13 @@ namespace Telnotro.Graphing
 		/// That extra sample lets segments that cross the left or right border still be drawn.
 		/// Series of fewer than 3 points always use the full range.
 		/// </summary>
-		public virtual void FindVisibleLimits(out int inStart, out int inEnd)
+		public virtual void FindVisibleLimits(out int outStart, out int outEnd)
 		{
 			int top, bottom, current;
 
 			// Default full range
-			inEnd = mNumPoints - 1;
-			inStart = 0;
+			outEnd = mNumPoints - 1;
+			outStart = 0;
 
 			if(mNumPoints < 3)
 				return;
@@ -1712,9 +1712,9 @@ namespace Telnotro.Graphing
 			// Step back one sample so the segment entering from the left is included.
 			current--;
 			if(current < 0)
-				inStart = 0;
+				outStart = 0;
 			else
-				inStart = current;
+				outStart = current;
 
 
 			// Right Limit
@@ -1737,9 +1737,9 @@ namespace Telnotro.Graphing
 			// Step forward one sample so the segment leaving to the right is included.
 			current ++;
 			if(current > mNumPoints - 1)
-				inEnd = mNumPoints - 1;
+				outEnd = mNumPoints - 1;
 			else
-				inEnd = current;
+				outEnd = current;
 
 
 		}
