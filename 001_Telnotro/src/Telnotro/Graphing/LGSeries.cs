@@ -1519,13 +1519,13 @@ namespace Telnotro.Graphing
 			double here = Math.Abs(x[current] - t);
 			// At the ends the missing neighbour takes the current distance, so it can never win
 			// the comparison below.
-			double back = (current == (mNumPoints-1))?here:Math.Abs(x[current+1]- t);
-			double forw = (current == 0)?here:Math.Abs(x[current-1] - t);
+			double next = (current == (mNumPoints-1))?here:Math.Abs(x[current+1]- t);
+			double prev = (current == 0)?here:Math.Abs(x[current-1] - t);
 
-			if(back < here && back < forw)
+			if(next < here && next < prev)
 				current++;
 
-			if(forw < here && forw < back)
+			if(prev < here && prev < next)
 				current--;
 
 			ptIndex = current;
