@@ -967,8 +967,6 @@ namespace Telnotro.Graphing
 			int iX0, iY0, iX1, iY1, i, start, end;
 			int bufferL = 0, bufferT=0, bufferB=0;
 			bool clippedStart, clippedEnd, buffered = false;
-            Point p = new Point(0, 0);
-            Type t = p.GetType();
             ArrayList list = new ArrayList();
 			FindVisibleLimits(out start, out end);
 
@@ -985,7 +983,7 @@ namespace Telnotro.Graphing
 					{
 						if(list.Count != 0)
 						{
-							g.DrawLines(mPen, (Point[])list.ToArray(t));
+							g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 							list.Clear();
 						}
 					}
@@ -1026,7 +1024,7 @@ namespace Telnotro.Graphing
 			}
 			if(list.Count != 0)
 			{
-				g.DrawLines(mPen, (Point[])list.ToArray(t));
+				g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 				list.Clear();
 			}
 			list = null;
@@ -1119,8 +1117,6 @@ namespace Telnotro.Graphing
 			int iX0, iY0, iX1, iY1, i, start, end;
 			int bufferL = 0, bufferT=0, bufferB=0;
 			bool clippedStart, clippedEnd, buffered = false;
-			Point p = new Point(0, 0);
-			Type t = p.GetType();
             ArrayList list = new ArrayList();
 			FindVisibleLimits(out start, out end);
 
@@ -1137,7 +1133,7 @@ namespace Telnotro.Graphing
 					{
 						if(list.Count != 0)
 						{
-							g.DrawLines(mPen, (Point[])list.ToArray(t));
+							g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 							list.Clear();
 						}
 					}
@@ -1197,7 +1193,7 @@ namespace Telnotro.Graphing
 			}
 			if(list.Count != 0)
 			{
-				g.DrawLines(mPen, (Point[])list.ToArray(t));
+				g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 				list.Clear();
 			}
 			list = null;
