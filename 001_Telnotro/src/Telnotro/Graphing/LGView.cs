@@ -486,7 +486,7 @@ namespace Telnotro.Graphing {
 		/// inXmax 0.5 becomes 25..75.
 		/// </summary>
 		public virtual void SetSeriesBorderRealBounds(double inXmin, double inXmax, double inYmin, double inYmax) {
-			double xmin, xmax, ymin, ymax, temp1, temp2, temp3, temp4;
+			double xmin, xmax, ymin, ymax, newXmin, newXmax, newYmin, newYmax;
 			LGAxis axis;
 			foreach(LGPane p in paneList) {
 				if(p is LGAxis) {
@@ -496,18 +496,18 @@ namespace Telnotro.Graphing {
 						case LGBorderPane.Location.BOTTOM:
 							if(!axis.GetLocked()) {
 								axis.GetRealBounds(out xmin, out xmax);
-								temp1 = (inXmin + 1.0)*(xmax - xmin)/2.0 + xmin;
-								temp2 = (inXmax + 1.0)*(xmax - xmin)/2.0 + xmin;
-								axis.SetRealBounds(temp1, temp2);
+								newXmin = (inXmin + 1.0)*(xmax - xmin)/2.0 + xmin;
+								newXmax = (inXmax + 1.0)*(xmax - xmin)/2.0 + xmin;
+								axis.SetRealBounds(newXmin, newXmax);
 							}
 							break;
 						case LGBorderPane.Location.RIGHT:
 						case LGBorderPane.Location.LEFT:
 							if(!axis.GetLocked()) {
 								axis.GetRealBounds(out ymin, out ymax);
-								temp3 = (inYmin + 1.0)*(ymax - ymin)/2.0 + ymin;
-								temp4 = (inYmax + 1.0)*(ymax - ymin)/2.0 + ymin;
-								axis.SetRealBounds(temp3, temp4);
+								newYmin = (inYmin + 1.0)*(ymax - ymin)/2.0 + ymin;
+								newYmax = (inYmax + 1.0)*(ymax - ymin)/2.0 + ymin;
+								axis.SetRealBounds(newYmin, newYmax);
 							}
 							break;
 					}
