@@ -858,43 +858,43 @@ namespace Telnotro.Graphing {
 
 		public virtual void UnionAll() {
 			double min, max;
-			LGAxis temp;
+			LGAxis axis;
 			foreach (LGPane p in paneList) {
 				if (p is LGAxis) {
-					temp = (LGAxis)p;
-					UnionAttachedSeries(temp, out min, out max);
-					if (temp is LGAbsTimeAxis) {
+					axis = (LGAxis)p;
+					UnionAttachedSeries(axis, out min, out max);
+					if (axis is LGAbsTimeAxis) {
 						// For time axes the 1e-05 padding is undone before smart scaling.
 						min += 1e-05;
 						max -= 1e-05;
 						ULGMarker.SmartScaleTime(ref min, ref max);
 					}
-					if (temp is LGValueAxis) {
+					if (axis is LGValueAxis) {
 						ULGMarker.SmartScaleValue(ref min, ref max);					
 					}
-					temp.SetRealBounds(min, max);
-					UpdateSeriesToAxisBounds(temp);
+					axis.SetRealBounds(min, max);
+					UpdateSeriesToAxisBounds(axis);
 				}
 			}
 		}
 
 		public virtual void SmartScaleAll() {
 			double min, max;
-			LGAxis temp;
+			LGAxis axis;
 			foreach (LGPane p in paneList) {
 				if (p is LGAxis) {
-					temp = (LGAxis)p;
-					temp.GetRealBounds(out min, out max);
-					if (temp is LGAbsTimeAxis) {
+					axis = (LGAxis)p;
+					axis.GetRealBounds(out min, out max);
+					if (axis is LGAbsTimeAxis) {
 						min += 1e-05;
 						max -= 1e-05;
 						ULGMarker.SmartScaleTime(ref min, ref max);
 					}
-					if (temp is LGValueAxis) {
+					if (axis is LGValueAxis) {
 						ULGMarker.SmartScaleValue(ref min, ref max);
 					}
-					temp.SetRealBounds(min, max);
-					UpdateSeriesToAxisBounds(temp);
+					axis.SetRealBounds(min, max);
+					UpdateSeriesToAxisBounds(axis);
 				}
 			}
 		}
