@@ -680,20 +680,20 @@ namespace Telnotro.Graphing {
 		/// One series that uses the same axis for both time and value counts twice.
 		/// </summary>
 		public virtual ushort GetNumSeriesUsingAxis(LGAxis inAxis) {
-			ushort num = 0;
+			ushort count = 0;
 			LGSeries ser;
 			foreach (LGPane p in paneList) {
 				if (p is LGSeries) {
 					ser = (LGSeries)p;
 					if (ser.GetAxis(LGSeries.ChanTypes.CHAN_TIME) == inAxis) {
-						num++;
+						count++;
 					}
 					if (ser.GetAxis(LGSeries.ChanTypes.CHAN_VALUE) == inAxis) {
-						num++;
+						count++;
 					}
 				}
 			}
-			return num;
+			return count;
 		}
 		
 		public virtual void SmartPickColor(LGSeries inSeries) {
