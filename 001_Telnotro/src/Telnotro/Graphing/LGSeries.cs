@@ -1876,7 +1876,7 @@ namespace Telnotro.Graphing
 				mChannelAP[i] = new SeriesChannel(mNumPoints);
 			}
 			
-			if(mNumChannels == 2)
+			if(mNumChannels == (int)Channels.NUM_CHANNELS)
 			{
 				x = mChannelAP[(int)ChanTypes.CHAN_TIME].mPtA;
 				y = mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA;

@@ -902,7 +902,7 @@ namespace Telnotro.Graphing {
 		public virtual LGBorderPane.Location SmartPickLocation(LGSeries.ChanTypes inChan) {
 			// Channel 0 picks top or bottom, and any other channel picks right or left. The side
 			// with fewer panes wins, and a tie goes to bottom or left.
-			if ((int)inChan == 0) {
+			if (inChan == LGSeries.ChanTypes.CHAN_TIME) {
 				if (GetNumBorderItems(LGBorderPane.Location.TOP) < GetNumBorderItems(LGBorderPane.Location.BOTTOM)) {
 					return LGBorderPane.Location.TOP;
 				} else {
