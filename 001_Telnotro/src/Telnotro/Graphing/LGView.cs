@@ -705,7 +705,7 @@ namespace Telnotro.Graphing {
 			}
 			
 			foreach (LGPane p in paneList) {
-				if (p is LGSeries && (LGSeries)p != inSeries) {
+				if (p is LGSeries && p != inSeries) {
 					for (int i = 0; i < LGPane.sSmartColorArray.Length; i++) {
 						Color thecolor;
 						thecolor = ((LGSeries)p).GetPaneColor();
@@ -741,7 +741,7 @@ namespace Telnotro.Graphing {
 			}
 			
 			foreach (LGPane p in paneList) {
-				if (p is LGSeries && (LGSeries)p != inSeries) {
+				if (p is LGSeries && p != inSeries) {
 					for (i = 0; i < 12; i++) {
 						if (((LGSeries)p).mPointType == (LG.PointType)i) {
 							useArray[i]++;
