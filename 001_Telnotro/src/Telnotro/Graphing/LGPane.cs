@@ -497,18 +497,18 @@ namespace Telnotro.Graphing
     public virtual void CommonRealBounds(out double outXmin, out double outXmax,
       out double outYmin, out double outYmax)
     {
-      outXmin = (double)-1;
-      outXmax = (double)1;
-      outYmin = (double)-1;
-      outYmax = (double)1;
+      outXmin = -1;
+      outXmax = 1;
+      outYmin = -1;
+      outYmax = 1;
     }
     public virtual double CommonRealX(int x)
     {
-      return (double)0;
+      return 0;
     }
     public virtual double CommonRealY(int y)
     {
-      return (double)0;
+      return 0;
     }
 
     /// <summary>
