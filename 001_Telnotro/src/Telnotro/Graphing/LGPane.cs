@@ -290,13 +290,11 @@ namespace Telnotro.Graphing
 
         // Thin_Rect and Dot use fixed pixel offsets, so r has no effect on their size.
         case LG.PointType.Pt_Thin_Rect:
-            LGPixRect t1 = new LGPixRect(y - 4 * h, x - w, y + 5 * h, x + 2 * w);
-            LGFrameRect(t1);
+            LGFrameRect(new LGPixRect(y - 4 * h, x - w, y + 5 * h, x + 2 * w));
             break;
 
         case LG.PointType.Pt_Dot:
-            LGPixRect t2 = new LGPixRect(y - h, x - w, y + 2 * h, x + 2 * w);
-            LGSolidRect(t2);
+            LGSolidRect(new LGPixRect(y - h, x - w, y + 2 * h, x + 2 * w));
             break;
 
         default:
