@@ -279,20 +279,20 @@ namespace Telnotro.Graphing
 					case Filters.ST_AVERAGE:
 						while(srcPtCount < srcSeries.GetNumPoints())
 						{
-							double temp = 0;
+							double sum = 0;
 							int    sampleCount = 0;
 
 							while(srcPtCount < srcSeries.GetNumPoints() && 
 								srcSeries.GetTimeAtIndex(srcPtCount) < dateTimeTime + multiple)
 							{
-								temp += srcSeries.GetValueAtIndex(srcPtCount, ChanTypes.CHAN_VALUE);
+								sum += srcSeries.GetValueAtIndex(srcPtCount, ChanTypes.CHAN_VALUE);
 								sampleCount++;
 								srcPtCount++;
 							}
 							// A bucket with no samples averages to 0 instead of dividing by zero.
 							if(sampleCount != 0)
 							{
-								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = temp/sampleCount;
+								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = sum/sampleCount;
 							}
 							else
 							{
