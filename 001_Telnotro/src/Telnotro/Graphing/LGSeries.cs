@@ -127,10 +127,7 @@ namespace Telnotro.Graphing
 
 			CalcBaseBounds();
 			
-			string str;
-
-			str = string.Format("Copy of {0}", srcSeries.GetName());
-			SetName(str);
+			SetName(string.Format("Copy of {0}", srcSeries.GetName()));
 
 			mValueAxisName = srcSeries.GetAxis(ChanTypes.CHAN_VALUE).GetName();
   		}
