@@ -290,13 +290,11 @@ namespace Telnotro.Graphing
 
         // Thin_Rect and Dot use fixed pixel offsets, so r has no effect on their size.
         case LG.PointType.Pt_Thin_Rect:
-            LGPixRect t1 = new LGPixRect(y - 4 * h, x - w, y + 5 * h, x + 2 * w);
-            LGFrameRect(t1);
+            LGFrameRect(new LGPixRect(y - 4 * h, x - w, y + 5 * h, x + 2 * w));
             break;
 
         case LG.PointType.Pt_Dot:
-            LGPixRect t2 = new LGPixRect(y - h, x - w, y + 2 * h, x + 2 * w);
-            LGSolidRect(t2);
+            LGSolidRect(new LGPixRect(y - h, x - w, y + 2 * h, x + 2 * w));
             break;
 
         default:
@@ -497,18 +495,18 @@ namespace Telnotro.Graphing
     public virtual void CommonRealBounds(out double outXmin, out double outXmax,
       out double outYmin, out double outYmax)
     {
-      outXmin = (double)-1;
-      outXmax = (double)1;
-      outYmin = (double)-1;
-      outYmax = (double)1;
+      outXmin = -1;
+      outXmax = 1;
+      outYmin = -1;
+      outYmax = 1;
     }
     public virtual double CommonRealX(int x)
     {
-      return (double)0;
+      return 0;
     }
     public virtual double CommonRealY(int y)
     {
-      return (double)0;
+      return 0;
     }
 
     /// <summary>

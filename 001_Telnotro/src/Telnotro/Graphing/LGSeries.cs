@@ -127,10 +127,7 @@ namespace Telnotro.Graphing
 
 			CalcBaseBounds();
 			
-			string str;
-
-			str = string.Format("Copy of {0}", srcSeries.GetName());
-			SetName(str);
+			SetName(string.Format("Copy of {0}", srcSeries.GetName()));
 
 			mValueAxisName = srcSeries.GetAxis(ChanTypes.CHAN_VALUE).GetName();
   		}
@@ -159,7 +156,7 @@ namespace Telnotro.Graphing
 			double dateTimeTime;
 			double dateTimeTimeOrig;
 			double fractionSec;
-			DateTime dateTime1, dateTimeOrig;
+			DateTime firstBucket, dateTimeOrig;
 
 			DrawInit();
 
@@ -167,7 +164,7 @@ namespace Telnotro.Graphing
 
 			if(srcSeries.GetNumPoints() > 0)
 			{
-				int ptCount = 0;
+				int bucketCount = 0;
 				int srcPtCount = 0;
 
 				dateTimeTimeOrig = srcSeries.GetTimeAtIndex(0);
@@ -176,51 +173,51 @@ namespace Telnotro.Graphing
 
 				dateTimeOrig = ULGHelp.DoubleToDateTime(dateTimeTimeOrig);
 
-				dateTime1 = dateTimeOrig;
+				firstBucket = dateTimeOrig;
 
 				// The first bucket start is aligned down to a multiple of inMultiplier within the
 				// larger unit. For days with inMultiplier 7, day 10 gives 1 + (9/7)*7 = 8. For
 				// hours with inMultiplier 6, hour 14 gives 12.
 				if(multiple >= 86400)
 					//Day filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						1+(dateTime1.Day - 1)/inMultiplier*inMultiplier, 0, 0, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						1+(firstBucket.Day - 1)/inMultiplier*inMultiplier, 0, 0, 0);
 				else if(multiple >= 3600)
 					//Hour filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour - dateTime1.Hour%inMultiplier, 0, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour - firstBucket.Hour%inMultiplier, 0, 0);
 				else if(multiple >= 60)
 					//Minute filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour, dateTime1.Minute - dateTime1.Minute%inMultiplier, 0);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour, firstBucket.Minute - firstBucket.Minute%inMultiplier, 0);
 				else
 					//Second filtering
-					dateTime1 = new DateTime( dateTime1.Year, dateTime1.Month, 
-						dateTime1.Day, dateTime1.Hour,
-						dateTime1.Minute, dateTime1.Second - dateTime1.Second%inMultiplier);
+					firstBucket = new DateTime( firstBucket.Year, firstBucket.Month, 
+						firstBucket.Day, firstBucket.Hour,
+						firstBucket.Minute, firstBucket.Second - firstBucket.Second%inMultiplier);
 
-				dateTimeTime = ULGHelp.DateTimeToDouble(dateTime1); 
+				dateTimeTime = ULGHelp.DateTimeToDouble(firstBucket); 
 
 
 				// Find the number of intervals for memory allocation
-				ptCount = 0;
+				bucketCount = 0;
 				srcPtCount = 0;
-				while(ptCount < srcSeries.GetNumPoints())
+				while(srcPtCount < srcSeries.GetNumPoints())
 				{
-					while(ptCount < srcSeries.GetNumPoints() && 
-						srcSeries.GetTimeAtIndex(ptCount) < dateTimeTime + multiple)
+					while(srcPtCount < srcSeries.GetNumPoints() && 
+						srcSeries.GetTimeAtIndex(srcPtCount) < dateTimeTime + multiple)
 					{
-						ptCount++;
+						srcPtCount++;
 					}
 					dateTimeTime += multiple;
-					srcPtCount++;
+					bucketCount++;
 				}
 				// One extra slot is reserved when the last bucket start differs from the last
 				// sample time. The same test fills that slot after the filters run.
 				if(dateTimeTime - multiple != srcSeries.GetTimeAtIndex(srcSeries.GetNumPoints() - 1))
-					srcPtCount ++;
+					bucketCount ++;
 
-				mNumPoints = srcPtCount;
+				mNumPoints = bucketCount;
 				// InitSeriesChannelData clears SpecialCase, so the flags can only be copied from
 				// the source after this call.
 				InitSeriesChannelData();
@@ -235,7 +232,7 @@ namespace Telnotro.Graphing
 				int dstPtCount = 0;
 				srcPtCount = 0;
 				// Start again from the aligned first bucket for the filling pass.
-				dateTimeTime = ULGHelp.DateTimeToDouble(dateTime1);
+				dateTimeTime = ULGHelp.DateTimeToDouble(firstBucket);
 				switch(inSamplingType)
 				{
 					case Filters.ST_MAXIMUM:
@@ -279,20 +276,20 @@ namespace Telnotro.Graphing
 					case Filters.ST_AVERAGE:
 						while(srcPtCount < srcSeries.GetNumPoints())
 						{
-							double temp = 0;
-							int    temp2 = 0;
+							double sum = 0;
+							int    sampleCount = 0;
 
 							while(srcPtCount < srcSeries.GetNumPoints() && 
 								srcSeries.GetTimeAtIndex(srcPtCount) < dateTimeTime + multiple)
 							{
-								temp += srcSeries.GetValueAtIndex(srcPtCount, ChanTypes.CHAN_VALUE);
-								temp2++;
+								sum += srcSeries.GetValueAtIndex(srcPtCount, ChanTypes.CHAN_VALUE);
+								sampleCount++;
 								srcPtCount++;
 							}
 							// A bucket with no samples averages to 0 instead of dividing by zero.
-							if(temp2 != 0)
+							if(sampleCount != 0)
 							{
-								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = temp/temp2;
+								mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = sum/sampleCount;
 							}
 							else
 							{
@@ -386,7 +383,7 @@ namespace Telnotro.Graphing
 								if(srcSeries.GetValueAtIndex(srcPtCount - 1, ChanTypes.CHAN_VALUE) == 0)
 									offTime += Math.Min(srcSeries.GetTimeAtIndex(srcPtCount), dateTimeTime + multiple) - Math.Max(srcSeries.GetTimeAtIndex(srcPtCount - 1), dateTimeTime);
 							}
-							double tmpTime = dateTimeTime + multiple; 
+							double bucketEnd = dateTimeTime + multiple; 
 
 							// A bucket is closed either by the last sample or by the first sample
 							// at or past its end.
@@ -405,7 +402,7 @@ namespace Telnotro.Graphing
 										{
 											// Worked example: on 45 and off 15 give 75 percent.
 											// With no elapsed time the result is 0.
-											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = ((double)onTime / (double)(onTime + offTime)) * 100;
+											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = (onTime / (onTime + offTime)) * 100;
 										}
 										else
 										{
@@ -415,7 +412,7 @@ namespace Telnotro.Graphing
 									case Filters.ST_PERCENT_OFF:
 										if(onTime + offTime != 0)
 										{
-											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = ((double)offTime / (double)(onTime + offTime)) * 100;
+											mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA[dstPtCount] = (offTime / (onTime + offTime)) * 100;
 										}
 										else
 										{
@@ -434,7 +431,7 @@ namespace Telnotro.Graphing
 							// bucket. A sample past the bucket end is processed again for the next
 							// bucket, so the gap that crosses the boundary is split between both
 							// buckets.
-							if(srcSeries.GetTimeAtIndex(srcPtCount) < tmpTime)
+							if(srcSeries.GetTimeAtIndex(srcPtCount) < bucketEnd)
 								srcPtCount++;
 						}
 						break;
@@ -573,8 +570,8 @@ namespace Telnotro.Graphing
 		public void DrawInit()
 		{
          mSelectedPoint = 0;
-         mAxis[0] = (LGAxis)null;
-         mAxis[1] = (LGAxis)null;
+         mAxis[0] = null;
+         mAxis[1] = null;
          mPointIndicator = false;
          mStepFlag = false;
          mLinesFlag = true;
@@ -967,8 +964,6 @@ namespace Telnotro.Graphing
 			int iX0, iY0, iX1, iY1, i, start, end;
 			int bufferL = 0, bufferT=0, bufferB=0;
 			bool clippedStart, clippedEnd, buffered = false;
-            Point p = new Point(0, 0);
-            Type t = p.GetType();
             ArrayList list = new ArrayList();
 			FindVisibleLimits(out start, out end);
 
@@ -985,7 +980,7 @@ namespace Telnotro.Graphing
 					{
 						if(list.Count != 0)
 						{
-							g.DrawLines(mPen, (Point[])list.ToArray(t));
+							g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 							list.Clear();
 						}
 					}
@@ -1026,7 +1021,7 @@ namespace Telnotro.Graphing
 			}
 			if(list.Count != 0)
 			{
-				g.DrawLines(mPen, (Point[])list.ToArray(t));
+				g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 				list.Clear();
 			}
 			list = null;
@@ -1119,8 +1114,6 @@ namespace Telnotro.Graphing
 			int iX0, iY0, iX1, iY1, i, start, end;
 			int bufferL = 0, bufferT=0, bufferB=0;
 			bool clippedStart, clippedEnd, buffered = false;
-			Point p = new Point(0, 0);
-			Type t = p.GetType();
             ArrayList list = new ArrayList();
 			FindVisibleLimits(out start, out end);
 
@@ -1137,7 +1130,7 @@ namespace Telnotro.Graphing
 					{
 						if(list.Count != 0)
 						{
-							g.DrawLines(mPen, (Point[])list.ToArray(t));
+							g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 							list.Clear();
 						}
 					}
@@ -1197,7 +1190,7 @@ namespace Telnotro.Graphing
 			}
 			if(list.Count != 0)
 			{
-				g.DrawLines(mPen, (Point[])list.ToArray(t));
+				g.DrawLines(mPen, (Point[])list.ToArray(typeof(Point)));
 				list.Clear();
 			}
 			list = null;
@@ -1224,7 +1217,7 @@ namespace Telnotro.Graphing
 					DrawSinglePoint(PixX(tx), PixY(ty), LG.PointType.Pt_Marker, 4);
 			}
 			tx = x[mSelectedPoint];
-			double tx0 = (double)x[mSelectedPoint];
+			double tx0 = x[mSelectedPoint];
 			ty = ymin;
 			double ty1 = ymax;
 
@@ -1244,8 +1237,8 @@ namespace Telnotro.Graphing
 			}
 			tx = xmax;
 			tx0 = xmin;
-			ty = (double)y[mSelectedPoint];
-			ty1 = (double)y[mSelectedPoint];
+			ty = y[mSelectedPoint];
+			ty1 = y[mSelectedPoint];
 			if(Clip2D(ref tx, ref ty, ref tx0, ref ty1, out clippedStart, out clippedEnd))
 			{
 				if(xmin < x[mSelectedPoint] && x[mSelectedPoint] < xmax)
@@ -1519,13 +1512,13 @@ namespace Telnotro.Graphing
 			double here = Math.Abs(x[current] - t);
 			// At the ends the missing neighbour takes the current distance, so it can never win
 			// the comparison below.
-			double back = (current == (mNumPoints-1))?here:Math.Abs(x[current+1]- t);
-			double forw = (current == 0)?here:Math.Abs(x[current-1] - t);
+			double next = (current == (mNumPoints-1))?here:Math.Abs(x[current+1]- t);
+			double prev = (current == 0)?here:Math.Abs(x[current-1] - t);
 
-			if(back < here && back < forw)
+			if(next < here && next < prev)
 				current++;
 
-			if(forw < here && forw < back)
+			if(prev < here && prev < next)
 				current--;
 
 			ptIndex = current;
@@ -1680,13 +1673,13 @@ namespace Telnotro.Graphing
 		/// That extra sample lets segments that cross the left or right border still be drawn.
 		/// Series of fewer than 3 points always use the full range.
 		/// </summary>
-		public virtual void FindVisibleLimits(out int inStart, out int inEnd)
+		public virtual void FindVisibleLimits(out int outStart, out int outEnd)
 		{
 			int top, bottom, current;
 
 			// Default full range
-			inEnd = mNumPoints - 1;
-			inStart = 0;
+			outEnd = mNumPoints - 1;
+			outStart = 0;
 
 			if(mNumPoints < 3)
 				return;
@@ -1712,9 +1705,9 @@ namespace Telnotro.Graphing
 			// Step back one sample so the segment entering from the left is included.
 			current--;
 			if(current < 0)
-				inStart = 0;
+				outStart = 0;
 			else
-				inStart = current;
+				outStart = current;
 
 
 			// Right Limit
@@ -1737,9 +1730,9 @@ namespace Telnotro.Graphing
 			// Step forward one sample so the segment leaving to the right is included.
 			current ++;
 			if(current > mNumPoints - 1)
-				inEnd = mNumPoints - 1;
+				outEnd = mNumPoints - 1;
 			else
-				inEnd = current;
+				outEnd = current;
 
 
 		}
@@ -1880,7 +1873,7 @@ namespace Telnotro.Graphing
 				mChannelAP[i] = new SeriesChannel(mNumPoints);
 			}
 			
-			if(mNumChannels == 2)
+			if(mNumChannels == (int)Channels.NUM_CHANNELS)
 			{
 				x = mChannelAP[(int)ChanTypes.CHAN_TIME].mPtA;
 				y = mChannelAP[(int)ChanTypes.CHAN_VALUE].mPtA;

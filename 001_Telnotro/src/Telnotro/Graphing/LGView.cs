@@ -486,7 +486,7 @@ namespace Telnotro.Graphing {
 		/// inXmax 0.5 becomes 25..75.
 		/// </summary>
 		public virtual void SetSeriesBorderRealBounds(double inXmin, double inXmax, double inYmin, double inYmax) {
-			double xmin, xmax, ymin, ymax, temp1, temp2, temp3, temp4;
+			double xmin, xmax, ymin, ymax, newXmin, newXmax, newYmin, newYmax;
 			LGAxis axis;
 			foreach(LGPane p in paneList) {
 				if(p is LGAxis) {
@@ -496,18 +496,18 @@ namespace Telnotro.Graphing {
 						case LGBorderPane.Location.BOTTOM:
 							if(!axis.GetLocked()) {
 								axis.GetRealBounds(out xmin, out xmax);
-								temp1 = (inXmin + 1.0)*(xmax - xmin)/2.0 + xmin;
-								temp2 = (inXmax + 1.0)*(xmax - xmin)/2.0 + xmin;
-								axis.SetRealBounds(temp1, temp2);
+								newXmin = (inXmin + 1.0)*(xmax - xmin)/2.0 + xmin;
+								newXmax = (inXmax + 1.0)*(xmax - xmin)/2.0 + xmin;
+								axis.SetRealBounds(newXmin, newXmax);
 							}
 							break;
 						case LGBorderPane.Location.RIGHT:
 						case LGBorderPane.Location.LEFT:
 							if(!axis.GetLocked()) {
 								axis.GetRealBounds(out ymin, out ymax);
-								temp3 = (inYmin + 1.0)*(ymax - ymin)/2.0 + ymin;
-								temp4 = (inYmax + 1.0)*(ymax - ymin)/2.0 + ymin;
-								axis.SetRealBounds(temp3, temp4);
+								newYmin = (inYmin + 1.0)*(ymax - ymin)/2.0 + ymin;
+								newYmax = (inYmax + 1.0)*(ymax - ymin)/2.0 + ymin;
+								axis.SetRealBounds(newYmin, newYmax);
 							}
 							break;
 					}
@@ -680,20 +680,20 @@ namespace Telnotro.Graphing {
 		/// One series that uses the same axis for both time and value counts twice.
 		/// </summary>
 		public virtual ushort GetNumSeriesUsingAxis(LGAxis inAxis) {
-			ushort num = 0;
+			ushort count = 0;
 			LGSeries ser;
 			foreach (LGPane p in paneList) {
 				if (p is LGSeries) {
 					ser = (LGSeries)p;
 					if (ser.GetAxis(LGSeries.ChanTypes.CHAN_TIME) == inAxis) {
-						num++;
+						count++;
 					}
 					if (ser.GetAxis(LGSeries.ChanTypes.CHAN_VALUE) == inAxis) {
-						num++;
+						count++;
 					}
 				}
 			}
-			return num;
+			return count;
 		}
 		
 		public virtual void SmartPickColor(LGSeries inSeries) {
@@ -705,7 +705,7 @@ namespace Telnotro.Graphing {
 			}
 			
 			foreach (LGPane p in paneList) {
-				if (p is LGSeries && (LGSeries)p != inSeries) {
+				if (p is LGSeries && p != inSeries) {
 					for (int i = 0; i < LGPane.sSmartColorArray.Length; i++) {
 						Color thecolor;
 						thecolor = ((LGSeries)p).GetPaneColor();
@@ -741,7 +741,7 @@ namespace Telnotro.Graphing {
 			}
 			
 			foreach (LGPane p in paneList) {
-				if (p is LGSeries && (LGSeries)p != inSeries) {
+				if (p is LGSeries && p != inSeries) {
 					for (i = 0; i < 12; i++) {
 						if (((LGSeries)p).mPointType == (LG.PointType)i) {
 							useArray[i]++;
@@ -858,43 +858,43 @@ namespace Telnotro.Graphing {
 
 		public virtual void UnionAll() {
 			double min, max;
-			LGAxis temp;
+			LGAxis axis;
 			foreach (LGPane p in paneList) {
 				if (p is LGAxis) {
-					temp = (LGAxis)p;
-					UnionAttachedSeries(temp, out min, out max);
-					if (temp is LGAbsTimeAxis) {
+					axis = (LGAxis)p;
+					UnionAttachedSeries(axis, out min, out max);
+					if (axis is LGAbsTimeAxis) {
 						// For time axes the 1e-05 padding is undone before smart scaling.
 						min += 1e-05;
 						max -= 1e-05;
 						ULGMarker.SmartScaleTime(ref min, ref max);
 					}
-					if (temp is LGValueAxis) {
+					if (axis is LGValueAxis) {
 						ULGMarker.SmartScaleValue(ref min, ref max);					
 					}
-					temp.SetRealBounds(min, max);
-					UpdateSeriesToAxisBounds(temp);
+					axis.SetRealBounds(min, max);
+					UpdateSeriesToAxisBounds(axis);
 				}
 			}
 		}
 
 		public virtual void SmartScaleAll() {
 			double min, max;
-			LGAxis temp;
+			LGAxis axis;
 			foreach (LGPane p in paneList) {
 				if (p is LGAxis) {
-					temp = (LGAxis)p;
-					temp.GetRealBounds(out min, out max);
-					if (temp is LGAbsTimeAxis) {
+					axis = (LGAxis)p;
+					axis.GetRealBounds(out min, out max);
+					if (axis is LGAbsTimeAxis) {
 						min += 1e-05;
 						max -= 1e-05;
 						ULGMarker.SmartScaleTime(ref min, ref max);
 					}
-					if (temp is LGValueAxis) {
+					if (axis is LGValueAxis) {
 						ULGMarker.SmartScaleValue(ref min, ref max);
 					}
-					temp.SetRealBounds(min, max);
-					UpdateSeriesToAxisBounds(temp);
+					axis.SetRealBounds(min, max);
+					UpdateSeriesToAxisBounds(axis);
 				}
 			}
 		}
@@ -902,7 +902,7 @@ namespace Telnotro.Graphing {
 		public virtual LGBorderPane.Location SmartPickLocation(LGSeries.ChanTypes inChan) {
 			// Channel 0 picks top or bottom, and any other channel picks right or left. The side
 			// with fewer panes wins, and a tie goes to bottom or left.
-			if ((int)inChan == 0) {
+			if (inChan == LGSeries.ChanTypes.CHAN_TIME) {
 				if (GetNumBorderItems(LGBorderPane.Location.TOP) < GetNumBorderItems(LGBorderPane.Location.BOTTOM)) {
 					return LGBorderPane.Location.TOP;
 				} else {
