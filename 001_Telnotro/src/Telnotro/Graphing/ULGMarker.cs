@@ -231,7 +231,7 @@ namespace Telnotro.Graphing
             // Find out how small we can go, based on the range we are viewing
             // and the smallest interval we are allows to use for MINOR TICKS
 
-            for (index = 38; index > 10; index--)
+            for (index = (ushort)TI.TI_1000_YER; index > (ushort)TI.TI_01_SEC; index--)
             {
                 // Range 86400: 43200 fits only twice, 21600 fits four times, so index 22 (6 h)
                 // wins.
@@ -380,7 +380,7 @@ namespace Telnotro.Graphing
             ushort index;
 
             // try to find the proper value... print em out
-            for (index = 38; index > 10; index--)
+            for (index = (ushort)TI.TI_1000_YER; index > (ushort)TI.TI_01_SEC; index--)
             {
                 // Same search as for ticks, but returns directly. Ranges under 3 s fall through to
                 // value intervals.
@@ -520,12 +520,12 @@ namespace Telnotro.Graphing
 
             double TimeDouble;
             DateTime startDate, time;
-            double dw1, dw2;
+            double wholeSecs, partSecs;
 
 
             // The fractional second is dropped; snapping works on whole seconds.
-            DateTimePartSec(inMinReal, out dw1, out dw2);
-            startDate = ULGHelp.DoubleToDateTime(dw1);
+            DateTimePartSec(inMinReal, out wholeSecs, out partSecs);
+            startDate = ULGHelp.DoubleToDateTime(wholeSecs);
             if (startDate == DateTime.MinValue)
                 return (0.0);
             time = startDate;
@@ -629,7 +629,7 @@ namespace Telnotro.Graphing
                 return 0.0;
 
             // -1 is treated as a failed conversion.
-            if ((TimeDouble = (double)ULGHelp.DateTimeToDouble(time)) == -1.0)
+            if ((TimeDouble = ULGHelp.DateTimeToDouble(time)) == -1.0)
                 return 0.0;
 
             return (TimeDouble);
@@ -690,15 +690,15 @@ namespace Telnotro.Graphing
         public static string GetTimeString(double inTime, string inFormat)
         {
             string retStr;
-            double dw1, dw2;
+            double wholeSecs, partSecs;
             double insec; // in seconds
             DateTime time;
 
             // Rounding before the split lets a fraction that rounds up to a whole second carry
             // into the minute.
             RoundTime(ref inTime);
-            DateTimePartSec(inTime, out dw1, out dw2);
-            time = ULGHelp.DoubleToDateTime(dw1);
+            DateTimePartSec(inTime, out wholeSecs, out partSecs);
+            time = ULGHelp.DoubleToDateTime(wholeSecs);
 
             retStr = inFormat;
             // Only formats ending in "ss" take the fractional-seconds path.
@@ -709,9 +709,9 @@ namespace Telnotro.Graphing
                 // the number rather then rounding: 30.501 -> 30, WHY? No way of knowing
 
                 // store the seconds in a double
-                double secs = (double)(((long)dw1) % 60);
-                RoundTime(ref dw2);
-                double msecs = (double)(double)((double)dw2);
+                double secs = (double)(((long)wholeSecs) % 60);
+                RoundTime(ref partSecs);
+                double msecs = partSecs;
                 insec = secs + msecs;
 
                 // The time was rounded before the split, so the fraction stays below 1.
@@ -743,19 +743,19 @@ namespace Telnotro.Graphing
         public static string DateTimePartSecStr(double inTime)
         {
             string retStr;
-            double dw1, dw2;
+            double wholeSecs, partSecs;
             double insec;      // in seconds
             DateTime time;
 
             RoundTime(ref inTime);
-            DateTimePartSec(inTime, out dw1, out dw2);
-            time = ULGHelp.DoubleToDateTime(dw1);
+            DateTimePartSec(inTime, out wholeSecs, out partSecs);
+            time = ULGHelp.DoubleToDateTime(wholeSecs);
 
             retStr = sDateTimeFormat;
             if (retStr.EndsWith("ss"))
             {
-                RoundTime(ref dw2);
-                insec = dw1 % 60 + dw2;
+                RoundTime(ref partSecs);
+                insec = wholeSecs % 60 + partSecs;
 
                 if (insec >= 60.0) throw new Exception("Internal Error: Too many seconds");
 
@@ -798,8 +798,7 @@ namespace Telnotro.Graphing
         {
             string retStr;
 
-            double dw2 = inTime;
-            retStr = (ULGHelp.DoubleToDateTime(dw2)).ToString(sDateTimeFormat);
+            retStr = (ULGHelp.DoubleToDateTime(inTime)).ToString(sDateTimeFormat);
 
             return retStr;
         }
