@@ -24,8 +24,8 @@ namespace Telnotro.Campfire
             double segment = ((ULGHelp.DateTimeToDouble(endTime)) - start) / totalPoints;
 
             LGSeries outSeries = new LGSeries(2, totalPoints);
-            SeriesChannel TimeChannel = outSeries.GetChannel(0);
-            SeriesChannel ValueChannel = outSeries.GetChannel(1);
+            SeriesChannel TimeChannel = outSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+            SeriesChannel ValueChannel = outSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
             outSeries.SetName(prop);
             outSeries.mValueAxisName = unit;
             outSeries.SetNoPointsTime(start);

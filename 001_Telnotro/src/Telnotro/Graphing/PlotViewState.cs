@@ -88,8 +88,8 @@ namespace Telnotro.Graphing
         {
             // Each series has two channels: channel 0 holds the times and channel 1 the values.
             LGSeries newSeries = new LGSeries((UInt16)2, inLength);
-            SeriesChannel timeSc = newSeries.GetChannel(0);
-            SeriesChannel valSc = newSeries.GetChannel(1);
+            SeriesChannel timeSc = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+            SeriesChannel valSc = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
 
             //transfer the data to seriesChannel object
 

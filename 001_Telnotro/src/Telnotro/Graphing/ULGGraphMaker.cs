@@ -103,7 +103,7 @@ namespace Telnotro.Graphing
             series.GetRealBaseBounds(out dStartTime, out dEndTime, out dMinVal, out dMaxVal);
             // There is only one time axis per view. It is found by the empty name with type 0, and
             // every series shares it.
-            anAxis = ioView.FindAxisType("", 0); //Find the time axis
+            anAxis = ioView.FindAxisType("", (ushort)LGSeries.ChanTypes.CHAN_TIME); //Find the time axis
             if (anAxis != null)
             {
                 series.SetAxis(LGSeries.ChanTypes.CHAN_TIME, anAxis);
@@ -125,7 +125,7 @@ namespace Telnotro.Graphing
             ioView.UpdateSeriesToAxisBounds(anAxis);
 
             //VALUE AXIS
-            anAxis = ioView.FindAxisType(series.mValueAxisName, 1); //Find the value axis the same name
+            anAxis = ioView.FindAxisType(series.mValueAxisName, (ushort)LGSeries.ChanTypes.CHAN_VALUE); //Find the value axis the same name
             if (anAxis != null)
             {
                 // A different value axis - assign a different line style
@@ -326,7 +326,7 @@ namespace Telnotro.Graphing
             //TIME AXIS
             double thisMinVal, thisMaxVal;
             series.GetRealBaseBounds(out dStartTime, out dEndTime, out dMinVal, out dMaxVal);
-            anAxis = ioView.FindAxisType("", 0); //Find the time axis
+            anAxis = ioView.FindAxisType("", (ushort)LGSeries.ChanTypes.CHAN_TIME); //Find the time axis
             if (anAxis != null)
             {
                 series.SetAxis(LGSeries.ChanTypes.CHAN_TIME, anAxis);
@@ -345,7 +345,7 @@ namespace Telnotro.Graphing
             ioView.UpdateSeriesToAxisBounds(anAxis);
 
             //VALUE AXIS
-            anAxis = ioView.FindAxisType(series.mValueAxisName, 1); //Find the value axis the same name
+            anAxis = ioView.FindAxisType(series.mValueAxisName, (ushort)LGSeries.ChanTypes.CHAN_VALUE); //Find the value axis the same name
             if (anAxis != null)
             {
                 // A different value axis - assign a different line style
@@ -486,8 +486,8 @@ namespace Telnotro.Graphing
                         newSeries = new LGSeries(2, series.GetNumPoints() + 1 >= maxPlotPoints ? maxPlotPoints : series.GetNumPoints() + 1);
                         newSeries.SetName(searchStr);
                         newSeries.mValueAxisName = inUnit;
-                        SeriesChannel timecrazy = newSeries.GetChannel(0);
-                        SeriesChannel valcrazy = newSeries.GetChannel(1);
+                        SeriesChannel timecrazy = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+                        SeriesChannel valcrazy = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
                         for (int j = 0; j < newSeries.GetNumPoints(); j++)
                         {
                             if (j < newSeries.GetNumPoints() - 1)
@@ -549,8 +549,8 @@ namespace Telnotro.Graphing
                 newSeries = new LGSeries(2, 1);
                 if (label != "<none>")
                     newSeries.SetLabel(label);
-                SeriesChannel annoyingChannel = newSeries.GetChannel(0);
-                SeriesChannel annoyingChannel2 = newSeries.GetChannel(1);
+                SeriesChannel annoyingChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+                SeriesChannel annoyingChannel2 = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
                 newSeries.SetName(searchStr);
                 annoyingChannel.SetValueAtIndex(0, inTime);
                 newSeries.mValueAxisName = inUnit;
@@ -592,8 +592,8 @@ namespace Telnotro.Graphing
                     newSeries.SetName(series.GetName());
                     newSeries.mValueAxisName = series.mValueAxisName;
                     newSeries.SetLabel(series.GetLabel());
-                    SeriesChannel time = newSeries.GetChannel(0);
-                    SeriesChannel val = newSeries.GetChannel(1);
+                    SeriesChannel time = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+                    SeriesChannel val = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
                     for (int j = 0; j < series.GetNumPoints(); j++)
                     {
                         time.SetValueAtIndex(j, series.GetTimeAtIndex(j));
