@@ -20,14 +20,14 @@ namespace Telnotro.Graphing
             double dMinVal, dMaxVal;
 
             //Check if there's already a value axis
-            LGValueAxis anAxis2 = null;
-            // This looks for a value axis before the new series or its axis is added. So anAxis2
+            LGValueAxis existingValueAxis = null;
+            // This looks for a value axis before the new series or its axis is added. So existingValueAxis
             // is non-null only if some earlier series already made one, and it is used below to
             // hide the axis of an event series.
             for (int i = 0; i < ioView.GetNumPanes(); i++)
             {
-                anAxis2 = (ioView.GetPaneAtIndex(i) as LGValueAxis);
-                if (anAxis2 != null)
+                existingValueAxis = (ioView.GetPaneAtIndex(i) as LGValueAxis);
+                if (existingValueAxis != null)
                 {
                     break;
                 }
@@ -182,7 +182,7 @@ namespace Telnotro.Graphing
                     anAxis.SetLocked(true);
 
                     if (series.GetSpecialCase(LGSeries.SpecialCases.SC_NAMED_EVENT))
-                        if (anAxis2 != null)
+                        if (existingValueAxis != null)
                             anAxis.mHidden = true;
 
                 }
@@ -197,7 +197,7 @@ namespace Telnotro.Graphing
 
                     // The event axis is hidden whenever a value axis existed before this call, so
                     // event markers do not add a second visible scale.
-                    if (anAxis2 != null)
+                    if (existingValueAxis != null)
                         anAxis.mHidden = true;
                 }
                 anAxis.SetPaneColor(series.GetPaneColor());
@@ -259,11 +259,11 @@ namespace Telnotro.Graphing
             double dMinVal, dMaxVal;
 
             //Check if there's already a value axis
-            LGValueAxis anAxis2 = null;
+            LGValueAxis existingValueAxis = null;
             for (int i = 0; i < ioView.GetNumPanes(); i++)
             {
-                anAxis2 = (ioView.GetPaneAtIndex(i) as LGValueAxis);
-                if (anAxis2 != null)
+                existingValueAxis = (ioView.GetPaneAtIndex(i) as LGValueAxis);
+                if (existingValueAxis != null)
                 {
                     break;
                 }
@@ -394,7 +394,7 @@ namespace Telnotro.Graphing
                     anAxis.SetLocked(true);
 
                     if (series.GetSpecialCase(LGSeries.SpecialCases.SC_NAMED_EVENT))
-                        if (anAxis2 != null)
+                        if (existingValueAxis != null)
                             anAxis.mHidden = true;
 
                 }
@@ -407,7 +407,7 @@ namespace Telnotro.Graphing
                     anAxis.mMinorTickValue = 0;
                     anAxis.SetLocked(true);
 
-                    if (anAxis2 != null)
+                    if (existingValueAxis != null)
                         anAxis.mHidden = true;
                 }
                 anAxis.SetPaneColor(series.GetPaneColor());
@@ -457,16 +457,16 @@ namespace Telnotro.Graphing
         /// </summary>
         public static void AddPointToView(ulong inSN, double inTime, double inVal, string inUnit, LGView ioView, string inSource, string label)
         {
-            string temp = "";
+            string snStr = "";
             // The series key is "unit [source] #SN". The parts stay separated by spaces even when
             // empty, so the same inputs must always build the same key to find the series again.
             if (inSource != "")
                 inSource = String.Format("[{0}]", inSource);
             if (inSN != 0)
-                temp = String.Format("#{0}", inSN);
+                snStr = String.Format("#{0}", inSN);
 
             string searchStr =
-                String.Format("{0} {1} {2}", inUnit, inSource, temp);
+                String.Format("{0} {1} {2}", inUnit, inSource, snStr);
 
             LGSeries series = null;
             LGSeries newSeries = null;
@@ -486,8 +486,8 @@ namespace Telnotro.Graphing
                         newSeries = new LGSeries(2, series.GetNumPoints() + 1 >= maxPlotPoints ? maxPlotPoints : series.GetNumPoints() + 1);
                         newSeries.SetName(searchStr);
                         newSeries.mValueAxisName = inUnit;
-                        SeriesChannel timecrazy = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
-                        SeriesChannel valcrazy = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
+                        SeriesChannel timeChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+                        SeriesChannel valueChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
                         for (int j = 0; j < newSeries.GetNumPoints(); j++)
                         {
                             if (j < newSeries.GetNumPoints() - 1)
@@ -496,25 +496,25 @@ namespace Telnotro.Graphing
                                 // the oldest point is skipped and the window slides by one.
                                 if (series.GetNumPoints() + 1 >= maxPlotPoints)
                                 {
-                                    timecrazy.SetValueAtIndex(j,
+                                    timeChannel.SetValueAtIndex(j,
                                         series.GetTimeAtIndex(series.GetNumPoints() + 1 - maxPlotPoints + j));
-                                    valcrazy.SetValueAtIndex(j,
+                                    valueChannel.SetValueAtIndex(j,
                                         series.GetValueAtIndex(
                                          series.GetNumPoints() + 1 - maxPlotPoints + j, LGSeries.ChanTypes.CHAN_VALUE));
                                 }
                                 else
                                 {
-                                    timecrazy.SetValueAtIndex(j,
+                                    timeChannel.SetValueAtIndex(j,
                                         series.GetTimeAtIndex(j));
-                                    valcrazy.SetValueAtIndex(j,
+                                    valueChannel.SetValueAtIndex(j,
                                         series.GetValueAtIndex(j, LGSeries.ChanTypes.CHAN_VALUE));
                                 }
                             }
                             else
                             {
                                 // The new reading always goes in the last slot.
-                                timecrazy.SetValueAtIndex(j, inTime);
-                                valcrazy.SetValueAtIndex(j, inVal);
+                                timeChannel.SetValueAtIndex(j, inTime);
+                                valueChannel.SetValueAtIndex(j, inVal);
                             }
                         }
                         // The incoming label replaces the old series' label, so the rebuilt series
@@ -549,12 +549,12 @@ namespace Telnotro.Graphing
                 newSeries = new LGSeries(2, 1);
                 if (label != "<none>")
                     newSeries.SetLabel(label);
-                SeriesChannel annoyingChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
-                SeriesChannel annoyingChannel2 = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
+                SeriesChannel timeChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
+                SeriesChannel valueChannel = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
                 newSeries.SetName(searchStr);
-                annoyingChannel.SetValueAtIndex(0, inTime);
+                timeChannel.SetValueAtIndex(0, inTime);
                 newSeries.mValueAxisName = inUnit;
-                annoyingChannel2.SetValueAtIndex(0, inVal);
+                valueChannel.SetValueAtIndex(0, inVal);
                 newSeries.SetNoPointsTime(inTime);
                 newSeries.CalcBaseBounds();
                 AppendSeriesToView(newSeries, ioView);
