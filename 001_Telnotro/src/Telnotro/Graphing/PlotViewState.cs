@@ -39,7 +39,7 @@ namespace Telnotro.Graphing
         public LGRealPoint mBaseRealPt;
         public double mMARKED_TIME;
 
-        Campfire.PlotControl c;
+        Campfire.PlotControl mParent;
         Cursor CurCrosshair;
         Cursor CurGrab;
         Cursor CurGrabH;
@@ -87,7 +87,7 @@ namespace Telnotro.Graphing
         public void AppendToView(string inProp, string inUnit, double[] inTime, double[] inVal, int inLength, int inCode)
         {
             // Each series has two channels: channel 0 holds the times and channel 1 the values.
-            LGSeries newSeries = new LGSeries((UInt16)2, inLength);
+            LGSeries newSeries = new LGSeries(2, inLength);
             SeriesChannel timeSc = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_TIME);
             SeriesChannel valSc = newSeries.GetChannel((ushort)LGSeries.ChanTypes.CHAN_VALUE);
 
@@ -234,7 +234,7 @@ namespace Telnotro.Graphing
         /// <param name="inParent"></param>
         public PlotViewState(Campfire.PlotControl inParent)
         {
-            c = inParent;
+            mParent = inParent;
             view = null;
             // Initialize clears view again. BuildView or BuildRFView has to run before any drawing
             // or mouse handling.
@@ -563,7 +563,7 @@ namespace Telnotro.Graphing
 
                 // DrawReversibleFrame takes screen coordinates, so the control-relative rectangle
                 // is converted first.
-                Rectangle rr = new Rectangle(c.PointToScreen(new Point(
+                Rectangle rr = new Rectangle(mParent.PointToScreen(new Point(
                     r.X, r.Y)),
                     new Size(r.Width, r.Height));
 
@@ -608,7 +608,7 @@ namespace Telnotro.Graphing
 
             Rectangle newR = newMarqueeRect.R;
             Rectangle newRR = new Rectangle(
-                c.PointToScreen(new Point(newR.X, newR.Y)),
+                mParent.PointToScreen(new Point(newR.X, newR.Y)),
                 new Size(newR.Width, newR.Height));
 							  
 
@@ -674,7 +674,7 @@ namespace Telnotro.Graphing
                 int selIndex;
                 double inTime = nearestSeriesP.GetValueAtIndex(nearestIndex,
                     LGSeries.ChanTypes.CHAN_TIME);
-                view.DrawReversableIntersectLine(currPt.x, c);
+                view.DrawReversableIntersectLine(currPt.x, mParent);
                 for (ushort s = 0; s < sg.GetNumSeries(); s++)
                 {
                     selSeriesP = sg.GetSeriesAtIndex(s);
@@ -975,9 +975,9 @@ namespace Telnotro.Graphing
             // the right button to zoom out.
             if (inTool == PlotTool.PT_Arrow || inTool == PlotTool.PT_Hand
                 || inTool == PlotTool.PT_Crosshair)
-                c.ContextMenu = c.PlotContextMenu;
+                mParent.ContextMenu = mParent.PlotContextMenu;
             else
-                c.ContextMenu = null;
+                mParent.ContextMenu = null;
         }
 
         public virtual bool Modifier(ToolModifer inMod)
@@ -1259,7 +1259,7 @@ namespace Telnotro.Graphing
                 case PlotTool.PT_Zoom:
                     // While the marquee timer runs, the cursor shows whether a click would fall
                     // inside the box and zoom to it.
-                    if (c.MarqueeRedrawTimer.Enabled)
+                    if (mParent.MarqueeRedrawTimer.Enabled)
                     {
                         if (mMarqueeRect.left < mCurrPixPt.x &&
                                 mCurrPixPt.x < mMarqueeRect.right &&
@@ -1419,59 +1419,59 @@ namespace Telnotro.Graphing
             switch (inCursor)
             {
                 case IDC.CROSHAIR:
-                    c.Cursor = CurCrosshair;
+                    mParent.Cursor = CurCrosshair;
                     break;
                 case IDC.GRAB:
-                    c.Cursor = CurGrab;
+                    mParent.Cursor = CurGrab;
                     break;
                 case IDC.GRABH:
-                    c.Cursor = CurGrabH;
+                    mParent.Cursor = CurGrabH;
                     break;
                 case IDC.GRABV:
-                    c.Cursor = CurGrabV;
+                    mParent.Cursor = CurGrabV;
                     break;
                 case IDC.HANDCURSOR:
-                    c.Cursor = CurHand;
+                    mParent.Cursor = CurHand;
                     break;
                 case IDC.HANDH:
-                    c.Cursor = CurHandH;
+                    mParent.Cursor = CurHandH;
                     break;
                 case IDC.HANDV:
-                    c.Cursor = CurHandV;
+                    mParent.Cursor = CurHandV;
                     break;
                 case IDC.INVALID:
-                    c.Cursor = CurInvalid;
+                    mParent.Cursor = CurInvalid;
                     break;
                 case IDC.LGARROW:
-                    c.Cursor = CurArrow;
+                    mParent.Cursor = CurArrow;
                     break;
                 case IDC.ZOOM:
-                    c.Cursor = CurZoom;
+                    mParent.Cursor = CurZoom;
                     break;
                 case IDC.ZOOMDRAG:
-                    c.Cursor = CurZoomDrag;
+                    mParent.Cursor = CurZoomDrag;
                     break;
                 case IDC.ZOOMIN:
-                    c.Cursor = CurZoomIn;
+                    mParent.Cursor = CurZoomIn;
                     break;
                 case IDC.ZOOMINH:
-                    c.Cursor = CurZoomInH;
+                    mParent.Cursor = CurZoomInH;
                     break;
                 case IDC.ZOOMINV:
-                    c.Cursor = CurZoomInV;
+                    mParent.Cursor = CurZoomInV;
                     break;
                 case IDC.ZOOMOUT:
-                    c.Cursor = CurZoomOut;
+                    mParent.Cursor = CurZoomOut;
                     break;
                 case IDC.ZOOMOUTH:
-                    c.Cursor = CurZoomOutH;
+                    mParent.Cursor = CurZoomOutH;
                     break;
                 case IDC.ZOOMOUTV:
-                    c.Cursor = CurZoomOutV;
+                    mParent.Cursor = CurZoomOutV;
                     break;
                 // Any unmatched IDC falls back to the skull cursor.
                 default:
-                    c.Cursor = CurSkull;
+                    mParent.Cursor = CurSkull;
                     break;
             }
         }
