@@ -270,11 +270,11 @@ namespace Telnotro.Graphing
         }
         
         /// <summary>
-        /// Lines span the series area of tempyView, which must be set before grid lines are drawn.
+        /// Lines span the series area of mView, which must be set before grid lines are drawn.
         /// </summary>
         protected override void DrawGridLines(ULGMarker.TickStyle inStyle)
         {
-            LGPixRect graphRect = this.tempyView.GetSeriesBorderPixelBounds();
+            LGPixRect graphRect = this.mView.GetSeriesBorderPixelBounds();
 
             double[] tickArray = null;
             ushort markerTotal = 0;

@@ -39,7 +39,7 @@ namespace Telnotro.Graphing
         /// <summary>
         /// Needed by the grid-line drawers for the series area; they do not check it for null.
         /// </summary>
-        public LGView tempyView;
+        public LGView mView;
         #endregion
 
         #region Abstract Functions

@@ -61,12 +61,12 @@ namespace Telnotro.Graphing
 
         #region Draw functions
         /// <summary>
-        /// Gridlines run across the series area of tempyView, so it must be set before drawing.
+        /// Gridlines run across the series area of mView, so it must be set before drawing.
         /// With custom ticks, styles other than minor and major draw nothing.
         /// </summary>
         protected override void DrawGridLines(ULGMarker.TickStyle inStyle)
         {
-            LGPixRect graphRect = tempyView.GetSeriesBorderPixelBounds();
+            LGPixRect graphRect = mView.GetSeriesBorderPixelBounds();
 
             double[] tickArray = null;
             ushort markerTotal = 0;

@@ -167,7 +167,7 @@ namespace Telnotro.Graphing {
 		public virtual void AddPane(LGPane inPane) {
 			paneList.Add(inPane);
 			if (inPane is LGAxis) {
-				((LGAxis)inPane).tempyView = this;
+				((LGAxis)inPane).mView = this;
 			}
 			if (inPane is LGLegend) {
 				((LGLegend)inPane).SetView(this);
@@ -188,7 +188,7 @@ namespace Telnotro.Graphing {
 			}
 			
 			if (inPane is LGAxis) {
-				((LGAxis)inPane).tempyView = this;
+				((LGAxis)inPane).mView = this;
 			}
 			
 			if (inPane is LGLegend) {
