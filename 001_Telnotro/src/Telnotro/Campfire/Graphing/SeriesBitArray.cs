@@ -4,22 +4,22 @@ namespace Telnotro.Campfire.Graphing
 {
     class SeriesBitArray
     {
-        public BitArray b;
+        public BitArray mBits;
         public SeriesBitArray(int inNumPoints)
         {
-            b = new BitArray(inNumPoints);
+            mBits = new BitArray(inNumPoints);
             // Every point starts out shown.
-            b.SetAll(true);
+            mBits.SetAll(true);
         }
 
         public bool GetValueAtIndex(int idx)
         {
-            return b[idx];
+            return mBits[idx];
         }
          
         public bool SetValueAtIndex(int idx, bool inValue)
         {
-            b[idx] = inValue;
+            mBits[idx] = inValue;
             // Returns the stored bit as read back; an index outside the array throws.
             return this.GetValueAtIndex(idx);
         }
