@@ -341,9 +341,7 @@ namespace Telnotro.Graphing
             if(b < 0) b += 256;
 
             
-            System.Drawing.Color c = System.Drawing.Color.FromArgb(r,g,b);
-
-            return c;
+            return System.Drawing.Color.FromArgb(r,g,b);
         }
 
         #region Functions to assist with drawing Rubber Band Zooms

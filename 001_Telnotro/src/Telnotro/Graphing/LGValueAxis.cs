@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 namespace Telnotro.Graphing
 {
     /// <summary>
-    /// Summary description for LGVAxis.
+    /// Summary description for LGValueAxis.
     /// </summary>
 	[Serializable()]
     class LGValueAxis : LGAxis
