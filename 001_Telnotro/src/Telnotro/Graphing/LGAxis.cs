@@ -39,7 +39,7 @@ namespace Telnotro.Graphing
         /// <summary>
         /// Needed by the grid-line drawers for the series area; they do not check it for null.
         /// </summary>
-        public LGView tempyView;
+        public LGView mView;
         #endregion
 
         #region Abstract Functions
@@ -341,9 +341,7 @@ namespace Telnotro.Graphing
             if(b < 0) b += 256;
 
             
-            System.Drawing.Color c = System.Drawing.Color.FromArgb(r,g,b);
-
-            return c;
+            return System.Drawing.Color.FromArgb(r,g,b);
         }
 
         #region Functions to assist with drawing Rubber Band Zooms
