@@ -207,7 +207,7 @@ namespace Telnotro.Campfire
     // ***********************   END: RAW TABLE   ***********************
 
 
-			    int signalStrength = F.SN_RSSI2dBm(rssi);		// This is the signalStrength
+			    int signalStrength = F.SN_RSSI2Bars(rssi);		// This is the signalStrength
 			    // The model is picked from the model code and data0, while the values come from
 			    // data1. The loop indexes props, units and sources by position in tmpobs, so each
 			    // must have at least as many entries.

@@ -13,7 +13,7 @@ namespace Telnotro.Core
         /// Turns the raw signal code into a 1 to 5 bar count: 0 gives 1, 1 to 2 give 2, 3 to 5 give
         /// 3, 6 to 10 give 4, and 11 or more give 5. Callers show it as "n/5".
         /// </summary>
-        public static int SN_RSSI2dBm (uint ed)
+        public static int SN_RSSI2Bars (uint ed)
         {
             if( ed == 0x00 )
                 return 1;
