@@ -119,7 +119,7 @@ namespace Telnotro.Core
             {
                 // stream[ byte to shift over from ] >> [ amount to keep ]
                 //   >> [ bits to keep from byte ( bit location is way after 8 ) ]
-                retVal |= (uint)(Get1Bit(inStream[((inBitLoc + inBits - 1 - i) / 8)], (byte)(7 - ((inBitLoc + inBits - 1 - i) % 8))) << (int)i);
+                retVal |= (uint)(Get1Bit(inStream[((inBitLoc + inBits - 1 - i) / 8)], (byte)(7 - ((inBitLoc + inBits - 1 - i) % 8))) << i);
             }
 
             return retVal;
@@ -187,7 +187,7 @@ namespace Telnotro.Core
                 // stream[ byte to shift over from ] >> [ amount to keep ]
                 //   >> [ bits to keep from byte ( bit location is way after 8 ) ]
                 retVal |= ((ulong)Get1Bit(inStream[((inBitLoc + inBits - 1 - i) / 8)],
-                    (byte)(7 - ((inBitLoc + inBits - 1 - i) % 8))) << (int)i);
+                    (byte)(7 - ((inBitLoc + inBits - 1 - i) % 8))) << i);
             }
 
             return retVal;
@@ -205,7 +205,7 @@ namespace Telnotro.Core
         {
             // 32 needs its own case because C# masks an int shift count to five bits, so 1 << 32
             // is 1 and the formula would give 0.
-            return inBits == ((byte)32) ? (uint)0xFFFFFFFF : (uint)((1 << inBits) - 1);
+            return inBits == 32 ? 0xFFFFFFFF : (uint)((1 << inBits) - 1);
         }
 
         //If the bit is true, the 2^loc number is added to the return value register
