@@ -12,8 +12,7 @@ namespace Telnotro.Core
         /// </summary>
         internal static string ParseOBUSData(ref UInt32 oLen)
         {
-            String daString = "";
-            return daString;
+            return "";
         }
 
         #endregion
