@@ -665,7 +665,7 @@ namespace Telnotro.Core
                     // Without temperature compensation a fixed 15 °C is used; with it, raw[1] is
                     // read as a 10-bit thermistor count.
                     double dTCsens = tempComp ? Temp_Thermistor.StdXBitTempC(raw[1], 1024) : 15.0; // sensor temp in deg C
-                    double dMMHgPrel = c[0] +
+                    double dPsiPrel = c[0] +
                                         c[1] * dTCsens +
                                         c[2] * P +
                                         c[3] * dTCsens * dTCsens +
@@ -674,8 +674,8 @@ namespace Telnotro.Core
 
                     // The result is taken as psi and 6.89475729316836 converts it to kPa.
                     if (metric)
-                        dMMHgPrel *= 6.89475729316836;
-                    return Math.Round(dMMHgPrel, 3);
+                        dPsiPrel *= 6.89475729316836;
+                    return Math.Round(dPsiPrel, 3);
                 }
                 else
                 {
