@@ -580,7 +580,7 @@ namespace Telnotro.Core
                 rawRH = 1;
 
             double x = rawRH / (fullRaw - rawRH);
-            x = x = Math.Log10(x);
+            x = Math.Log10(x);
             // Shifts the log ratio by 0.9 % per °C away from 25 °C before the polynomial.
             x = x + (x + 1.7) * (tempC - 25.0) * 0.009;
 
@@ -720,4 +720,3 @@ namespace Telnotro.Core
                 }
         }
 }
-#pragma warning restore
