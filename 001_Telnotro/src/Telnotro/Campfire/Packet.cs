@@ -123,13 +123,13 @@ namespace Telnotro.Campfire
         {
             // Return true if packet handled, false if the packet was unknown or debug type actually
             
-            if (foundHid.VendorId != 0x0f1b)
+            if (foundHid.VendorId != (int)RCV_VID.TELNOTRO_VID)
                 return true;
 
             switch (foundHid.ProductId)
             {
-                case 0x2000:
-                case 0x0333:
+                case (int)RCV_PID.SS_RECEIVER:
+                case (int)RCV_PID.SN_RECEIVER:
                     break;
                 default:
                     return true;
@@ -218,7 +218,7 @@ namespace Telnotro.Campfire
 
                 if (subType == (byte)Comm_Ser.Echos.ECHO_NORMAL)
                 {
-                    if (foundHid.ProductId == 0x2000)
+                    if (foundHid.ProductId == (int)RCV_PID.SS_RECEIVER)
                     {
                         // Have a monolithic packet - could contain more than one payload - just save here
                         // and parse in parloop to unpack a truely giant packet - ergo each call individual packet
@@ -230,7 +230,7 @@ namespace Telnotro.Campfire
                         byte innerSize = 0;
                         // The outer length byte can exceed the data, so it is clamped to the
                         // buffer length.
-                        int outerLimit = Math.Min((int)outerSize, workingPkt.Length);
+                        int outerLimit = Math.Min(outerSize, workingPkt.Length);
 
                         for (int i = 1; i < outerLimit; ) //always link to i++!
                         {
@@ -251,7 +251,7 @@ namespace Telnotro.Campfire
                             i += innerSize +1;
                         }
                     }
-                    else if (foundHid.ProductId == 0x0333)
+                    else if (foundHid.ProductId == (int)RCV_PID.SN_RECEIVER)
                     {
                         PacketSN.Build(workingPkt, f, rcvTime);
                     }
