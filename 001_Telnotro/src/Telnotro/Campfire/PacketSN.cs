@@ -151,18 +151,18 @@ namespace Telnotro.Campfire
 			    /*
 			     * Calculate the CRC of the passed payload.
 			     */
-			    uint x = 0;
+			    uint crc = 0;
 			    // The CRC covers the bytes from index 1 up to the CRC field, so radioId and the
-			    // two CRC bytes are left out. For example, if bitIndex/8 is 40, tmp is 37 bytes,
+			    // two CRC bytes are left out. For example, if bitIndex/8 is 40, crcBytes is 37 bytes,
 			    // copied from pkt[1] to pkt[37]. This must run before the tail reads move bitIndex
 			    // on.
-			    byte[] tmp = new byte[(bitIndex/8)-1-2];
-			    Array.Copy( pkt, 1, tmp, 0, tmp.Length );		// Get byte array to calculate CRC.
-			    x = F.CalcCRC16Bytes( tmp, (ushort)tmp.Length );
-			    // A packet whose CRC field matches neither byte order of x is corrupt, and nothing of
+			    byte[] crcBytes = new byte[(bitIndex/8)-1-2];
+			    Array.Copy( pkt, 1, crcBytes, 0, crcBytes.Length );		// Get byte array to calculate CRC.
+			    crc = F.CalcCRC16Bytes( crcBytes, (ushort)crcBytes.Length );
+			    // A packet whose CRC field matches neither byte order of crc is corrupt, and nothing of
 			    // it is shown, logged or stored (FAKE_W_TMP carries its CRC low byte first,
 			    // FAKE_W_RCVR_USB high byte first).
-			    if( snCRC != F.SWAP( (ushort)x ) && snCRC != x )
+			    if( snCRC != F.SWAP( (ushort)crc ) && snCRC != crc )
 				    return;
 
 			    uint tail0 = LGHelp.IncXBits( 8, ref bitIndex, pkt );
@@ -176,7 +176,7 @@ namespace Telnotro.Campfire
 
     // ***********************   RAW TABLE   ***********************
 			    if( snRawTabEnabled ){
-				        string[] arr2 = {
+				        string[] rawRow = {
 					        string.Format("{0:X02}", radioId),
 					        string.Format("{0:X04}", nwkCtlId),
 					        string.Format("{0:X04}", destId),
@@ -198,11 +198,11 @@ namespace Telnotro.Campfire
 				        // The raw log is stamped with the current UTC time plus LocalTZOffset, not
 				        // with rcvTime.
 				        DateTime rawTime = DateTime.UtcNow + CampfireForm.LocalTZOffset;
-				        f.RawAppendToListView( f.rawSNLV, true, false, arr2 );
+				        f.RawAppendToListView( f.rawSNLV, true, false, rawRow );
 				        // The first column is replaced only after the list view row has been
 				        // added, so the log line carries the time where the table shows radioId.
-				        arr2[0] = string.Format("{0}",rawTime);
-				        f.AppendToPacketLogFile(LGHelp.StringArrayToTSV(arr2));
+				        rawRow[0] = string.Format("{0}",rawTime);
+				        f.AppendToPacketLogFile(LGHelp.StringArrayToTSV(rawRow));
 			    }
     // ***********************   END: RAW TABLE   ***********************
 
@@ -211,11 +211,11 @@ namespace Telnotro.Campfire
 			    // The model is picked from the model code and data0, while the values come from
 			    // data1. The loop indexes props, units and sources by position in tmpobs, so each
 			    // must have at least as many entries.
-			    WSModel model2 = WSModel.GetModel(model, data0, dispMode);
-			    double[] tmpobs = model2.RealValues(data1);
-			    string[] props = model2.Props();
-			    string[] units = model2.Units();
-			    string[] sources = model2.Sources();
+			    WSModel wsModel = WSModel.GetModel(model, data0, dispMode);
+			    double[] tmpobs = wsModel.RealValues(data1);
+			    string[] props = wsModel.Props();
+			    string[] units = wsModel.Units();
+			    string[] sources = wsModel.Sources();
 			    string sensorData = "";
 
 			    #region POINT DISPLAY
@@ -226,10 +226,10 @@ namespace Telnotro.Campfire
 				    string theObs;
 				    // W-TMB values are shown with 2 decimals and W-SMC values with 3. Other parts
 				    // use the default double format.
-				    if( model2.part == "W-TMB" ){
+				    if( wsModel.part == "W-TMB" ){
 					    theObs = string.Format("{0:F02} {1} ", tmpobs[i], units[i] );
 				    }
-				    else if( model2.part == "W-SMC" ){
+				    else if( wsModel.part == "W-SMC" ){
 					    theObs = string.Format("{0:F03} {1} ", tmpobs[i], units[i] );
 				    }
 				    else {
@@ -256,7 +256,7 @@ namespace Telnotro.Campfire
     // ***********************   END: SENSOR GRAPHS   ***********************
 
     // ***********************   POINTS TABLE   ***********************
-				    string[] arr = {
+				    string[] pointRow = {
 					        (i == 0) ? rcvTime.ToString() : "",				// Receive Time
 					        srcId.ToString(),									// Sensor ID
 					        slotId.ToString(),								// Slot No
@@ -273,7 +273,7 @@ namespace Telnotro.Campfire
 				    if( realTabEnabled ){
 					    // Only the first row of a packet is flagged, and only that row carries the
 					    // receive time, battery and signal strength.
-					    f.AppendToRealListView( f.pointsLV, false, (i==0), arr );
+					    f.AppendToRealListView( f.pointsLV, false, (i==0), pointRow );
 				    }
 
 				    // log to file?
@@ -285,7 +285,7 @@ namespace Telnotro.Campfire
 						    // the header is written only if logging is on for the very first row.
 						    f.AppendToLogFile( f.GetHeader(f.pointsLV) );
 					    }
-					    f.AppendToLogFile(LGHelp.StringArrayToCSV(arr));
+					    f.AppendToLogFile(LGHelp.StringArrayToCSV(pointRow));
 				    }
             f.rowNum++;
     // ***********************   END: POINTS TABLE   ***********************
@@ -310,11 +310,11 @@ namespace Telnotro.Campfire
 				        new string[] {
 					        f.SensorLabel( srcId.ToString() ),						// Sensor Label
 					        srcId.ToString(),									// Electronic Serial Number
-					        (model2.part == "?") ? string.Format("0x{0:X02}", model) : string.Format("{0}", model2.part), 		// Product id flag - relies on correct functioning of 'model' variable!
+					        (wsModel.part == "?") ? string.Format("0x{0:X02}", model) : string.Format("{0}", wsModel.part), 		// Product id flag - relies on correct functioning of 'model' variable!
                             rcvTime.ToString(),									// Time being updated.
 					        sensorData,											// Display of the last IN-BOUND readings
 					        F.HWSBattString( batt ),							// Battery display.
-					        (model2.part == "W-RCVR-USB") ? "N/A" : signalStrength.ToString() + "/5",	// Signal Strength (using bracket display)
+					        (wsModel.part == "W-RCVR-USB") ? "N/A" : signalStrength.ToString() + "/5",	// Signal Strength (using bracket display)
 					        slotId.ToString(),									// Slot ID
 					        "",													// Parent ID
 					        "",													// Parent ESN
@@ -340,7 +340,7 @@ namespace Telnotro.Campfire
 
 			    // Trend points into database
     // ***********************   DATABASE IN PORT   ***********************
-			    if (model2.part.Equals("W-TMB") || model2.part.Equals("W-SMC") /* If it's a sensor */)
+			    if (wsModel.part.Equals("W-TMB") || wsModel.part.Equals("W-SMC") /* If it's a sensor */)
 			    {
 				    // Only W-TMB and W-SMC packets reach the database. A new request is built for
 				    // each packet and given to its own thread, so later packets never change it.
@@ -357,8 +357,8 @@ namespace Telnotro.Campfire
 					    pd.BatteryPercentage = batt;
 					    pd.SignalStrength = signalStrength;
 					    pd.Product = new SimpleProduct();
-					    pd.Product.ProductName = model2.part;
-					    pd.Product.ProductCode = model2.model;
+					    pd.Product.ProductName = wsModel.part;
+					    pd.Product.ProductCode = wsModel.model;
 					    pd.Product.Manufacturer = "Example Instruments";
 					    pd.Position = new SimplePosition();
 					    pd.Position.Name = f.SensorLabel(srcId.ToString());
@@ -372,11 +372,11 @@ namespace Telnotro.Campfire
 					    sensorParent.MeasurementType = new SimpleMeasurementType();
 					    // The sensor's measurement type comes from the first channel only, while
 					    // the observations below cover every channel.
-					    sensorParent.MeasurementType.MeasurementType = model2.props[0];
-					    sensorParent.MeasurementType.MeasurementTypeShort = model2.units[0];
+					    sensorParent.MeasurementType.MeasurementType = wsModel.props[0];
+					    sensorParent.MeasurementType.MeasurementTypeShort = wsModel.units[0];
 					    sensorParent.Product = new SimpleProduct();
-					    sensorParent.Product.ProductName = model2.part;
-					    sensorParent.Product.ProductCode = model2.model;
+					    sensorParent.Product.ProductName = wsModel.part;
+					    sensorParent.Product.ProductCode = wsModel.model;
 					    sensorParent.Product.Manufacturer = "Example Instruments";
 					    sensorParent.Position = new SimplePosition();
 					    sensorParent.Position.Name = f.SensorLabel(srcId.ToString());
@@ -389,7 +389,7 @@ namespace Telnotro.Campfire
 					    sensorParent.GroupTags.Add(pg1tag); // must be included for grouping to be set up properly on the server
 					    sensorParent.Observations = new ArrayList();
 
-					    var rawValues = model2.RawValues(data1);
+					    var rawValues = wsModel.RawValues(data1);
 					    for (int i = 0; i < tmpobs.Length; i++)
 					    {
 						    // stolen directly from above
@@ -424,7 +424,7 @@ namespace Telnotro.Campfire
 					    // The insert runs on its own thread so the receive path does not wait on
 					    // the database. The thread is not a background thread, so a pending insert
 					    // keeps the process alive until it returns.
-					    var t = new Thread(new ParameterizedThreadStart(foo));
+					    var t = new Thread(new ParameterizedThreadStart(InsertObservations));
 					    t.Name = "database_in";
 					    t.Start(request);
 				    }
@@ -484,9 +484,9 @@ namespace Telnotro.Campfire
 	    /// Holding theRequest.Lock stops inserts that share the same lock object from overlapping.
 	    /// An insert that throws is dropped without any report.
 	    /// </summary>
-	    static void foo(object f)
+	    static void InsertObservations(object request)
 	    {
-		    var theRequest = f as DataBaseQuery;
+		    var theRequest = request as DataBaseQuery;
 
 		    try
 		    {
