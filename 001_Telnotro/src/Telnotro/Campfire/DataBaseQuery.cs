@@ -160,7 +160,7 @@ namespace Telnotro.Campfire
             string[] columns = new string[2];
             // The digit characters are used to find the last digit in a value so any trailing unit
             // text can be cut off.
-            char[] uom = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
+            char[] digits = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9' };
             int ndx = 0;
             int ndx2 = 0;
 
@@ -224,7 +224,7 @@ namespace Telnotro.Campfire
                                 // first character, if any, is kept.
                                 for (int j = 0; j < 10; j++)
                                 {
-                                    ndx2 = columns[1].LastIndexOf(uom[j]);
+                                    ndx2 = columns[1].LastIndexOf(digits[j]);
                                     if (ndx2 > ndx)
                                     {
                                         ndx = ndx2;
