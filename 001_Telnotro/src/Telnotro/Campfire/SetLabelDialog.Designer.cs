@@ -59,7 +59,7 @@ namespace Telnotro.Campfire
             labelTB.Name = "labelTB";
             labelTB.Size = new Size(237, 20);
             labelTB.TabIndex = 2;
-            labelTB.KeyDown += okB_KeyDown;
+            labelTB.KeyDown += labelTB_KeyDown;
             // 
             // label2
             // 

@@ -40,7 +40,7 @@ namespace Telnotro.Campfire
             base.Dispose();
         }
 
-        private void okB_KeyDown(object sender, KeyEventArgs e)
+        private void labelTB_KeyDown(object sender, KeyEventArgs e)
         {
             // Return in the text box acts as the Set button.
             if (e.KeyCode == Keys.Return)
