@@ -5,9 +5,9 @@ namespace Telnotro.Campfire
     /// </summary>
     class Comm_Ser
     {
-        // Chosen: a data report has COMMAND_NONE (0) in [1] and ECHO_NORMAL (0) in block 1's [5];
-        // its subtype [2] is ECHO_NORMAL for a packet or ECHO_DEBUG (1) for debug text. A network
-        // status reply has COMMAND_NW_STATUS in [1]: 6, the next after the IO 01-05 commands sent.
+        // A data report has COMMAND_NONE (0) in [1] and ECHO_NORMAL (0) in block 1's [5]; its
+        // subtype [2] is ECHO_NORMAL for a packet or ECHO_DEBUG (1) for debug text. A network
+        // status reply has COMMAND_NW_STATUS (6) in [1].
         public enum Commands : byte { COMMAND_NONE = 0x00, COMMAND_NW_STATUS = 0x06 }
         public enum Echos : byte { ECHO_NORMAL = 0x00, ECHO_DEBUG = 0x01 }
     }

@@ -9,9 +9,9 @@ namespace Telnotro.Campfire
     /// </summary>
     class PacketSS : Packet
     {
-        // Payload layout chosen (the code gives none): [0] size of the rest, [1..4] serial number
-        // MSB first, [5] model (a ZW_ WSID), [6] count n of parameter bytes, [7..6+n] parameter
-        // bytes (data0), then the channel bytes (data1). Battery shows as unknown (0x89), the slot
+        // Payload layout: [0] size of the rest, [1..4] serial number MSB first, [5] model (a ZW_
+        // WSID), [6] count n of parameter bytes, [7..6+n] parameter bytes (data0), then the
+        // channel bytes (data1). Battery shows as unknown (0x89), the slot
         // as 0 and the network id is left as it was.
         public static void Build(byte[] pkt, CampfireForm f, DateTime rcvTime)
         {
