@@ -113,12 +113,12 @@ namespace Campfire
         public static void HandleRunningInstance(Process instance)
         {
             //Win32 calls
-            Win32.ShowWindowAsync(instance.MainWindowHandle, 9);
+            Win32.ShowWindowAsync(instance.MainWindowHandle, Win32.SW_RESTORE);
             Win32.SetForegroundWindow(instance.MainWindowHandle);
 
             // The message number must match what the receiving window's handler expects; changing
             // it on one side alone silently stops the hand-off.
-            Win32.PostMessage(instance.MainWindowHandle, 32836u, 0, 0u);
+            Win32.PostMessage(instance.MainWindowHandle, Win32.MY_CUSTOM_WM, 0, 0u);
         }
 
     }
