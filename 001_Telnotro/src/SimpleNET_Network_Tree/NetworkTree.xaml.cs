@@ -290,7 +290,7 @@ namespace SimpleNET_Network_Tree {
         {
             // First, handle the case in which the user cancelled the operation.
             if (e.Cancelled) {
-                // Nothing calls CancelAsync, so this branch is not reached by the shown code.
+                // Nothing calls CancelAsync, so this branch is not reached.
                 Console.WriteLine("You cancelled!");
                 return;
             }
