@@ -42,7 +42,7 @@ namespace Telnotro.Campfire
             {
                 //hardcoding the data type 
                 //since the logger is always an telnotro logger
-                factory = Persistence.PersistenceFactory.GetPersistenceFactory(1);
+                factory = Persistence.PersistenceFactory.GetPersistenceFactory(Persistence.PersistenceFactory.SQL);
                 facade = factory.InsertObservation();
 
                 // create the deployment with devices
